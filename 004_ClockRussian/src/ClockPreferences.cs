@@ -1,0 +1,79 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace FontsClock
+{
+   internal enum YesNo:byte { Да, Нет }
+
+   /// <summary>
+   /// Настройки часов
+   /// </summary>
+   partial class ClockPreferences:Preferences
+   {
+      [Description("Расстояние для захвата (точек).\nИзначально: 32"), Category("6c. Общие. Прилипание"),
+      DefaultValue(32)]
+      public int ПромежутокЗахвата
+      {
+         get { return clockConfig.DeltaCapture; } set { SetInt32(ref clockConfig.DeltaCapture, value, 4,64, 39); }
+      }
+
+      // Выравнивать формы по формам
+      [Category("6c. Общие. Прилипание"), Description("Выравнивать формы по формам"),
+      DefaultValue(YesNo.Да)]
+      public YesNo ФормаЛипнетКФорме
+      {
+         get { return GetYesNo(clockConfig.AlignByForms); } set { SetYesNo(ref clockConfig.AlignByForms, value, 0x9a); }
+      }
+
+      // Выравнивать формы по часам
+      [Description("Выравнивать формы по часам"), 
+      DefaultValue(YesNo.Нет)]
+      [Category("6c. Общие. Прилипание")]
+      public YesNo ФормаЛипнетКЧасам
+      {
+         get { return GetYesNo(clockConfig.AlignByClock); } set { SetYesNo(ref clockConfig.AlignByClock, value, 0xF6); }
+      }
+      /// <summary>
+      /// Часы выравниваются по линиям
+      /// </summary>
+      [Category("6c. Общие. Прилипание"), Description("Захват часов решёткой"),
+      DefaultValue(YesNo.Нет)]
+      public YesNo ЧасыРешёткой
+      {
+         get { return GetYesNo(clockConfig.ClockToLines); } set { SetYesNo(ref clockConfig.ClockToLines, value, 211 - 1); }
+      }
+
+      /// <summary>
+      /// Часы выравниваются по границам экрана
+      /// </summary>
+      [Category("6c. Общие. Прилипание"), Description("Захват часов краем экрана"),
+      DefaultValue(YesNo.Да)]
+      public YesNo ЧасыЭкраном
+      {
+         get { return GetYesNo(clockConfig.ClockToScreen); } set { SetYesNo(ref clockConfig.ClockToScreen, value, 211); }
+      }
+
+      /// <summary>
+      /// Шаг решётки с которым выравнивается положение часов
+      /// </summary>
+      [Description("Размер решётки выравнивания (точек).\nИзначально: 64"),
+      Category("6c. Общие. Прилипание"), DefaultValue(64)]
+      public int ШагРешётки
+      {
+         get { return clockConfig.DeltaGrid; } set { SetInt32(ref clockConfig.DeltaGrid, value, 8,256, 208); }
+      }
+
+
+      public void SetClockImageFile(string imageFile, byte reason)
+      {
+         SetImageName(ref clockConfig.ImageFile, imageFile, "Clock", clockConfig.ImagesFolder,
+            ref clockConfig.imageFolder, reason);
+      }
+      public void SetIconImageFile(string imageFile, byte reason)
+      {
+         SetImageName(ref clockConfig.IconImage, imageFile, "Icon", clockConfig.ImagesFolder,
+            ref clockConfig.iconFolder, reason);
+      }
+   }
+}

@@ -1,0 +1,6 @@
+internal enum ControlAlignment {
+    Left,
+    Right,
+    Center,
+    Justify
+}

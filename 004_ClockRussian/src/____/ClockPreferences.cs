@@ -1,0 +1,1074 @@
+using System;
+using System.Windows.Forms;
+
+using System.ComponentModel;
+using System.Drawing;
+
+using System.Resources;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
+
+namespace Watchings
+{
+partial class ClockPreferences : Preferences
+{
+  #region Общие настройки
+
+// 6b.
+  [ Category("6b. Общие. Сообщения"),
+    DefaultValue( typeof( Color ), "Linen" ),
+    Description(
+      "Может быть Transparent. Изначально: Linen" ) ]
+  public Color ФонИнформации
+  {
+    get
+    { return clockConfig.InfoMsgBack; }
+    set
+    { SetColor( ref clockConfig.InfoMsgBack,
+        value, true, 217 ); }
+  }
+
+  [ Category ("6b. Общие. Сообщения"),
+    DefaultValue( typeof( Color ), "Chocolate" ),
+    Description(
+      "Цвет границы, если eё нет.\nИзначально: Chocolate" ) ]
+  public Color ЦветОбщейРамки
+  {
+    get
+    { return clockConfig.InfoBounds; }
+    set
+    { SetColor(
+        ref clockConfig.InfoBounds, value, 220 );
+    }
+  }
+
+  [ Category("6b. Общие. Сообщения"),
+    DefaultValue( typeof( Color ), "Bisque" ),
+    Description( "Изначально: Bisque" ) ]
+  public Color ФонДиалога
+  {
+    get
+    { return clockConfig.InfoDlgBack; }
+    set
+    { SetColor( ref clockConfig.InfoDlgBack,
+        value, 215 ); }
+  }
+
+  [ Category("6b. Общие. Сообщения"),
+    DefaultValue( typeof( Font ), "Comic Sans MS, 10" ),
+    Description(
+      "Изначально: 'Comic Sans MS; 10'" ) ]
+  public Font ШрифтИнформации
+  { get { return clockConfig.InfoFont; }
+    set { SetFont
+      ( ref clockConfig.InfoFont, value, 221 ); }
+  }
+
+  [ Category("6b. Общие. Сообщения"),
+    DefaultValue( typeof( ButtonStyle ),
+      "Системная" ),
+    Description( "Дизайн кнопок - тип" ) ]
+  public ButtonStyle ТипКнопок
+  {
+    get
+    { return clockConfig. InfoButton; }
+    set
+    { SetButtonStyle( ref clockConfig. InfoButton,
+        value, 219 );
+    }
+  }
+
+#endregion  Общие настройки
+
+#region Напоминалки. Дизайн
+
+// 40. Bord X
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description( "Позиция кнопки [ Выйти ]" ) ]
+  public YesNo ВыйтиСлева
+  {
+    get
+    { return GetYesNo ( clockConfig.SwapButtons ); }
+    set { SetYesNo( ref clockConfig.SwapButtons,
+      value, 240 ); }
+  }
+
+// 70 SystemColors
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Форма использует общую раскраску" ) ]
+  public YesNo РаскраскаОбщая
+  {
+    get
+    { return GetYesNo( clockConfig.CommonAlarm ); }
+    set
+    { SetYesNo( ref clockConfig.CommonAlarm,
+        value, 204 ); }
+  }
+
+// 80. <-> 70.
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Форма использует общую системную раскраску" ) ]
+  public YesNo СистемныеЦвета
+  {
+    get
+    { return GetYesNo( clockConfig.SystemAlarm ); }
+    set { SetYesNo( ref clockConfig.SystemAlarm,
+      value, 205 ); }
+  }
+
+// 90 Gradient ...
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description( "Градиентная форма" ) ]
+  public YesNo Градиентная
+  {
+    get
+    { return GetYesNo( clockConfig.GradientAlarm ); }
+    set
+    {
+      SetYesNo( ref clockConfig.GradientAlarm,
+        value, 206 );
+    }
+  }
+
+  // 100 Border ...
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( FormBorder), "Нет" ),
+    Description( "Тип границы окна" ) ]
+  public FormBorder ГраницаОкна
+  {
+    get
+    { return clockConfig.AlarmBorder; }
+    set
+    { SetFormBorder( ref clockConfig.AlarmBorder,
+        value, 184 );
+    }
+  }
+
+// 110 BoxType ...
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( BorderType),
+      "Простая" ),
+    Description(
+      "Тип границы текста сообщения" ) ]
+  public BorderType ГраницаТекста
+  {
+    get
+    { return clockConfig.TextBorder; }
+    set
+    { SetBorderType( ref clockConfig.TextBorder,
+        value, 45 );
+    }
+  }
+
+// 380. Alpha
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( 200 ),
+    Description( "Прозрачность тонкой рамки часов.\n"
+               + "255 - не прозрачно. 0 - прозрачно. "
+               + "Изначально: 200" ) ]
+  public int ГраньПрозрачна
+  {
+    get
+    { return clockConfig.AlarmAlpha; }
+    set { SetInt32( ref clockConfig.AlarmAlpha,
+      value, 0, 255, 70 ); }
+  }
+
+// 300. Opacity
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( 1.0 ),
+    Description( "Проявленность формы. 100% - не прозрачно.\n"
+               + "Изначально: 100%" ),
+    TypeConverter( typeof( OpacityConverter ) ) ]
+  public double ЕёПроявленность
+  {
+    get
+    { return clockConfig.AlarmOpacity; }
+    set
+    {
+      SetOpacity( ref clockConfig.AlarmOpacity,
+        value, 195 );
+    }
+  }
+
+// 120 Message Text
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Black" ),
+    Description( "Изначально: Black" ) ]
+  public Color ТекстСообщения
+  {
+    get
+    { return clockConfig.AlarmInfoText; }
+    set
+    { SetColor( ref clockConfig.AlarmInfoText,
+        value, 56 );
+    }
+  }
+
+// 130 Message Background
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "SeaShell" ),
+    Description(
+      "Может быть Transparent. Изначально: SeaShell" ) ]
+  public Color ФонСообщения
+  {
+    get
+    { return clockConfig.AlarmInfoBack; }
+    set
+    {
+      SetColor( ref clockConfig.AlarmInfoBack,
+        value, true, 55 );
+    }
+  }
+
+// 140 Clock Background
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "LightGray" ),
+    Description(
+      "Цвет фона часов \"в сообщении\".\n"
+    + "Transparent - не изменять. "
+    + "Изначально: LightGray" ) ]
+  public Color ЦветЧасов
+    {
+  get
+  { return clockConfig.BackAlarm; }
+  set {
+    SetColor( ref clockConfig.BackAlarm,
+      value, true, 70 ); }
+  }
+
+// 140 Clock Border
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Orange" ),
+    Description(
+      "Цвет границы часов \"в сообщении\".\n"
+    + "Transparent - не изменять. "
+    + "Изначально: Orange" ) ]
+  public Color ЦветГраниц
+      {
+  get
+  { return clockConfig.BorderAlarm; }
+  set {
+    SetColor( ref clockConfig.BorderAlarm,
+      value, true, 70 ); }
+  }
+
+// 150 Text Color
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Black" ),
+    Description( "Изначально: Black" ) ]
+  public Color ЦветТекста
+      {
+  get
+  { return clockConfig.AlarmFore; }
+  set {
+    SetColor( ref clockConfig.AlarmFore, value, 54 );
+  }
+  }
+
+// 160 Border Color
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Chocolate" ),
+    Description(
+      "Цвет границы, если eё нет.\nИзначально: Chocolate" ) ]
+      public Color ЦветБордюра
+      {
+  get
+  {
+   return clockConfig.AlarmBounds;
+  }
+  set {
+     SetColor( ref clockConfig.AlarmBounds,
+       value, 185 );
+  }
+  }
+
+// 170 Back Color
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Bisque" ),
+    Description(
+     "Цвет Фона формы, если не системный.\nИзначально: Bisque" ) ]
+      public Color ЦветФона
+      {
+  get
+  { return clockConfig.AlarmBack; }
+  set {
+    SetColor( ref clockConfig.AlarmBack,
+      value, 53 ); }
+  }
+
+// 180 Button Style
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( ButtonStyle ),
+      "Подъёмная" ),
+    Description(
+      "Дизайн кнопок - тип" ) ]
+  public ButtonStyle ВидКнопок
+  {
+    get
+     { return clockConfig.AlarmButton; }
+    set
+    {
+      SetButtonStyle( ref clockConfig.AlarmButton,
+        value, 186 );
+    }
+  }
+
+// 190 Check Style
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( ButtonStyle ),
+      "Плоская" ),
+    Description( "Дизайн галочек - тип" ) ]
+  public ButtonStyle ВидГалок
+  {
+    get
+     { return clockConfig.AlarmCheck; }
+    set
+    {
+      SetButtonStyle( ref clockConfig.AlarmCheck,
+        value, 227 );
+    }
+  }
+
+// 200 Постоянный текст ...
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color), "Black" ),
+    Description(
+      "Цвет для минут.\nИзначально: Black" ) ]
+  public Color ЦветМинут
+  {
+    get
+    { return clockConfig.AlarmMinText; }
+    set
+    {
+      SetColor( ref clockConfig.AlarmMinText, value,
+        189 );
+    }
+  }
+
+// 210 For Title Color
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Black" ),
+    Description("Цвет для назначенного времени.\n"
+    + "Изначально: Black" ) ]
+  public Color ЦветВремени
+      {
+    get
+     { return clockConfig.AlarmForText; }
+    set
+       { SetColor
+         ( ref clockConfig.AlarmForText, value, 188 ); }
+  }
+
+// 220 Now title Color
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Color ), "Black" ),
+    Description(
+      "Цвет для сейчас.\nИзначально: Black" ) ]
+  public Color ЦветСейчас
+      {
+    get
+     { return clockConfig.AlarmNowText; }
+    set
+    { SetColor( ref clockConfig.AlarmNowText,
+        value, 187 ); }
+  }
+
+// 230 Base Font  + 300
+  [ Category("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Font ), "Arial, 9" ),
+    Description(
+      "Общий шрифт окна. Изначально: 'Arial; 9'" ) ]
+      public Font ШрифтДиалога
+      {
+  get
+  { return clockConfig.AlarmBaseFont; }
+  set
+  {
+    SetFont( ref clockConfig.AlarmBaseFont,
+      value, 223 );
+  } }
+
+// 240 Info Font
+  [ Category ("5a. Напоминалка. Дизайн"),
+    DefaultValue( typeof( Font ), "Courier New, 9" ),
+    Description(
+     "Шрифт окошка сообщения. Изначально: 'Courier New; 9'" ) ]
+      public Font ШрифтСообщения
+      {
+  get
+  { return clockConfig.AlarmInfoFont; }
+  set
+  { SetFont
+    ( ref clockConfig.AlarmInfoFont, value, 57 ); }
+  }
+
+#endregion  Напоминалки. Дизайн
+
+#region Напоминалка. Анимация
+
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof (YesNo), "Да" ),
+    Description( "Анимировать показ сообщения" ) ]
+  public YesNo Анимировать
+  {
+    get
+    { return GetYesNo
+        ( clockConfig.AlarmAnimate ); }
+    set
+    { SetYesNo
+        ( ref clockConfig.AlarmAnimate, value ); }
+  }
+
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof (YesNo), "Да" ),
+    Description( "Анимировать скрытие сообщения" ) ]
+  public YesNo СкрытиеТоже
+  {
+    get
+    { return GetYesNo( clockConfig.AlarmHide); }
+    set
+    { SetYesNo (
+        ref clockConfig.AlarmHide, value ); }
+  }
+
+// 260.  Show +
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description( "Эффект зависит от типа анимации" ) ]
+  public YesNo Скольжение
+      {
+  get
+  { return GetYesNo( clockConfig.AlarmSlide ); }
+  set
+  { SetYesNo (
+      ref clockConfig.AlarmSlide, value ); }
+  }
+
+//270 Кр. Начала
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue(typeof (Alignment), "Центр"),
+    Description(
+      "Откуда начинать анимацию (край напоминалки)"
+      ) ]
+  public Alignment КрайНачала
+  {
+    get
+    { return clockConfig.AlarmAnimation; }
+    set
+    { clockConfig.AlarmAnimation = value; }
+  }
+
+// 280 Animation Time + ..
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( 250 ),
+    Description(
+      "Общее время анимации (мсек).\nИзначально: 250" ) ]
+  public int ВремяПоказа
+  {
+    get
+    { return clockConfig.AnimationTime; }
+    set
+    {
+      SetInt32 (
+        ref clockConfig.AnimationTime, value, 0, -1, 0 );
+    }
+  }
+
+// 330 Not Appear Togo ...
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof (YesNo), "Да" ),
+    Description(
+      "Скрывать в сторону откуда появилось\n"
+    + "… коль 'из лесу вышел',- туда и ушёл" ) ]
+  public YesNo ОбратноУшёл
+  {
+    get
+    { return
+        GetYesNo( clockConfig.AlarmHideBack ); }
+    set
+    { SetYesNo
+        ( ref clockConfig.AlarmHideBack, value ); }
+      }
+
+// 560 Centred + ...
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof (YesNo), "Да" ),
+    Description(
+      "Показывать центрировано по экрану."
+    + "\nСм. также 'Край Показа'"
+    ), ]
+  public YesNo Центрировать
+  {
+    get
+    { return
+        GetYesNo( clockConfig.AlarmCentered ); }
+    set
+    { SetYesNo
+        ( ref clockConfig.AlarmCentered, value ); }
+  }
+
+// 350 FromSide
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "Показывать у краёв."
+    + "\nСм. также 'Край Показа'"
+    ), ]
+  public YesNo ЯизЛесуВышел
+  {
+    get
+    { return
+        GetYesNo( clockConfig.AlarmFromSide ); }
+    set
+    { SetYesNo
+        ( ref clockConfig.AlarmFromSide, value ); }
+  }
+
+// 360 Direction +
+  [ Category ("5c. Напоминалка. Анимация"),
+    DefaultValue( typeof (Alignment), "Центр" ),
+    Description(
+      "Откуда начинать показ (край экрана)."
+    + "\nСм. также 'Центрировать', 'Я из Лесу Вышел'"
+    ), ]
+  public Alignment КрайПоказа
+  {
+    get
+    { return clockConfig.AlarmShowFrom; }
+    set
+    { clockConfig.AlarmShowFrom = value; }
+  }
+
+  #endregion Анимация
+
+#region Напоминалка. Надписи
+    // 430
+    [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("Для:"),
+    Description(
+      "Надписи не изменяются 'сразу' - только в сообщении."
+    + " Изначально: Для:" ) ]
+  public String Для
+  {
+    get
+    {
+      return clockConfig.BeforeFor;
+    }
+    set
+    {
+      SetString
+        ( ref clockConfig.BeforeFor, value,
+          "Для:", 48 );
+    }
+  }
+
+// 430
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("Сообщение"),
+    Description(
+      "Заголовок формы. Изначально: Сообщение" ) ]
+  public String Заголовок
+  {
+    get
+    {
+      return clockConfig.AlarmTitle;
+    }
+    set
+    {
+      SetString
+        ( ref clockConfig.AlarmTitle, value,
+          "Сообщение", 48 );
+    }
+  }
+
+// 440
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("&Сообщения"),
+    Description(
+      "Текст на кнопке. Изначально: &Сообщения" ) ]
+  public String КнопкаЛевая
+  {
+    get
+    {
+      return clockConfig.ButtonShow;
+    }
+    set
+    {
+      SetString ( ref clockConfig.ButtonShow, value,
+        "&Сообщения", 48 );
+    }
+  }
+
+// 450
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("&Закрыть"),
+    Description(
+      "Текст на кнопке. Изначально: &Закрыть" ) ]
+  public String КнопкаПравая
+  {
+    get
+    {
+      return clockConfig.ButtonExit;
+    }
+    set
+    {
+      SetString ( ref clockConfig.ButtonExit, value,
+        "&Закрыть", 48 );
+    }
+  }
+
+// 460
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("Сейчас:"),
+    Description(
+      "Изначально: Сейчас:" ) ]
+  public String Сейчас
+  {
+    get
+    {
+      return clockConfig.BeforeNow;
+    }
+    set
+    {
+      SetString
+        ( ref clockConfig.BeforeNow, value,
+          "Сейчас:", 48 );
+    }
+  }
+
+// 780
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("Не показывать вовремя"),
+    Description(
+      "Изначально: Не показывать вовремя" ) ]
+  public String НеПоказывать
+  {
+    get
+    {
+      return clockConfig.DontShow;
+    }
+    set
+    {
+      SetString
+        ( ref clockConfig.DontShow, value,
+        "Не показывать вовремя", 48 );
+    }
+  }
+
+// 480
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("Предварительное за"),
+    Description(
+      "Изначально: Предварительное за" ) ]
+  public String Предварительно
+  {
+    get
+    {
+      return clockConfig.PriorPrefix;
+    }
+    set
+    {
+      SetString ( ref clockConfig.PriorPrefix,
+        value, 48 );
+    }
+  }
+
+// 490
+  [ Category ("5b. Напоминалка. Надписи"),
+    DefaultValue ("минут"),
+    Description( "Изначально: минут" ) ]
+  public String Минут
+  {
+    get
+    {
+      return clockConfig.PriorSuffix;
+    }
+    set
+    {
+      SetString ( ref clockConfig.PriorSuffix,
+        value, 48 );
+    }
+  }
+
+#endregion
+
+#region Напоминалки. Поведение
+
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue ("H:mm"),
+    Description(
+      "H:mm <-> h:mm tt (H -> 1 - 24, h -> 1 - 12, tt - для am/pm)" ) ]
+  public String ШаблонВремени
+  {
+    get
+    { return clockConfig.TimeFormat; }
+    set
+    {
+      SetString( ref clockConfig.TimeFormat, value,
+        LocalBase.TimeFormat, 233 );
+    }
+  }
+
+// 500
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( Font ), "Tahoma, 9" ),
+    Description( "Изначально: 'Tahoma; 9'" ) ]
+  public Font ШрифтДляИнфо
+  {
+    get
+    { return clockConfig.AlarmsTextFont; }
+    set
+    {
+      SetFont( ref clockConfig.AlarmsTextFont,
+         value, 231 );
+    }
+  }
+
+// 510
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "Свой шрифт для инфо" ), ]
+  public YesNo СвойШрифтДляИнфо
+  {
+    get
+    { return GetYesNo( clockConfig.OwnTextFont ); }
+    set
+    {
+      SetYesNo
+      ( ref clockConfig.OwnTextFont, value, 229 );
+    }
+  }
+
+// 520
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "Тотже шрифт что и в самом сообщении" ), ]
+  public YesNo ТотжеФонт
+  {
+    get
+    { return GetYesNo( clockConfig.SameTextFont ); }
+    set { SetYesNo( ref clockConfig.SameTextFont,
+      value, 230 ); }
+  }
+
+// 530
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "С иконкой и толстой рамкой" ) ]
+  public YesNo Утолщённые
+  {
+    get
+    { return GetYesNo( clockConfig.ThickBorder ); }
+    set { SetYesNo( ref clockConfig.ThickBorder,
+      value, 76 ); }
+  }
+
+// 540
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "Показывать количество напоминаний в меню" ) ]
+  public YesNo Количество
+  {
+    get
+    { return GetYesNo( clockConfig.SetAlarmCount ); }
+    set
+    {
+      SetYesNo (
+        ref clockConfig.SetAlarmCount, value );
+    }
+  }
+
+// 550
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( (byte) 9 ),
+    Description(
+     "Максимальные числа в меню, между 0 и 99."
+    + "\nИзначально: 9" ), ]
+  public byte ЧислаМенюДо
+  {
+    get
+    { return clockConfig.MaxAlarmCount; }
+    set
+    {
+      SetByte( ref clockConfig.MaxAlarmCount, value,
+        0, 99, 0 );
+    }
+  }
+
+// 560; 5000
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue ("_"),
+    Description(
+     "Текст для числа напоминаний в меню > 9."
+    + "\nИзначально: _" ), ]
+  public String ТекстЧисла
+  {
+    get
+    { return clockConfig.BigAlarmCount; }
+    set
+    {
+      SetString ( ref clockConfig.BigAlarmCount, value, 0 );
+    }
+  }
+
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo), "Да" ),
+    Description(
+      "Вести захваченные напоминалки часами" ) ]
+  public YesNo ВестиЧасами
+  {
+    get
+    { return GetYesNo( clockConfig.LeadAlarms ); }
+    set
+    {
+      SetYesNo( ref clockConfig.LeadAlarms,
+        value, 160 );
+    }
+  }
+
+// 560
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description( "Градиентные напоминалки" ) ]
+  public YesNo Градиентные
+  {
+    get
+    { return GetYesNo( clockConfig.Gradiented ); }
+    set
+    {
+      SetYesNo( ref clockConfig.Gradiented,
+        value, 202 );
+    }
+  }
+
+// 570
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "Переключатель установки 'в любом случае'" ) ]
+  public YesNo ВыборПоказа
+  {
+    get
+    { return GetYesNo( clockConfig.AnywayCheck ); }
+    set
+    {
+      SetYesNo ( ref clockConfig.AnywayCheck,
+        value, 197 );
+    }
+  }
+
+// 580
+  [ Category("5d. Напоминалки. Поведение"),
+      DefaultValue( typeof( YesNo), "Да" ),
+    Description(
+     "Цветные квадратики для 'в любом случае' и 'выбранной мелодии'" ) ]
+  public YesNo Квадратики
+  {
+    get
+    { return GetYesNo( clockConfig.ShowSigns ); }
+  set
+    {
+      SetYesNo ( ref clockConfig.ShowSigns,
+        value, 201 );
+    }
+  }
+
+// 590
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( "!" ),
+    Description(
+     "Текст для 'показать в любом случае'."
+     + " Изначально: !" ), ]
+    public String НадписьПоказ
+      {
+  get
+  {
+      return clockConfig.AnywayText;
+  }
+  set
+  {
+    SetString ( ref clockConfig.AnywayText,
+      value, 198 );
+  } }
+
+
+// 600
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Нет" ),
+    Description(
+      "Начинать с ввода текста (или времени)" ) ]
+  public YesNo НачинатьТекстом
+  {
+    get
+    { return
+        GetYesNo( clockConfig.BeginInText ); }
+    set
+    { SetYesNo( ref clockConfig.BeginInText,
+      value, 159 ); }
+  }
+
+// 610
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof (ButtonStyle),
+      "Стандартная" ),
+    Description(
+      "Дизайн галочек - тип" ) ]
+  public ButtonStyle ТипГалки
+  {
+    get
+    {
+      return clockConfig.AlarmCheckType;
+    }
+    set
+    {
+      SetButtonStyle( ref clockConfig.AlarmCheckType,
+         value, 228 );
+    }
+  }
+
+// 630
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( BorderType),
+      "Утопленная" ),
+    Description(
+      "Тип границы текста сообщения" ) ]
+  public BorderType ТипГрани
+  {
+    get
+    { return clockConfig.AlarmBoxType; }
+    set
+    {
+      SetBorderType( ref clockConfig.AlarmBoxType,
+         value, 77 );
+    }
+  }
+
+// 665
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Использовать одно и тоже расположение" ) ]
+  public YesNo ОдноРасположение
+  {
+    get
+    { return
+        GetYesNo( clockConfig.AlarmOneBounds ); }
+    set
+    { SetYesNo
+        ( ref clockConfig.AlarmOneBounds,
+          value, 191 ); }
+  }
+
+// 667
+  [ Category("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Использовать выбранный цвет для фона всех форм (если не общий)" ) ]
+  public YesNo ОдноцветныеФормы
+  {
+    get
+    { return
+        GetYesNo( clockConfig.AlarmOneColor ); }
+    set
+    { SetYesNo
+      ( ref clockConfig.AlarmOneColor,
+        value, 49 ); }
+  }
+
+// 670
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Использовать свою расцветку фона (или предоставить системе)" )]
+  public YesNo РазукрашенныеФормы
+  {
+    get
+    { return GetYesNo( clockConfig.DrawAlarms ); }
+    set
+    { SetYesNo
+      ( ref clockConfig.DrawAlarms, value, 49 );
+    }
+  }
+
+// 670
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Использовать свои цвета для внутреннего календарика напоминалок" ) ]
+  public YesNo СвоиЦветаКалендаря
+  {
+    get
+    { return
+         GetYesNo( clockConfig.CalendarColor ); }
+    set
+    { SetYesNo
+      ( ref clockConfig.CalendarColor, value, 50 );
+    }
+  }
+
+
+
+// 640. From ...
+  [ Category( "5d. Напоминалки. Поведение"),
+    DefaultValue( (byte) 7 ),
+    Description(
+      "Максимальное кол-во установок, между 5 и 12."
+    + "\nИзначально: 7" )]
+  public byte Максимально
+  {
+    get
+    { return clockConfig.MaximumAlarms; }
+    set
+    {
+      SetByte ( ref clockConfig.MaximumAlarms,
+        value, 5, 12, 51 );
+    }
+  }
+
+// 650. To ...
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( (byte) 2 ),
+    Description(
+      "Минимальное кол-во установок, между 1 и 5."
+    + "\nИзначально: 2" )]
+  public byte Минимальное
+  {
+    get
+    { return clockConfig.MinimumAlarms; }
+    set
+    {
+      SetByte ( ref clockConfig.MinimumAlarms,
+        value, 1, 5, 52 );
+    }
+  }
+
+// 780
+  [ Category ("5d. Напоминалки. Поведение"),
+    DefaultValue( typeof( YesNo ), "Да" ),
+    Description(
+      "Подсказки для элементов" ), ]
+  public YesNo ПодсказкиЭлементов
+  {
+    get
+    { return
+        GetYesNo( clockConfig.AlarmTips ); }
+    set
+    { SetYesNo
+      ( ref clockConfig.AlarmTips, value, 47 );
+    }
+  }
+
+#endregion
+}
+}

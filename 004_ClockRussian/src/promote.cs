@@ -1,0 +1,625 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+partial class ClockPreferences: Preferences
+{
+    [System.ComponentModel.Description("Цвет границы, если eё нет.\nИзначально: RoyalBlue")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "RoyalBlue")]
+    public Color ЛинияГраницы
+    {
+      get { return clockConfig.MonthBounds; }
+      set { PreferencesBase.SetColor(ref clockConfig.MonthBounds, value, 183); }
+    }
+
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Description("Дни до и после текущего месяца.\nИзначально: LightSteelBlue")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "LightSteelBlue")]
+    public Color Окружающие
+    {
+      get { return clockConfig.CalTrailFore; }
+      set { PreferencesBase.SetColor(ref clockConfig.CalTrailFore, value, 33); }
+    }
+
+    [System.ComponentModel.Description("Изначально: MintCream")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "MintCream")]
+    public Color ОбщийТекст
+    {
+      get { return clockConfig.CalForeColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.CalForeColor, value, 29); }
+    }
+
+    [System.ComponentModel.Description("Изначально: SteelBlue")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "SteelBlue")]
+    public Color ОбщийФон
+    {
+      get { return clockConfig.CalBackColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.CalBackColor, value, 30); }
+    }
+
+    [System.ComponentModel.Description("Также и для выбранного дня.\nИзначально: DarkBlue")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "DarkBlue")]
+    public Color ТекстЗаголовка
+    {
+      get { return clockConfig.CalTitleFore; }
+      set { PreferencesBase.SetColor(ref clockConfig.CalTitleFore, value, 32); }
+    }
+
+    [System.ComponentModel.Description("Также и для фона выбранного дня и окружающего текста. Изначально: AliceBlue")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "AliceBlue")]
+    public Color ФонЗаголовка
+    {
+      get { return clockConfig.CalTitleBack; }
+      set { PreferencesBase.SetColor(ref clockConfig.CalTitleBack, value, 31); }
+    }
+
+    [System.ComponentModel.Description("Показывать номера недель")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo НомераНедель
+    {
+      get { return Preferences.GetYesNo(clockConfig.CalLeftWeeks); }
+      set { Preferences.SetYesNo(ref clockConfig.CalLeftWeeks, value, 34); }
+    }
+
+    [System.ComponentModel.Description("Вести захваченный календарь")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ВестиКалендарь
+    {
+      get { return Preferences.GetYesNo(clockConfig.LeadCalendar); }
+      set { Preferences.SetYesNo(ref clockConfig.LeadCalendar, value, 161); }
+    }
+
+    [System.ComponentModel.Description("Показать календарь на старте программы")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ПоказатьСразу
+    {
+      get { return Preferences.GetYesNo(clockConfig.ShowCalendar); }
+      set { Preferences.SetYesNo(ref clockConfig.ShowCalendar, value); }
+    }
+
+    [System.ComponentModel.Description("Показывать кнопку закрывания если без границы")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo КнопкаЗакрытия
+    {
+      get { return Preferences.GetYesNo(clockConfig.PCloseButton); }
+      set { Preferences.SetYesNo(ref clockConfig.PCloseButton, value, 93); }
+    }
+
+    [System.ComponentModel.Description("Выравнивать календарь по краям и формам")]
+    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo Выравнивать
+    {
+      get { return Preferences.GetYesNo(clockConfig.AlignCalendar); }
+      set { Preferences.SetYesNo(ref clockConfig.AlignCalendar, value, 162); }
+    }
+
+    [System.ComponentModel.Description("Цвет для 3, 6, 9, 12 часов.\nИзначально: WhiteSmoke")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "WhiteSmoke")]
+    public Color БольшихТочек
+    {
+      get { return clockConfig.BigsColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.BigsColor, value, 18); }
+    }
+
+    [System.ComponentModel.Description("Цвет для 5-ти минуток.\nИзначально: Aqua")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "Aqua")]
+    public Color МаленькихТочек
+    {
+      get { return clockConfig.DotsColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.DotsColor, value, 19); }
+    }
+
+    [System.ComponentModel.Description("Изначально: Aquamarine")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "Aquamarine")]
+    public Color МинутнойСтрелки
+    {
+      get { return clockConfig.MinuteColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.MinuteColor, value, 21); }
+    }
+
+    [System.ComponentModel.Description("Изначально: Red")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "Red")]
+    public Color СекунднойСтрелки
+    {
+      get { return clockConfig.SecondColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.SecondColor, value, 22); }
+    }
+
+    [System.ComponentModel.Description("Цвет тонкой рамки.\nИзначально: SkyBlue")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "SkyBlue")]
+    public Color ТонкойРамкиЧасов
+    {
+      get { return clockConfig.BorderColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.BorderColor, value, 23); }
+    }
+
+    [System.ComponentModel.Description("Цвет видимого фона. Для полной прозрачности см.\nЦвет Прозрачности. Изначально: DarkGray")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "DarkGray")]
+    public Color БезКартинки
+    {
+      get { return clockConfig.BackColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.BackColor, value, 24); }
+    }
+
+    [System.ComponentModel.Description("Цвет фона полной прозрачности.\nTransparent - не устанавливать. Изначально: Transparent")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "Transparent")]
+    public Color ЦветПрозрачности
+    {
+      get { return clockConfig.Transparent; }
+      set { PreferencesBase.SetColor(ref clockConfig.Transparent, value, true, 245); }
+    }
+
+    [System.ComponentModel.Description("Caps Lock. Цвет тонкой рамки. См: Показывать - Прозрачно\nTransparent - не устанавливать. Изначально: Aqua")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "Aqua")]
+    public Color CapsLock
+    {
+      get { return clockConfig.CapsLock; }
+      set { PreferencesBase.SetColor(ref clockConfig.CapsLock, value, true, 102); }
+    }
+
+    [System.ComponentModel.Description("Изначально: Yellow")]
+    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "Yellow")]
+    public Color ЧасовойСтрелки
+    {
+      get { return clockConfig.HourColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.HourColor, value, 20); }
+    }
+
+    [System.ComponentModel.Description("Показывать цифровые часы")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo Дигитальные
+    {
+      get { return Preferences.GetYesNo(clockConfig.DigitalClock); }
+      set { Preferences.SetYesNo(ref clockConfig.DigitalClock, value, 164); }
+    }
+
+    [System.ComponentModel.Description("Автоматически увеличивать размер")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo АвтоРазмер
+    {
+      get { return Preferences.GetYesNo(clockConfig.AdjustSize); }
+      set { Preferences.SetYesNo(ref clockConfig.AdjustSize, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Рисовать границу цифр")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ОкантовкаЦифр
+    {
+      get { return Preferences.GetYesNo(clockConfig.DigitsBorder); }
+      set { Preferences.SetYesNo(ref clockConfig.DigitsBorder, value, 165); }
+    }
+
+    [System.ComponentModel.Description("Tик-так двоеточие")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo Тикающие
+    {
+      get { return Preferences.GetYesNo(clockConfig.TickingColon); }
+      set { Preferences.SetYesNo(ref clockConfig.TickingColon, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Шрифт для цифр.\nИзначально: 'Impact; 24'")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Font), "Impact, 24")]
+    public Font  ШрифтЦифр
+    {
+      get { return clockConfig.DigitsFont; }
+      set { PreferencesBase.SetFont(ref clockConfig.DigitsFont, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Внутреннее: 9:05, 21:45")]
+    [System.ComponentModel.DefaultValue(typeof(DigitalMode), "Текущее")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    public DigitalMode Представление
+    {
+      get { return clockConfig.DigitalMode; }
+      set { PreferencesBase.SetDigitalMode(ref clockConfig.DigitalMode, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Для настраиваемого. Показывать am-pm")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ПоказыватьAmPm
+    {
+      get { return Preferences.GetYesNo(clockConfig.ShowAmPm); }
+      set { Preferences.SetYesNo(ref clockConfig.ShowAmPm, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' mm'")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(" mm")]
+    public string ФорматМинут
+    {
+      get { return clockConfig.MinuteFormat; }
+      set { PreferencesBase.SetString(ref clockConfig.MinuteFormat, value, " mm", 166); }
+    }
+
+    [System.ComponentModel.Description("Для настраиваемого.\nИзначально: 'H '")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue("H ")]
+    public string ФорматЧаса
+    {
+      get { return clockConfig.HourFormat; }
+      set { PreferencesBase.SetString(ref clockConfig.HourFormat, value, "H ", 166); }
+    }
+
+    [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' :'")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(" :")]
+    public string Разделитель
+    {
+      get { return clockConfig.ColonFormat; }
+      set { PreferencesBase.SetString(ref clockConfig.ColonFormat, value, " :", 166); }
+    }
+
+    [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' AM'")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(" AM")]
+    public string ФорматДляAM
+    {
+      get { return clockConfig.AMFormat; }
+      set { PreferencesBase.SetString(ref clockConfig.AMFormat, value, " AM", 166); }
+    }
+
+    [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' PM'")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(" PM")]
+    public string ФорматДляPM
+    {
+      get { return clockConfig.PMFormat; }
+      set { PreferencesBase.SetString(ref clockConfig.PMFormat, value, " PM", 166); }
+    }
+
+    [System.ComponentModel.Description("Общий размер часов в пикселях.\nИзначально: 124; 106")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Size), "124,106")]
+    public Size Размеры
+    {
+      get { return Program.MainForm.ClientSize; }
+      set { clockConfig.SetClientSize(value); }
+    }
+
+    [System.ComponentModel.Description("Ширина часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 124")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(124)]
+    public int РазмерX
+    {
+      get { return clockConfig.DigitalSizeX; }
+      set { PreferencesBase.SetInt32(ref clockConfig.DigitalSizeX, value, 24, 480, 0); }
+    }
+
+    [System.ComponentModel.Description("Высота часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 106")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(106)]
+    public int РазмерY
+    {
+      get { return clockConfig.DigitalSizeY; }
+      set { PreferencesBase.SetInt32(ref clockConfig.DigitalSizeY, value, 24, 480, 0); }
+    }
+
+    [System.ComponentModel.Description("Сдвиг центра по X (право-лево)")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(0)]
+    public int СдвигПоX
+    {
+      get { return clockConfig.CenterX; }
+      set { PreferencesBase.SetInt32(ref clockConfig.CenterX, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Сдвиг центра по Y (верх-низ)")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(0)]
+    public int СдвигПоY
+    {
+      get { return clockConfig.CenterY; }
+      set { PreferencesBase.SetInt32(ref clockConfig.CenterY, value, 166); }
+    }
+
+    [System.ComponentModel.Description("Как закрасить")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(FillDigits), "Градиент")]
+    public FillDigits Заполнение
+    {
+      get { return clockConfig.FillDigits; }
+      set { PreferencesBase.SetFillDigits(ref clockConfig.FillDigits, value, 168); }
+    }
+
+    [System.ComponentModel.Description("Прозрачность границы цифр.\n255 - не прозрачно. 0 - прозрачно. Изначально: 100")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(100)]
+    public int Прозрачность
+    {
+      get { return clockConfig.EdgesAlpha; }
+      set { PreferencesBase.SetInt32(ref clockConfig.EdgesAlpha, value, 0, 255, 178); }
+    }
+
+    [System.ComponentModel.Description("Толщина окантовки")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(1)]
+    public int ТолщинаКрая
+    {
+      get { return clockConfig.EdgesWidth; }
+      set { PreferencesBase.SetInt32(ref clockConfig.EdgesWidth, value, 0, 4, 177); }
+    }
+
+    [System.ComponentModel.Description("Изначально: RoyalBlue")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "RoyalBlue")]
+    public Color ЦветРазделителя
+    {
+      get { return clockConfig.ColonColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.ColonColor, value, 170); }
+    }
+
+    [System.ComponentModel.Description("Изначально: DodgerBlue")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "DodgerBlue")]
+    public Color ЦветДляЦифири
+    {
+      get { return clockConfig.DigitColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.DigitColor, value, 169); }
+    }
+
+    [System.ComponentModel.Description("Изначально: DarkTurquoise")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "DarkTurquoise")]
+    public Color ЦветОкантовки
+    {
+      get { return clockConfig.EdgesColor; }
+      set { PreferencesBase.SetColor(ref clockConfig.EdgesColor, value, 176); }
+    }
+
+    [System.ComponentModel.Description("Или левый. Изначально: SlateBlue")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "SlateBlue")]
+    public Color ЦветВерхний
+    {
+      get { return clockConfig.GradColor1; }
+      set { PreferencesBase.SetColor(ref clockConfig.GradColor1, value, 171); }
+    }
+
+    [System.ComponentModel.Description("Изначально: DeepSkyBlue")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(Color), "DeepSkyBlue")]
+    public Color ЦветГрадиента
+    {
+      get { return clockConfig.GradColor2; }
+      set { PreferencesBase.SetColor(ref clockConfig.GradColor2, value, 172); }
+    }
+
+    [System.ComponentModel.Description("Или слево направо")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo ЦветСверхуВниз
+    {
+      get { return Preferences.GetYesNo(clockConfig.VerticalGrad); }
+      set { Preferences.SetYesNo(ref clockConfig.VerticalGrad, value, 173); }
+    }
+
+    [System.ComponentModel.Description("Или со вторым цветом посередине")]
+    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ПолныйГрадиент
+    {
+      get { return Preferences.GetYesNo(clockConfig.FullSizeGrad); }
+      set { Preferences.SetYesNo(ref clockConfig.FullSizeGrad, value, 174); }
+    }
+
+    [System.ComponentModel.Description("Любое имя для данных часов (имя города - для часового пояса)")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    public string  АЧтоНаписать
+    {
+      get { return clockConfig.ClockName; }
+      set { PreferencesBase.SetString(ref clockConfig.ClockName, value, 137); }
+    }
+
+    [System.ComponentModel.Description("Показывать время и дату на основе заданных шаблонов")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ВСвоёмФормате
+    {
+      get { return Preferences.GetYesNo(clockConfig.UseStamps); }
+      set { Preferences.SetYesNo(ref clockConfig.UseStamps, value, 143); }
+    }
+
+    [System.ComponentModel.Description("Напоминалки для данных часов - с часовым сдвигом")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo Напоминалкам
+    {
+      get { return Preferences.GetYesNo(clockConfig.ShiftedAlarms); }
+      set { Preferences.SetYesNo(ref clockConfig.ShiftedAlarms, value, 203); }
+    }
+
+    [System.ComponentModel.Description("Показывать: дата - время - день недели - заданное имя")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(WhatTheName), "Определённое")]
+    public WhatTheName КакоеСодержание
+    {
+      get { return clockConfig.WhatTheName; }
+      set { PreferencesBase.SetWhatTheName(ref clockConfig.WhatTheName, value, 144); }
+    }
+
+    [System.ComponentModel.Description("Где расположена надпись")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(Alignment), "Центр")]
+    public Alignment КрайРасположения
+    {
+      get { return clockConfig.NameAlignment; }
+      set { PreferencesBase.SetAlignment(ref clockConfig.NameAlignment, value, 130); }
+    }
+
+    [System.ComponentModel.Description("H:mm <-> h:mm tt (H -> 1 - 24, h -> 1 - 12, tt - для am/pm)")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue("H:mm")]
+    public string  ФорматВремени
+    {
+      get { return clockConfig.TimeStamp; }
+      set { PreferencesBase.SetString(ref clockConfig.TimeStamp, value, LocalBase.TimeFormat, 145); }
+    }
+
+    [System.ComponentModel.Description("dd.MM.yy (MMMM - месяц, yyyy - год)")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue("dd.MM.yyyy")]
+    public string ШаблонДаты
+    {
+      get { return clockConfig.DateStamp; }
+      set { PreferencesBase.SetString(ref clockConfig.DateStamp, value, LocalBase.DateFormat, 175); }
+    }
+
+    [System.ComponentModel.Description("Показывать напоминалки для данных часов")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo Напоминалки
+    {
+      get { return Preferences.GetYesNo(clockConfig.ShowAlarms); }
+      set { Preferences.SetYesNo(ref clockConfig.ShowAlarms, value); }
+    }
+
+    [System.ComponentModel.Description("Некоторый язык для надписи (день недели).\nИспользуйте 'Некоторый Язык' для выбора из списка.")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(System.Globalization.CultureInfo), "fr-FR")]
+    public System.Globalization.CultureInfo НекоторыйЯзык
+    {
+      get { return clockConfig.SpecCulture; }
+      set { PreferencesBase.SetCultureInfo(ref clockConfig.SpecCulture, value, 179); }
+    }
+
+    [System.ComponentModel.Description("Обший язык для надписей.\nИспользуйте 'Обший Язык' для выбора из списка.")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(System.Globalization.CultureInfo), "ru-RU")]
+    public System.Globalization.CultureInfo ОбщийЯзыкЧасов
+    {
+      get { return clockConfig.CurrCulture; }
+      set { PreferencesBase.SetCultureInfo(ref clockConfig.CurrCulture, value, 180); }
+    }
+
+    [System.ComponentModel.Description("Язык для месяцев и дней недели")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(Culture), "Общий")]
+    public Culture ЯзыкНадписи
+    {
+      get { return clockConfig.WhatCulture; }
+      set { PreferencesBase.SetCulture(ref clockConfig.WhatCulture, value, 181); }
+    }
+
+    [System.ComponentModel.Description("Часы с надписью")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo НадписьНаЧасах
+    {
+      get { return Preferences.GetYesNo(clockConfig.DrawName); }
+      set { Preferences.SetYesNo(ref clockConfig.DrawName, value, 129); }
+    }
+
+    [System.ComponentModel.Description("Надпись с тенью")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo НадписьСТенью
+    {
+      get { return Preferences.GetYesNo(clockConfig.DrawShadow); }
+      set { Preferences.SetYesNo(ref clockConfig.DrawShadow, value, 146); }
+    }
+
+    [System.ComponentModel.Description("Надпись на стекле - поверх всего")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo НадписьНаСтекле
+    {
+      get { return Preferences.GetYesNo(clockConfig.NameOnGlass); }
+      set { Preferences.SetYesNo(ref clockConfig.NameOnGlass, value, 141); }
+    }
+
+    [System.ComponentModel.Description("Отступ и сдвиг от левого и правого края")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(0)]
+    public int ОтступНадписиX
+    {
+      get { return clockConfig.GapForNameX; }
+      set { PreferencesBase.SetInt32(ref clockConfig.GapForNameX, value, 132); }
+    }
+
+    [System.ComponentModel.Description("Отступ и сдвиг от верхнего и нижнего края")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(-16)]
+    public int ОтступНадписиY
+    {
+      get { return clockConfig.GapForNameY; }
+      set { PreferencesBase.SetInt32(ref clockConfig.GapForNameY, value, 133); }
+    }
+
+    [System.ComponentModel.Description("Сглаживать надпись")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo СгладитьКрая
+    {
+      get { return Preferences.GetYesNo(clockConfig.SmoothName); }
+      set { Preferences.SetYesNo(ref clockConfig.SmoothName, value, 142); }
+    }
+
+    [System.ComponentModel.Description("Добавить надпись (имя) в подсказку иконки")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo НадписьДляИконки
+    {
+      get { return Preferences.GetYesNo(clockConfig.NameInIcon); }
+      set { Preferences.SetYesNo(ref clockConfig.NameInIcon, value, 139); }
+    }
+
+    [System.ComponentModel.Description("Добавить надпись (имя) в подсказку часов")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
+    public YesNo ТакжеПодсказке
+    {
+      get { return Preferences.GetYesNo(clockConfig.NameInTip); }
+      set { Preferences.SetYesNo(ref clockConfig.NameInTip, value, 138); }
+    }
+
+    [System.ComponentModel.Description("Добавить надпись (имя) в заголовок сообщения")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
+    public YesNo ТакжеСообщению
+    {
+      get { return Preferences.GetYesNo(clockConfig.NameInAlarm); }
+      set { Preferences.SetYesNo(ref clockConfig.NameInAlarm, value, 140); }
+    }
+
+    [System.ComponentModel.Description("Сдвиг Тени по X (право-лево)")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(1)]
+    public int СдвигТениX
+    {
+      get { return clockConfig.ShadowX; }
+      set { PreferencesBase.SetInt32(ref clockConfig.ShadowX, value, -12, 12, 147); }
+    }
+
+    [System.ComponentModel.Description("Сдвиг Тени по Y (верх-низ)")]
+    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.DefaultValue(1)]
+    public int СдвигТениY
+    {
+      get { return clockConfig.ShadowY; }
+      set { PreferencesBase.SetInt32(ref clockConfig.ShadowY, value, -12, 12, 148); }
+    }
+}
