@@ -17,7 +17,7 @@ static class Preferences {
 		string appPath = Path.GetDirectoryName(Application.ExecutablePath);
 		var driveAppPath = new DriveInfo(appPath);
 		bool isDriveLocal = driveAppPath.DriveType == DriveType.Fixed && (string.IsNullOrEmpty(driveAppPath.VolumeLabel)
-															 || string.Compare(driveAppPath.Name, Environment.SystemDirectory.Substring(0, 3), ignoreCase: true) == 0 );
+															 || string.Compare(driveAppPath.Name, 0, Environment.SystemDirectory, 0, 3, ignoreCase: true) == 0 );
 		CommonPath =  Path.Combine(isDriveLocal ? Path.GetDirectoryName(Application.UserAppDataPath) : appPath,
 			"CulturesNext.dat");
 

@@ -470,7 +470,7 @@ static class Preferences
 
         bool driveUsb = drive.DriveType == DriveType.Fixed
             && (String.IsNullOrEmpty(drive.VolumeLabel)
-            || String.Compare(drive.Name, Environment.SystemDirectory.Substring(0, 3), true) == 0);
+            || String.Compare(drive.Name, 0, Environment.SystemDirectory, 0, 3, true) == 0);
 
         CommonPath = Path.Combine(driveUsb
             ? Path.GetDirectoryName(Application.UserAppDataPath)

@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace FontsClock
-{
    internal enum YesNo:byte { Да, Нет }
 
    /// <summary>
@@ -76,4 +74,4 @@ namespace FontsClock
             ref clockConfig.iconFolder, reason);
       }
    }
-}
+

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Drawing;
 
-namespace Clock
-{
     partial class ClockPreferences : Preferences
     {
         #region Представления
@@ -635,4 +633,4 @@ namespace Clock
 
         #endregion
     }
-}
+

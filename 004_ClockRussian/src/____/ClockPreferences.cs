@@ -8,8 +8,6 @@ using System.Resources;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
-namespace Watchings
-{
 partial class ClockPreferences : Preferences
 {
   #region Общие настройки
@@ -1071,4 +1069,4 @@ partial class ClockPreferences : Preferences
 
 #endregion
 }
-}
+

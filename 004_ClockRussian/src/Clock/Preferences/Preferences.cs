@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using Microsoft.Win32;
 
-namespace WatchWin
-{
   [DefaultProperty(nameof(ИспользоватьГрадиент))]
   partial class ClockPreferences : Preferences
   {
@@ -125,7 +123,7 @@ namespace WatchWin
     [Category(strCommon)]
     [Description("Редактор для редактирования текста (utf-8; свойства,…).\nИзмените имя или откройте диалог для выбора.")]
     [DefaultValue("Notepad")]
-    [Editor(typeof(Design.OpenFileEditor), typeof(UITypeEditor))]
+    [Editor(typeof(Watch.OpenFileEditor), typeof(UITypeEditor))]
     public string РедакторТекста
     {
       get { return clockConfig.TextEditorName; }
@@ -367,7 +365,7 @@ namespace WatchWin
     [Category(strSchemes)]
     [DefaultValue("Default")]
     [Description("Файл для загрузки и установки предпочтений (Default).\nИзмените имя или откройте диалог для загрузки схемы.")]
-    [Editor(typeof(Design.OpenFileEditor), typeof(UITypeEditor))]
+    [Editor(typeof(Watch.OpenFileEditor), typeof(UITypeEditor))]
     public string ЗагрузитьСхему
     {
       get { return schemesConfig.LoadScheme; }
@@ -376,7 +374,7 @@ namespace WatchWin
     [Category(strSchemes)]
     [DefaultValue("Clock")]
     [Description("Файл для сохранения текущих предпочтений (Clock).\nИзмените имя или откройте диалог для сохранения схемы.")]
-    [Editor(typeof(Design.SaveFileEditor), typeof(UITypeEditor))]
+    [Editor(typeof(Watch.SaveFileEditor), typeof(UITypeEditor))]
     public string СохранитьСхему
     {
       get { return schemesConfig.SaveScheme; }
@@ -385,7 +383,7 @@ namespace WatchWin
     [Category(strSchemes)]
     [DefaultValue("Week")]
     [Description("Файл для схемы на день. Имя1 -> Имя7.\nИзначально: Week")]
-    [Editor(typeof(Design.OpenFileEditor), typeof(UITypeEditor))]
+    [Editor(typeof(Watch.OpenFileEditor), typeof(UITypeEditor))]
     public string ЧередоватьИмя
     {
       get { return schemesConfig.RotateName; }
@@ -545,4 +543,4 @@ namespace WatchWin
       set { SetYesNo(ref clockConfig.IconDrawHands, value, 194); }
     }
   }
-}
+

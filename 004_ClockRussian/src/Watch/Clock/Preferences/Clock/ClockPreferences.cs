@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 
-using ALRINIX.Base;
 
 using CDV = System.ComponentModel.DefaultValueAttribute;
 using CEED = System.ComponentModel.EditorAttribute;
