@@ -3,3 +3,6 @@ global using FontsClock;
 global using Watch;
 global using DeskScape;
 global using JaltaRo.UI;
+
+// The tests (tests/Tests.csproj) use the clock's internal classes directly.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]

@@ -57,7 +57,7 @@ namespace Watch {
       if (useIt && image != null) {
         SetFitRectangle();
         //画像を矩形内でタイリング
-        if (drawType == DrawType.Tile) {
+        if (drawType == DrawType.Tiled) {
           for (dstRect.Y = rectClip.Top; dstRect.Top < rectClip.Bottom; dstRect.Y += dstRect.Height) {
             for (dstRect.X = rectClip.Left; dstRect.Left < rectClip.Right; dstRect.X += dstRect.Width) {
               grfx.DrawImage(image, dstRect, srcRect, GraphicsUnit.Pixel);

@@ -8,7 +8,7 @@ internal class MonthCalendarForm : EscapeForm
 	private NextButton closeButton;
 	private MonthCalendar monthCalendar;
 	private MoveControlService mcsForm;
-	private DateTime[] boldedDates;
+	private DateTime[] boldedDates = new DateTime[0];
 	private bool showButton = true;
 	private bool boldedDays = true;
 
@@ -122,7 +122,7 @@ internal class MonthCalendarForm : EscapeForm
 	public bool BoldedDays
 		{
 		set { monthCalendar.BoldedDates =
-			(boldedDays = value) ? boldedDates : null; }
+			(boldedDays = value) ? boldedDates : new DateTime[0]; }
 		}
 	public Color TrailFore
 		{

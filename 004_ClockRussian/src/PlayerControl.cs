@@ -224,7 +224,7 @@ using System.Runtime.CompilerServices;
         return showPlayer;
       }
       set {
-        if ((showPlayer = value) && showMode == ShowMode.Nowhere) {
+        if ((showPlayer = value) && showMode == ShowMode.Hide) {
           showMode = ShowMode.IndexCount;
         }
         FormatAndRefresh(false);

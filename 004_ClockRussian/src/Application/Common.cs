@@ -483,6 +483,16 @@ static class Common
 		get { return DateTime.Now.AddHours(ShiftHour); }
 	}
 
+	[System.Runtime.InteropServices.DllImport("kernel32.dll")]
+	static extern bool SetLocalTime(short[] systemTime);
+
+	public static void SetDate(DateTime date)
+	{
+		DateTime now = DateTime.Now;
+		SetLocalTime(new short[] { (short)date.Year, (short)date.Month, (short)date.DayOfWeek, (short)date.Day,
+			(short)now.Hour, (short)now.Minute, (short)now.Second, (short)now.Millisecond });
+	}
+
 	public static DateTime InSeconds(int secs)
 	{
 		return DateTime.Now.AddSeconds(secs);

@@ -35,7 +35,7 @@ internal class MessageForm : AnimForm
     private SWF.Label lblText;
     private SWF.Button buttonExit, buttonShow;
     private int wholeWidth;
-    private MoveControl mcsForm, mcsLabel;
+    private MoveControlService mcsForm, mcsLabel;
     public EventHandler InfoClicked;
     private SWF.Timer timer;
     public PlayerControl Player;
@@ -213,8 +213,8 @@ internal class MessageForm : AnimForm
 
         lbl.BorderStyle = textBorder;
 
-        mcsForm = new MoveControl(this);
-        mcsLabel = new MoveControl(lbl);
+        mcsForm = new MoveControlService(this);
+        mcsLabel = new MoveControlService(lbl);
         lbl.Click += new EventHandler(Label_Click);
     }
 
@@ -647,13 +647,13 @@ internal class MessageForm : AnimForm
     }
 }
 
-internal class MoveControl
+internal class MoveControlService
 {
     private Point pointMouse, pointForm;
     private bool isMoving, leftButton, moveControl;
     private SWF.Form parentForm;
 
-    public MoveControl(SWF.Control control)
+    public MoveControlService(SWF.Control control)
     {
         parentForm = control.FindForm();
         ResetData();

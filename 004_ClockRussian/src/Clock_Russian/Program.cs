@@ -92,6 +92,14 @@ internal static class Program
         {
         }
     }
+    public static string GetItem(int index)
+    {
+        return index == 0 ? "http://www.clocksite.example/" : "info@clocksite.example";
+    }
+    public static void ForInSite(int index)
+    {
+        StartProcess(GetItem(index));
+    }
     static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs ea)
     {
     }

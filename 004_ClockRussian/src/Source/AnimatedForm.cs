@@ -23,7 +23,7 @@ class AnimatedForm : CapturedForm
 
 	private void ShowAnimated(bool visible)
 	{
-		AnimateOptions options = ShowSlide?AnimateOptions.Slide:0;
+		AnimateOptions options = ShowSlide?AnimateOptions.AWSlide:0;
 		byte align = Convert.ToByte(Animation);
 		if(align == 0)
 		{
@@ -34,19 +34,19 @@ class AnimatedForm : CapturedForm
 			bool hidingBack = HideBack && !visible;
 			if((align & Convert.ToByte(AlignBits.Top)) != 0)
 			{
-				options |= hidingBack?AnimateOptions.Bottom:AnimateOptions.Top;
+				options |= hidingBack?AnimateOptions.HorzNegative:AnimateOptions.HorzPositive;
 			}
 			if((align & Convert.ToByte(AlignBits.Left)) != 0)
 			{
-				options |= hidingBack?AnimateOptions.Right:AnimateOptions.Left;
+				options |= hidingBack?AnimateOptions.VertNegative:AnimateOptions.VertPositive;
 			}
 			if((align & Convert.ToByte(AlignBits.Right)) != 0)
 			{
-				options |= hidingBack?AnimateOptions.Left:AnimateOptions.Right;
+				options |= hidingBack?AnimateOptions.VertPositive:AnimateOptions.VertNegative;
 			}
 			if((align & Convert.ToByte(AlignBits.Bottom)) != 0)
 			{
-				options |= hidingBack?AnimateOptions.Top:AnimateOptions.Bottom;
+				options |= hidingBack?AnimateOptions.HorzPositive:AnimateOptions.HorzNegative;
 			}
 		}
 		AnimateForm(this, options, AnimationTime, !visible);

@@ -248,6 +248,7 @@ class MainForm : LeadingForm
     }
 
     static bool activated;
+    public bool ProcessKey(Keys keyData) { return ProcessDialogKey(keyData); }
     protected override bool ProcessDialogKey(Keys keyData)
     {
         activated = true;
@@ -1038,7 +1039,7 @@ class MainForm : LeadingForm
         string sExt = Common.GetTrueExtension(fileName);
         int index = (Common.IsEmpty(sExt) ? fileName.Length : fileName.LastIndexOf('.')) - 1;
         if (!char.IsDigit(fileName[index])) index++;
-        return Common.Substring(fileName, index) + day + sExt;
+        return Common.Substring(fileName, index) + day + (Common.IsEmpty(sExt) ? "" : "." + sExt);
     }
 
     static string GetImageFile(string imageName, string imageFolder, bool rotate)
@@ -1698,6 +1699,7 @@ class MainForm : LeadingForm
         ClockConfig cfg = config;
         if (!cfg.RealActivation || activated) if (cfg.DigitalClock || cfg.OutVolume || this.ClientRectangle.Contains(this.PointToClient(Control.MousePosition))) NewVolume(ea.Delta);
     }
+    public void OnMouseWheel(object sender, MouseEventArgs ea) { OnMouseWheel(ea); }
     #endregion
 
     #region activation
@@ -1705,7 +1707,7 @@ class MainForm : LeadingForm
     [DllImport("user32.dll", CharSet = CharSet.Auto)] static extern IntPtr WindowFromPoint(Point point);
     [DllImport("User32.dll")] static extern IntPtr GetForegroundWindow();
     [DllImport("User32.dll")] static extern bool SetForegroundWindow(IntPtr hWnd);
-    void ActivateWatch()
+    internal void ActivateWatch()
     {
         if (!this.Visible) this.Visible = true;
         if (!mouseIconLeft && Console.CapsLock) { SwitchDigital(false); return; }
@@ -2549,7 +2551,7 @@ class MainForm : LeadingForm
     static void CreateAlarmForDesign()
     {
         if (AlarmFormIsCreated) { alarmFormVisible = forDesign.Visible; forDesign.Visible = false; forDesign.Dispose(); }
-        forDesign = new AlarmMessageForm(new AlarmInfo(Common.Now + TimeSpan.FromMinutes(5), (byte)AlarmDays.Курсив, "Сообщение"), false, true);
+        forDesign = new AlarmMessageForm(new AlarmInfo(Common.Now + TimeSpan.FromMinutes(5), AlarmInfo.PriorTime, "Сообщение"), false, true);
     }
 
     static void GetAlarmLocation(AlarmMessageForm form)

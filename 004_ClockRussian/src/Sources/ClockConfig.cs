@@ -228,10 +228,10 @@ internal class ClockConfig : Config
 	public Alignment AlarmAnimation = Local.AnimateFrom;
 	public Alignment NameAlignment = Local.NameAlignment;
 	public Alignment PlayerPlace = Local.PlayerAlignment;
-	public BorderType TextBorder = BorderType.FixedSingle;
-	public BorderType MessageEdge = BorderType.FixedSingle;
-	public BorderType AlarmBoxType = BorderType.Fixed3D;
-	public IconDraw IconDraw = IconDraw.None;
+	public BorderType TextBorder = BorderType.Простая;
+	public BorderType MessageEdge = BorderType.Простая;
+	public BorderType AlarmBoxType = BorderType.Утопленная;
+	public IconDraw IconDraw = IconDraw.Квадрат;
 	public IconDrawType IconDrawType = IconDrawType.ProportionalPlus;
 	public DrawType DrawType = DrawType.Stretched;
 	public AlarmDays AltAlarms = Local.AltAlarms;
@@ -241,15 +241,15 @@ internal class ClockConfig : Config
 	public FillDigits FillDigits = Local.FillDigits;
 	public DigitalMode DigitalMode = Local.DigitalMode;
 	public WhatTheName WhatTheName = Local.WhatTheName;
-	public GradientMode GradientMode = GradientMode.ForwardDiagonal;
-	public ButtonStyle AlarmClearType = ButtonStyle.Popup;
-	public ButtonStyle AlarmButton = ButtonStyle.Popup;
-	public ButtonStyle InfoButton = ButtonStyle.System;
-	public ButtonStyle AlarmCheck = ButtonStyle.Flat;
-	public ButtonStyle AlarmCheckType = ButtonStyle.Standard;
-	public FormBorder AlarmBorder = FormBorder.None;
-	public FormBorder MonthBorder = FormBorder.None;
-	public FormBorder InfoBorder = FormBorder.None;
+	public GradientMode GradientMode = GradientMode.Диагональ;
+	public ButtonStyle AlarmClearType = ButtonStyle.Подъёмная;
+	public ButtonStyle AlarmButton = ButtonStyle.Подъёмная;
+	public ButtonStyle InfoButton = ButtonStyle.Системная;
+	public ButtonStyle AlarmCheck = ButtonStyle.Плоская;
+	public ButtonStyle AlarmCheckType = ButtonStyle.Стандартная;
+	public FormBorder AlarmBorder = FormBorder.Нет;
+	public FormBorder MonthBorder = FormBorder.Нет;
+	public FormBorder InfoBorder = FormBorder.Нет;
 	public ShowMode PlayerShowMode = ShowMode.Position;
 	public Culture WhatCulture = Local.WhatCulture;
 	public CultureInfo SpecCulture = new CultureInfo("fr-FR");
@@ -459,7 +459,7 @@ internal class ClockConfig : Config
 
 	public void LetDontShowAlarm(int index)
 	{
-		dontShowAlarm &= 1 << index;
+		dontShowAlarm &= ~(1 << index);
 	}
 
 	public bool GetDontShowAlarm(int index)

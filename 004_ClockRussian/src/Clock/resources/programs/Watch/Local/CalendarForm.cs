@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 
 internal class CalendarForm : EscapeForm {
-    private MoveControl mcsForm;
+    private MoveControlService mcsForm;
     private NextButton closeButton;
     internal MonthCalendar monthCalendar;
     private DateTime[] boldedDates;
@@ -41,7 +41,7 @@ internal class CalendarForm : EscapeForm {
         } else {
             this.StartPosition = FormStartPosition.CenterScreen;
         }
-        this.mcsForm = new MoveControl(calCalendar);
+        this.mcsForm = new MoveControlService(calCalendar);
         this.ActiveControl = calCalendar;
     }
 

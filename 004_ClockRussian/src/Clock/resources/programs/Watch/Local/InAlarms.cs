@@ -211,7 +211,7 @@ internal static class InAlarms {
                 count += missing;
             }
             if (forms[i] == null)
-                forms[i] = new AlarmForm("Clock.NET - Alarms. " + Local.strDays[i], Local.strChecks, (i == 6 || i == 5), lsts[i], count);
+                forms[i] = new AlarmForm("Clock.NET - Alarms. " + Local.strDays[i], Local.strChecks, Array.ConvertAll(Local.strChecks, check => i == 6 || i == 5), lsts[i], count);
             else
                 forms[i].UpdateAlarms(lsts[i]);
         }
@@ -403,7 +403,7 @@ internal static class InAlarms {
                         if (alarm.HasNotUse) {
                             alarm.ClearNotUse();
                         } else {
-                            ShowAlarm(alarm, false, false);
+                            ShowAlarm(alarm, false);
                         }
                         alarmSet = true;
                     }
@@ -413,13 +413,13 @@ internal static class InAlarms {
                     double totalSeconds = (otherDate - now).TotalSeconds;
                     if (totalSeconds > -20 && (totalSeconds < 40 || alarm.Anyway && now > otherDate && now < date)) {
                         alarm.SetBefore();
-                        ShowAlarm(alarm, true, false);
+                        ShowAlarm(alarm, true);
                         alarmSet = true;
                     }
                 }
                 if (!alarmSet && alarm.Anyway && !alarm.IsShown && now > date) {
                     alarm.SetIsUsed();
-                    ShowAlarm(alarm, false, false);
+                    ShowAlarm(alarm, false);
                 }
             }
         }

@@ -1,12 +1,31 @@
+using System;
+using System.Collections;
 using System.Windows.Forms;
 
-internal abstract class BottomService {
+internal abstract class ButtonService {
     
     public static int DeltaX;
     public static int LeftEdge;
     public static int RightEdge;
     public static int TotalWidth;
 
+    // buttons: a MessageBoxButtons name ("OK", "YesNo", "OKCancel", ...); the row starts again at each call
+    public static ArrayList AddButtons(string buttons, Form form) {
+	ArrayList list = new ArrayList();
+	LeftEdge = RightEdge = TotalWidth = 0;
+	foreach (string name in new string[] { "Cancel", "Ignore", "No", "Retry", "Yes", "OK", "Abort" })
+	    if (buttons.Contains(name)) {
+		Button button = new Button();
+		button.Text = name;
+		button.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), name);
+		AddBottomFromRight(form, button);
+		list.Insert(0, button);
+	    }
+	form.AcceptButton = (Button)list[0];
+	form.CancelButton = (Button)list[list.Count - 1];
+	return list;
+    }
+    
     public static void AddBottomFromLeft(Form form, Control control) {
 	AddBottomControl(form, control, true);
     }
