@@ -106,9 +106,16 @@ public class PreferencesTests : IDisposable
 	}
 
 	static MainForm main;
+	// The program wires its preferences window to its one MainForm once; other tests' forms may be gone
 	static MainForm Main
 	{
-		get { return main ?? (main = new MainForm()); }
+		get
+		{
+			if (main != null && !main.IsDisposed) return main;
+			PreferencesBase.AcceptChanges = null;
+			typeof(MainForm).GetField("formPreferences", Any).SetValue(null, null);
+			return main = new MainForm();
+		}
 	}
 	static SchemesConfig Schemes
 	{

@@ -819,6 +819,20 @@ static class Common
 			}
 		}
 
+		// Mono off Windows has no file classes in its registry: the system's MIME table tells the sound kinds instead
+		if (all.Count == 0 && File.Exists("/etc/mime.types"))
+		{
+			foreach (string line in File.ReadAllLines("/etc/mime.types"))
+			{
+				string[] words = line.Split(new char[]{' ', '\t'}, StringSplitOptions.RemoveEmptyEntries);
+				for (int i = 1; i < words.Length && words[0].StartsWith("audio/"); i++)
+				{
+					audio.Add(words[i]);
+					all.Add(words[i]);
+				}
+			}
+		}
+
 		all.CopyTo(wholeExtensions = new string[all.Count], 0);
 
 		audio.CopyTo(mediaExtensions = new string[audio.Count], 0);
