@@ -40,12 +40,14 @@ static class Behind
 	// The clock's window as Program.Main would run it once the trial check has passed
 	public static MainForm Clock()
 	{
-		// a new start: a clock of an earlier test, closed or refused by the trial check, has left the process initiated and exiting
+		// a new start: a clock of an earlier test, closed or refused by the trial check, has left the process initiated and exiting,
+		// and its minute ticks a look for alarms that the next idle time would do
 		Program.IsClosing = false;
-		foreach (string flag in new[] { "isInitiated", "exiting" }) typeof(MainForm).GetField(flag, Any).SetValue(null, false);
+		foreach (string flag in new[] { "isInitiated", "exiting", "lookForAlarm" }) typeof(MainForm).GetField(flag, Any).SetValue(null, false);
 		// the program's folder is Watch.exe's, not the test host's (the face picture is looked for under it)
 		Config.ApplicationPath = System.IO.Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
 		MainForm main = new MainForm();
+		Program.IsClosing = false;	// its trial check's Application.Exit closed the forms left open, which marks the program closing
 		main.Show();
 		Application.DoEvents();
 		return main;

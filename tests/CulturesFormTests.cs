@@ -8,11 +8,17 @@ using FontsClock;
 using Xunit;
 
 // The culture choosers of the clock (issue 8, job J15): a choice goes through MainForm's handler into the settings.
-public class CulturesFormTests
+public class CulturesFormTests : IDisposable
 {
 	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 
 	static object Field(Type type, object target, string name) { return type.GetField(name, Any).GetValue(target); }
+
+	// the choosers outlive their clock (Mono leaves owned forms undisposed): none stays shown over later tests' forms
+	public void Dispose()
+	{
+		foreach (string chooser in new[] { "specCulture", "currCulture" }) ((Form)Field(typeof(MainForm), null, chooser))?.Dispose();
+	}
 
 	// MainForm shows the chooser with the setting selected; the user double-clicks (or presses Enter on) a row
 	static CulturesForm Choose(MainForm main, string chooserField, string show, CultureInfo setting, string name)
@@ -41,10 +47,11 @@ public class CulturesFormTests
 		}
 	}
 
-	[Fact(Skip = "Unstable in the whole run (state left by earlier clock tests); passes alone: to be fixed")]
+	[Fact]
 	public void ChoosingTheProgramLanguageChangesTheSettingAndTheThreadCulture()
 	{
 		CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+		((Form)Field(typeof(MainForm), null, "currCulture"))?.Dispose();	// a chooser left by an earlier clock keeps its dead owner
 		try
 		{
 			using (MainForm main = new MainForm())

@@ -177,7 +177,7 @@ public class CulturesTests : IDisposable
 				}
 				Assert.False(first.HasExited);
 			}
-			finally { first.Kill(); }
+			finally { if (!first.HasExited) first.Kill(); }
 		}
 	}
 

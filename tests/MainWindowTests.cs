@@ -16,6 +16,8 @@ public class MainWindowTests
 		public static void Main()
 		{
 			using (MainForm main = Behind.Clock()) Console.Write(main.Bounds);
+			Console.Out.Flush();
+			Environment.Exit(0);	// the answer is given: no wait for Mono's shutdown of the windows left behind
 		}
 	}
 

@@ -244,7 +244,7 @@ public class PlayerJobsTests : IDisposable
 		}
 	}
 
-	[Fact(Skip = "Unstable in the whole run (state left by earlier clock tests); passes alone: to be fixed")] // J27: Ctrl+Y opens the trays, Ctrl+Shift+Y shuts them, Alt+Y opens a tray with a disc in; the clock sends the doors over MCI when idle
+	[Fact] // J27: Ctrl+Y opens the trays, Ctrl+Shift+Y shuts them, Alt+Y opens a tray with a disc in; the clock sends the doors over MCI when idle
 	public void TrayKeysMoveTheDoors()
 	{
 		string log = Path.Combine(folder, "stubs.log"), before = Environment.GetEnvironmentVariable("STUBS_LOG");

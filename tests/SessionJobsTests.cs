@@ -116,7 +116,7 @@ public class SessionJobsTests : IDisposable
 		}
 	}
 
-	[Fact(Skip = "Unstable in the whole run (state left by earlier clock tests); passes alone: to be fixed")] // J21: a due alarm at the minute tick meets the trial check, which refuses: start-up link off, data saved, the clock closes
+	[Fact] // J21: a due alarm at the minute tick meets the trial check, which refuses: start-up link off, data saved, the clock closes
 	public void DueAlarmAtMinuteTickMeetsRefusingTrialCheck()
 	{
 		using (MainForm main = Behind.Clock())
@@ -124,7 +124,7 @@ public class SessionJobsTests : IDisposable
 			ClockConfig cfg = Cfg;
 			bool startUp = cfg.OnStartUp;
 			cfg.OnStartUp = true;
-			AlarmInfo info = Add(AlarmInfo.Now.AddSeconds(20), "Обед");
+			AlarmInfo info = Add(AlarmInfo.Now.AddSeconds(30), "Обед");	// kept at second 10: due (-20 to 40 s) at any second now
 			try
 			{
 				Behind.Call(main, "EveryMinute", main, EventArgs.Empty);

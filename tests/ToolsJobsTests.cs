@@ -95,7 +95,7 @@ public class ToolsJobsTests : IDisposable
 		}
 	}
 
-	[Fact(Skip = "Unstable in the whole run (state left by earlier clock tests); passes alone: to be fixed")] // J18: "ВыделятьДни" bolds the days of future alarms, Esc hides the calendar, Ctrl+Enter shows it, its place is kept
+	[Fact] // J18: "ВыделятьДни" bolds the days of future alarms, Esc hides the calendar, Ctrl+Enter shows it, its place is kept
 	public void CalendarBoldsAlarmDaysHidesOnEscAndKeepsItsPlace()
 	{
 		ClockPreferences preferences = Behind.Get<ClockPreferences>(typeof(MainForm), "preferences");
@@ -162,7 +162,7 @@ public class ToolsJobsTests : IDisposable
 		}
 	}
 
-	[Fact(Skip = "Unstable in the whole run (state left by earlier clock tests); passes alone: to be fixed")] // J29: "Изменить язык" and "Изменить время" open the control panels by control.exe
+	[Fact] // J29: "Изменить язык" and "Изменить время" open the control panels by control.exe
 	public void ControlPanelItemsStartControlExe()
 	{
 		string log = Path.Combine(folder, "stubs.log"), path = Environment.GetEnvironmentVariable("PATH");
@@ -172,9 +172,13 @@ public class ToolsJobsTests : IDisposable
 		try
 		{
 			Menu menu = Behind.Get<ContextMenu>(typeof(MainForm), "menuSettings");
-			Behind.Click(menu, "Изменить язык");
-			Behind.Click(menu, "Изменить время");
-			for (int wait = 0; wait < 50 && (!File.Exists(log) || File.ReadAllLines(log).Length < 2); wait++) Thread.Sleep(100);
+			string[] items = { "Изменить язык", "Изменить время" };
+			for (int item = 0; item < items.Length; item++)
+			{
+				Behind.Click(menu, items[item]);
+				// each control.exe writes on its own: the next starts once the line of the one before is there
+				for (int wait = 0; wait < 50 && (!File.Exists(log) || File.ReadAllLines(log).Length <= item); wait++) Thread.Sleep(100);
+			}
 			Assert.Equal(new[] { "control.exe international", "control.exe date/time" }, File.ReadAllLines(log));
 		}
 		finally
