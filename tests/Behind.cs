@@ -41,9 +41,9 @@ static class Behind
 	public static MainForm Clock()
 	{
 		// a new start: a clock of an earlier test, closed or refused by the trial check, has left the process initiated and exiting,
-		// and its minute ticks a look for alarms that the next idle time would do
+		// its minute ticks a look for alarms that the next idle time would do, and a left click on its tray icon is remembered
 		Program.IsClosing = false;
-		foreach (string flag in new[] { "isInitiated", "exiting", "lookForAlarm" }) typeof(MainForm).GetField(flag, Any).SetValue(null, false);
+		foreach (string flag in new[] { "isInitiated", "exiting", "lookForAlarm", "mouseIconLeft" }) typeof(MainForm).GetField(flag, Any).SetValue(null, false);
 		// the program's folder is Watch.exe's, not the test host's (the face picture is looked for under it)
 		Config.ApplicationPath = System.IO.Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
 		MainForm main = new MainForm();

@@ -32,16 +32,22 @@ public class FaceJobsTests
 			return Count(bitmap, color, clock.ClientRectangle) * 100 / (clock.Width * clock.Height);
 		}
 	}
+	// WM_HOTKEY as the message loop hands it to the window, then the idle time that does the work
 	static void HotKey(MainForm main)
 	{
-		MainForm.PostMessage(main.Handle, WM_HOTKEY, IntPtr.Zero, IntPtr.Zero);
-		for (int i = 0; i < 20 && Static<ThreadStart>("doSomeWork") == null; i++) { Thread.Sleep(20); Application.DoEvents(); }
+		Behind.Call(main, "WndProc", Message.Create(main.Handle, WM_HOTKEY, IntPtr.Zero, IntPtr.Zero));
 		Behind.Call(main, "Application_Idle", main, EventArgs.Empty);
-		Application.DoEvents();
+	}
+	// the X server has the windows restacked once the requests of both connections have gone through
+	static IntPtr Top(Point point, IntPtr expected)
+	{
+		IntPtr found = IntPtr.Zero;
+		for (int i = 0; i < 50 && (found = (IntPtr)Window("WindowFromPoint", point)) != expected; i++) { Thread.Sleep(20); Application.DoEvents(); }
+		return found;
 	}
 	static object Window(string name, params object[] args) { return Behind.Call(typeof(MainForm), name, args); }
 
-	[Fact(Skip = "Unstable in the whole run (state left by earlier clock tests); passes alone: to be fixed")] // J5: "Поверх окон" and Ctrl+A toggle on top; the Watch hot key sends the uncovered clock back and gives focus back
+	[Fact] // J5: "Поверх окон" and Ctrl+A toggle on top; the Watch hot key sends the uncovered clock back and gives focus back
 	public void OnTopTogglesAndHotKeySendsClockBackToPreviousWindow()
 	{
 		ClockConfig cfg = Cfg;
@@ -72,15 +78,16 @@ public class FaceJobsTests
 				Window("SetForegroundWindow", other.Handle);
 				IntPtr previous = (IntPtr)Window("GetForegroundWindow");
 				Point centre = main.Location + new Size(main.Width / 2, main.Height / 2);
+				Assert.Equal(other.Handle, Top(centre, other.Handle));
 				HotKey(main);
 				Assert.Equal(previous, Static<IntPtr>("prevWnd"));
 				// Activate brings the clock forward through the window manager, which Xvfb has not
 				main.BringToFront();
 				Application.DoEvents();
-				Assert.Equal(Static<Clock>("clock").Handle, Window("WindowFromPoint", centre));
+				Assert.Equal(Static<Clock>("clock").Handle, Top(centre, Static<Clock>("clock").Handle));
 				HotKey(main);
 				Assert.False(main.TopMost);
-				Assert.Equal(other.Handle, Window("WindowFromPoint", centre));
+				Assert.Equal(other.Handle, Top(centre, other.Handle));
 				Assert.Equal(previous, Window("GetForegroundWindow"));
 			}
 			finally
