@@ -49,7 +49,10 @@ static class Behind
 		MainForm main = new MainForm();
 		Program.IsClosing = false;	// its trial check's Application.Exit closed the forms left open, which marks the program closing
 		main.Show();
-		Application.DoEvents();
+		// the quit that its Application.Exit posted is taken here, not by the first dialog the clock opens
+		bool reached = false;
+		main.BeginInvoke((MethodInvoker)delegate { reached = true; });
+		while (!reached) Application.DoEvents();
 		return main;
 	}
 	// A key as the form receives it from the message loop

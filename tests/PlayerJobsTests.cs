@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -142,6 +143,51 @@ public class PlayerJobsTests : IDisposable
 		using (MainForm main = Behind.Clock())
 		{
 			Assert.Equal(2, Media.ItemsCount);
+			main.Close();
+		}
+	}
+
+	// the next modal dialog (file or folder chooser) answered as a user accepting what it proposes, with an extension typed
+	// after the proposed file name
+	static void AcceptNextDialog(string typed = "")
+	{
+		System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+		timer.Tick += delegate
+		{
+			Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal && form.Visible);
+			if (dialog == null) return;
+			timer.Dispose();
+			foreach (ComboBox name in Descendants(dialog).OfType<ComboBox>().Where(box => box.DropDownStyle == ComboBoxStyle.DropDown))
+				name.Text += typed;
+			((Button)dialog.AcceptButton).PerformClick();
+		};
+		timer.Start();
+	}
+	static IEnumerable<Control> Descendants(Control control)
+	{
+		return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+	}
+
+	[Fact] // J23: Ctrl+Shift+"Проигрывать" loads a chosen folder, Ctrl+Shift+S saves the list under the name the folder gave
+	public void FolderChosenInTheDialogIsLoadedAndSavedAsItsOwnList()
+	{
+		string[] songs = { Wav("Альбом/Первая.wav", 60000), Wav("Альбом/Вторая.wav", 60000) };
+		Cfg.PlayingFolder = Path.GetDirectoryName(songs[0]);
+		using (MainForm main = Behind.Clock())
+		{
+			Behind.Hold(Keys.Control | Keys.Shift);
+			try
+			{
+				AcceptNextDialog();
+				Behind.Click(Behind.Get<ContextMenu>(typeof(MainForm), "menuCommonFull"), "Проигрывать");
+				Assert.Equal(2, Media.ItemsCount);
+				AcceptNextDialog(".m3u");
+				Assert.True(Behind.Key(main, Keys.Control | Keys.Shift | Keys.S));
+			}
+			finally { Behind.Hold(Keys.None); }
+			string list = Path.Combine(folder, Path.GetFileName(folder) + ". Альбом.m3u");
+			Assert.Contains("Вторая.wav", File.ReadAllText(list));
+			Assert.Equal(Path.GetFileName(list), Cfg.Playlist);
 			main.Close();
 		}
 	}

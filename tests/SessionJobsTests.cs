@@ -143,6 +143,7 @@ public class SessionJobsTests : IDisposable
 	[Fact] // J21 behind the check: the message of a prior warning shows the alarm's text and minutes left; "Сообщения" answers OK
 	public void AlarmMessageShowsPriorWarningAndAnswers()
 	{
+		while (Math.Abs(AlarmInfo.Now.Second - 10) < 2) Thread.Sleep(100);
 		DateTime now = AlarmInfo.Now;	// an alarm keeps its time at second 10: 5 minutes and some seconds from now
 		AlarmInfo info = new AlarmInfo(now.AddMinutes(now.Second > 10 ? 6 : 5), AlarmInfo.PriorTime, "Позвонить");
 		info.SetBefore();

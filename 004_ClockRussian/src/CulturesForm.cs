@@ -101,12 +101,8 @@ internal class CulturesForm : EscapeForm
         {
             foreach (ListViewItem item in list.Items)
             {
-                if (item.Tag.Equals(value))
-                {
-                    item.Selected = item.Focused = true;
-                    item.EnsureVisible();
-                    break;
-                }
+                item.Selected = item.Focused = item.Tag.Equals(value);	// Mono keeps the row selected before the list had its window
+                if (item.Selected) item.EnsureVisible();
             }
         }
     }
