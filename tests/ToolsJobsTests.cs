@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using FontsClock;
 using Xunit;
 
-// The clock's tool jobs through MainForm behind the trial check: hour shift (J16), start-up link (J17), calendar (J18),
+// The clock's tool jobs through MainForm behind the trial check: data folder (J11), hour shift (J16), start-up link (J17), calendar (J18),
 // screen saver (J28), control panels (J29), Help/About (J30)
 public class ToolsJobsTests : IDisposable
 {
@@ -125,6 +125,24 @@ public class ToolsJobsTests : IDisposable
 			calendar.Hide();
 			cfg.CalenLocation = place;
 		}
+	}
+
+	[Fact] // J11: Shift+F2 hands the data folder to the shell, before the trial check that opening Preferences passes through
+	public void ShiftF2OpensTheDataFolderInsteadOfPreferences()
+	{
+		Behind.Hold(Keys.Shift);
+		try
+		{
+			Behind.Key(main, Keys.Shift | Keys.F2);
+		}
+		catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception)
+		{
+			// Mono 6.8 has no shell opener for folders (mono/mono#19836); the program's thread-exception handler drops this
+		}
+		finally { Behind.Hold(Keys.None); }
+		Assert.False(Program.IsClosing);
+		Assert.False(Behind.Get<Form>(typeof(MainForm), "formPreferences").Visible);
+		Assert.True(main.Visible);
 	}
 
 	[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
