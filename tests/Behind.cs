@@ -55,6 +55,17 @@ static class Behind
 		while (!reached) Application.DoEvents();
 		return main;
 	}
+	// The clock's settings as a test found them, put back field by field when it ends: the program keeps its one ClockConfig
+	public sealed class Settings : IDisposable
+	{
+		readonly object saved = Call(MainForm.config, "MemberwiseClone");
+		public void Dispose()
+		{
+			for (Type type = typeof(ClockConfig); type != typeof(object); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(Any | BindingFlags.DeclaredOnly))
+					if (!field.IsStatic) field.SetValue(MainForm.config, field.GetValue(saved));
+		}
+	}
 	// A key as the form receives it from the message loop
 	public static bool Key(Control control, Keys keys)
 	{

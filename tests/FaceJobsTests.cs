@@ -6,9 +6,12 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
-// The clock's face and tray icon through MainForm behind the trial check (issue 10; jobs J5-J9)
-public class FaceJobsTests
+// The clock's face and tray icon through MainForm behind the trial check (issue 10; jobs J5-J9); the settings the tests change are put back
+public class FaceJobsTests : IDisposable
 {
+	readonly Behind.Settings settings = new Behind.Settings();
+	public void Dispose() { settings.Dispose(); }
+
 	const int WM_HOTKEY = 786;
 	static ClockConfig Cfg { get { return Behind.Get<ClockConfig>(typeof(MainForm), "config"); } }
 	static T Static<T>(string name) { return Behind.Get<T>(typeof(MainForm), name); }
@@ -50,10 +53,7 @@ public class FaceJobsTests
 	[Fact] // J5: "Поверх окон" and Ctrl+A toggle on top; the Watch hot key sends the uncovered clock back and gives focus back
 	public void OnTopTogglesAndHotKeySendsClockBackToPreviousWindow()
 	{
-		ClockConfig cfg = Cfg;
-		int starts = cfg.StartCount;
-		bool onTop = cfg.TopMost;
-		cfg.StartCount = 9;
+		Cfg.StartCount = 9;
 		using (MainForm main = Behind.Clock())
 		using (Form other = new Form())
 		{
@@ -90,12 +90,7 @@ public class FaceJobsTests
 				Assert.Equal(other.Handle, Top(centre, other.Handle));
 				Assert.Equal(previous, Window("GetForegroundWindow"));
 			}
-			finally
-			{
-				cfg.StartCount = starts;
-				cfg.TopMost = onTop;
-				main.Close();
-			}
+			finally { main.Close(); }
 		}
 	}
 
@@ -103,8 +98,6 @@ public class FaceJobsTests
 	public void HiddenClockLeavesTrayIconAndIconFollowsItsSettings()
 	{
 		ClockConfig cfg = Cfg;
-		int starts = cfg.StartCount;
-		bool always = cfg.IconAlways, tray = cfg.SysTrayIcon, onTop = cfg.TopMost;
 		cfg.StartCount = 9;
 		using (MainForm main = Behind.Clock())
 		{
@@ -131,15 +124,7 @@ public class FaceJobsTests
 				Behind.Click(Static<ContextMenu>("menuCommonFull"), "Панельная иконка");
 				Assert.False(cfg.SysTrayIcon || icon.Visible);
 			}
-			finally
-			{
-				cfg.StartCount = starts;
-				cfg.IconAlways = always;
-				cfg.SysTrayIcon = tray;
-				cfg.ShowClock = true;
-				cfg.TopMost = onTop;
-				main.Close();
-			}
+			finally { main.Close(); }
 		}
 	}
 
@@ -147,7 +132,6 @@ public class FaceJobsTests
 	public void TrayIconMarkLineFollowsKeys()
 	{
 		ClockConfig cfg = Cfg;
-		bool line = cfg.IconMarkLine, even = cfg.IconMarkEven, hours = cfg.HourDigits, always = cfg.IconAlways, tray = cfg.SysTrayIcon;
 		using (MainForm main = Behind.Clock())
 		{
 			try
@@ -176,15 +160,7 @@ public class FaceJobsTests
 				Behind.Call(icon.NotifyIcon, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0));
 				Assert.Contains(DateTime.Now.ToShortTimeString(), icon.NotifyIcon.Text);
 			}
-			finally
-			{
-				cfg.IconMarkLine = line;
-				cfg.IconMarkEven = even;
-				cfg.HourDigits = hours;
-				cfg.IconAlways = always;
-				cfg.SysTrayIcon = tray;
-				main.Close();
-			}
+			finally { main.Close(); }
 		}
 	}
 
@@ -192,7 +168,6 @@ public class FaceJobsTests
 	public void DateMenuItemChangesFaceTooltipAndSlashShowsDateTime()
 	{
 		ClockConfig cfg = Cfg;
-		bool date = cfg.ShowDate;
 		using (MainForm main = Behind.Clock())
 		{
 			try
@@ -210,11 +185,7 @@ public class FaceJobsTests
 				Assert.Contains(today, tip());
 				Assert.Contains(DateTime.Now.ToShortTimeString(), tip());
 			}
-			finally
-			{
-				cfg.ShowDate = date;
-				main.Close();
-			}
+			finally { main.Close(); }
 		}
 	}
 
@@ -223,7 +194,7 @@ public class FaceJobsTests
 	{
 		ClockConfig cfg = Cfg;
 		string folder = Path.Combine(Path.GetTempPath(), "FaceJobsTests" + Guid.NewGuid().ToString("N"));
-		string appData = Config.UserAppDataPath, schemes = Config.UserSchemesPath, image = cfg.ImageFile, imageFolder = cfg.imageFolder;
+		string appData = Config.UserAppDataPath, schemes = Config.UserSchemesPath;
 		string[] kinds = Common.imageExtensions;
 		Directory.CreateDirectory(folder);
 		Func<string, Color, string> picture = (name, color) =>
@@ -266,8 +237,6 @@ public class FaceJobsTests
 				Common.imageExtensions = kinds;
 				Config.UserAppDataPath = appData;
 				Config.UserSchemesPath = schemes;
-				cfg.ImageFile = image;
-				cfg.imageFolder = imageFolder;
 				main.Close();
 				Directory.Delete(folder, true);
 			}

@@ -8,8 +8,11 @@ using System.Windows.Forms;
 using Xunit;
 
 // The clock's window (J1-J4): started, shown, switched to digits or full screen, moved and sized by keys
-public class MainWindowTests
+public class MainWindowTests : IDisposable
 {
+	readonly Behind.Settings settings = new Behind.Settings();
+	public void Dispose() { settings.Dispose(); }
+
 	// The child process of SchemeArgumentPicksTheSchemeFile: the clock opened under that process's command line
 	public static class Child
 	{
@@ -157,41 +160,31 @@ public class MainWindowTests
 	{
 		ClockConfig cfg = MainForm.config;
 		cfg.DigitalClock = false;
-		Rectangle bounds = cfg.Bounds;
-		int sizeX = cfg.AnalogSizeX, sizeY = cfg.AnalogSizeY, step = cfg.PlusStep;
+		int step = cfg.PlusStep;
 		Rectangle work = SystemInformation.WorkingArea;
-		try
+		using (MainForm main = Behind.Clock())
 		{
-			using (MainForm main = Behind.Clock())
-			{
-				Point at = main.Location;
-				Behind.Key(main, Keys.Right);
-				Behind.Key(main, Keys.Shift | Keys.Down);
-				Assert.Equal(at + new Size(step, 4 * step), main.Location);
-				Size size = main.ClientSize;
-				Behind.Key(main, Keys.Control | Keys.Right);
-				Assert.Equal(size.Width + step, main.ClientSize.Width);
-				Behind.Key(main, Keys.Control | Keys.Shift | Keys.H);
-				size = main.ClientSize;
-				Assert.Equal(new Size(cfg.AnalogSizeX, cfg.AnalogSizeY), size);
-				Behind.Key(main, Keys.Control | Keys.Up);
-				Assert.NotEqual(size, main.ClientSize);
-				Behind.Key(main, Keys.Control | Keys.H);
-				Assert.Equal(size, main.ClientSize);
-				Behind.Key(main, Keys.Home);
-				Behind.Key(main, Keys.Next);
-				Assert.Equal(new Point(work.Left, work.Bottom), new Point(main.Left, main.Bottom));
-				Behind.Key(main, Keys.End);
-				Assert.Equal(work.Right, main.Right);
-				Assert.Equal(main.Bounds, cfg.Bounds);
-				main.Close();
-			}
-		}
-		finally
-		{
-			cfg.Bounds = bounds;
-			cfg.AnalogSizeX = sizeX;
-			cfg.AnalogSizeY = sizeY;
+			Point at = main.Location;
+			Behind.Key(main, Keys.Right);
+			Behind.Key(main, Keys.Shift | Keys.Down);
+			Assert.Equal(at + new Size(step, 4 * step), main.Location);
+			Size size = main.ClientSize;
+			Behind.Key(main, Keys.Control | Keys.Right);
+			Assert.Equal(size.Width + step, main.ClientSize.Width);
+			Behind.Key(main, Keys.Control | Keys.Shift | Keys.H);
+			size = main.ClientSize;
+			Assert.Equal(new Size(cfg.AnalogSizeX, cfg.AnalogSizeY), size);
+			Behind.Key(main, Keys.Control | Keys.Up);
+			Assert.NotEqual(size, main.ClientSize);
+			Behind.Key(main, Keys.Control | Keys.H);
+			Assert.Equal(size, main.ClientSize);
+			Behind.Key(main, Keys.Home);
+			Behind.Key(main, Keys.Next);
+			Assert.Equal(new Point(work.Left, work.Bottom), new Point(main.Left, main.Bottom));
+			Behind.Key(main, Keys.End);
+			Assert.Equal(work.Right, main.Right);
+			Assert.Equal(main.Bounds, cfg.Bounds);
+			main.Close();
 		}
 	}
 }

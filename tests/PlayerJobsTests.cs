@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -16,7 +15,7 @@ public class PlayerJobsTests : IDisposable
 {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "PlayerJobsTests" + Guid.NewGuid().ToString("N"));
 	readonly string[] paths = { Config.UserAppDataPath, Config.AlarmBoundsPath, Config.PreferencesPath, Config.SetSchemesPath };
-	readonly object saved = Behind.Call(Cfg, "MemberwiseClone");
+	readonly Behind.Settings settings = new Behind.Settings();
 
 	public PlayerJobsTests()
 	{
@@ -35,9 +34,7 @@ public class PlayerJobsTests : IDisposable
 	{
 		Media.ClearList();
 		Sound.Close();
-		for (Type type = typeof(ClockConfig); type != typeof(object); type = type.BaseType)
-			foreach (FieldInfo field in type.GetFields(Behind.Any | BindingFlags.DeclaredOnly))
-				if (!field.IsStatic) field.SetValue(Cfg, field.GetValue(saved));
+		settings.Dispose();
 		Config.UserAppDataPath = paths[0];
 		Config.AlarmBoundsPath = paths[1];
 		Config.PreferencesPath = paths[2];

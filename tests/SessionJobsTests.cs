@@ -14,6 +14,7 @@ public class SessionJobsTests : IDisposable
 	readonly string folder = Path.Combine(Path.GetTempPath(), "SessionJobsTests" + Guid.NewGuid().ToString("N"));
 	readonly string[] paths = { Config.UserAppDataPath, Config.AlarmBoundsPath, Config.PreferencesPath, Config.SetSchemesPath, Config.ApplicationPath };
 	readonly ShowAlarm showAlarm = AlarmManager.ShowAlarm;
+	readonly Behind.Settings settings = new Behind.Settings();
 
 	public SessionJobsTests()
 	{
@@ -37,6 +38,7 @@ public class SessionJobsTests : IDisposable
 		Config.PreferencesPath = paths[2];
 		Config.SetSchemesPath = paths[3];
 		Config.ApplicationPath = paths[4];
+		settings.Dispose();
 		Directory.Delete(folder, true);
 	}
 
@@ -122,21 +124,16 @@ public class SessionJobsTests : IDisposable
 		using (MainForm main = Behind.Clock())
 		{
 			ClockConfig cfg = Cfg;
-			bool startUp = cfg.OnStartUp;
 			cfg.OnStartUp = true;
 			AlarmInfo info = Add(AlarmInfo.Now.AddSeconds(30), "Обед");	// kept at second 10: due (-20 to 40 s) at any second now
-			try
-			{
-				Behind.Call(main, "EveryMinute", main, EventArgs.Empty);
-				// the idle handler runs again and again; earlier clocks may have left it other work first
-				for (int idle = 0; idle < 3 && Behind.Get<bool>(typeof(MainForm), "lookForAlarm"); idle++)
-					Behind.Call(main, "Application_Idle", main, EventArgs.Empty);
-				Assert.True(info.HasInTime);
-				Assert.False(cfg.OnStartUp);
-				Assert.True(File.Exists(Config.AlarmInfosPath));
-				Assert.True(main.IsDisposed);
-			}
-			finally { cfg.OnStartUp = startUp; }
+			Behind.Call(main, "EveryMinute", main, EventArgs.Empty);
+			// the idle handler runs again and again; earlier clocks may have left it other work first
+			for (int idle = 0; idle < 3 && Behind.Get<bool>(typeof(MainForm), "lookForAlarm"); idle++)
+				Behind.Call(main, "Application_Idle", main, EventArgs.Empty);
+			Assert.True(info.HasInTime);
+			Assert.False(cfg.OnStartUp);
+			Assert.True(File.Exists(Config.AlarmInfosPath));
+			Assert.True(main.IsDisposed);
 		}
 	}
 
@@ -247,8 +244,6 @@ public class SessionJobsTests : IDisposable
 		using (MainForm main = Behind.Clock())
 		{
 			ClockConfig cfg = Cfg;
-			bool saveList = cfg.LoadSaveList;
-			string lists = cfg.PlaylistsFolder;
 			PlayerControl player = Behind.Get<PlayerControl>(typeof(MainForm), "mediaPlayer");
 			cfg.LoadSaveList = true;
 			cfg.PlaylistsFolder = folder;
@@ -264,12 +259,7 @@ public class SessionJobsTests : IDisposable
 				foreach (string name in new[] { "AlarmBounds", "Preferences", "Schemes" })
 					Assert.NotEmpty(Directory.GetFiles(folder, name + "*"));
 			}
-			finally
-			{
-				cfg.LoadSaveList = saveList;
-				cfg.PlaylistsFolder = lists;
-				player.ClearList();
-			}
+			finally { player.ClearList(); }
 		}
 	}
 }

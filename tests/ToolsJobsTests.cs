@@ -12,6 +12,7 @@ using Xunit;
 public class ToolsJobsTests : IDisposable
 {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "ToolsJobsTests" + Guid.NewGuid().ToString("N"));
+	readonly Behind.Settings settings = new Behind.Settings();
 	readonly MainForm main;
 	readonly ClockConfig cfg;
 
@@ -25,6 +26,7 @@ public class ToolsJobsTests : IDisposable
 	public void Dispose()
 	{
 		main.Dispose();
+		settings.Dispose();
 		Directory.Delete(folder, true);
 	}
 
@@ -76,7 +78,6 @@ public class ToolsJobsTests : IDisposable
 		File.WriteAllText(Path.Combine(folder, "Clock.lnk"), "ярлык");
 		Environment.CurrentDirectory = startUp;
 		Config.ApplicationPath = folder;
-		bool onStartUp = cfg.OnStartUp;
 		cfg.OnStartUp = false;
 		try
 		{
@@ -89,7 +90,6 @@ public class ToolsJobsTests : IDisposable
 		}
 		finally
 		{
-			cfg.OnStartUp = onStartUp;
 			Config.ApplicationPath = program;
 			Environment.CurrentDirectory = current;
 		}
