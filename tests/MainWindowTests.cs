@@ -43,6 +43,8 @@ public class MainWindowTests : IDisposable
 			Assert.True(main.Visible);
 			Assert.Equal(MainForm.config.Bounds, main.Bounds);
 			Assert.Equal(main.ClientRectangle, clock.Bounds);
+			// the face drawn at 10:10:30, not now: when the minute hand lies on the hour hand it hides it
+			typeof(Clock).GetField("time", Behind.Any).SetValue(clock, DateTime.Today.AddHours(10).AddMinutes(10).AddSeconds(30));
 			using (Bitmap face = new Bitmap(clock.Width, clock.Height))
 			{
 				clock.DrawToBitmap(face, clock.ClientRectangle);
