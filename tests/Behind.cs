@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -41,9 +43,10 @@ static class Behind
 	public static MainForm Clock()
 	{
 		// a new start: a clock of an earlier test, closed or refused by the trial check, has left the process initiated and exiting,
-		// its minute ticks a look for alarms that the next idle time would do, and a left click on its tray icon is remembered
+		// its minute ticks a look for alarms that the next idle time would do, and its tray icon and a left click on it are remembered
 		Program.IsClosing = false;
 		foreach (string flag in new[] { "isInitiated", "exiting", "lookForAlarm", "mouseIconLeft" }) typeof(MainForm).GetField(flag, Any).SetValue(null, false);
+		typeof(MainForm).GetField("notifyIcon", Any).SetValue(null, null);
 		// the program's folder is Watch.exe's, not the test host's (the face picture is looked for under it)
 		Config.ApplicationPath = System.IO.Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
 		MainForm main = new MainForm();
@@ -92,11 +95,53 @@ static class Behind
 			Call(form, "DestroyHandle");
 		}
 	}
-	// Clicks the item of that caption in a menu or its submenus, as the user does
+	// Chooses the item of that caption in a menu or its submenus, as the user does: a right click on the face (Shift held
+	// for its settings menu) or on the tray icon opens the menu that Mono shows and draws; then, with the modifiers that the
+	// test holds, the keys go down to the item, right into each submenu, and Enter chooses it. Each key is a message that the
+	// menu's own loop takes (the test thread runs no Application.Run, so no timer ticks there).
 	public static void Click(Menu menu, string caption)
 	{
 		MenuItem item = Find(menu, caption) ?? throw new ArgumentException(caption);
-		item.PerformClick();
+		List<string> path = new List<string>();
+		for (MenuItem level = item; level != null; level = level.Parent as MenuItem) path.Insert(0, level.Text);
+		ContextMenu top = item.GetContextMenu();
+		Clock clock = Get<Clock>(typeof(MainForm), "clock");
+		Keys held = Control.ModifierKeys;
+		int steps = 0;
+		Exception failed = null;
+		MethodInvoker step = null;
+		step = delegate
+		{
+			Keys key = Keys.Escape;
+			try
+			{
+				Hold(held);
+				Menu current = Get<Menu>(Get<object>(top, "tracker"), "CurrentMenu");
+				int depth = 0;
+				for (Menu level = current; level is MenuItem; level = ((MenuItem)level).Parent) depth++;
+				Get<Control>(current, "Wnd").Refresh();
+				MenuItem selected = Get<MenuItem>(current, "SelectedItem");
+				if (++steps <= 100) key = selected == null || selected.Text != path[depth] ? Keys.Down : depth < path.Count - 1 ? Keys.Right : Keys.Return;
+			}
+			catch (Exception e) { failed = e; }
+			Call(top, "ProcessCmdKey", Message.Create(IntPtr.Zero, 0x100, (IntPtr)key, IntPtr.Zero), key);	// WM_KEYDOWN
+			if (key != Keys.Return && key != Keys.Escape) clock.BeginInvoke(step);
+		};
+		clock.BeginInvoke(step);
+		if (top == clock.ContextMenu || top == clock.ShiftedMenu)
+		{
+			Hold(top == clock.ShiftedMenu ? Keys.Shift : Keys.None);
+			Cursor.Position = clock.PointToScreen(new Point(clock.Width / 2, clock.Height / 2));
+			Call(clock, "WndProc", Message.Create(clock.Handle, 0x7B, clock.Handle, (IntPtr)(Cursor.Position.Y << 16 | Cursor.Position.X)));	// WM_CONTEXTMENU
+		}
+		else
+		{
+			NotifyIcon icon = Get<ClockNotifyIcon>(typeof(MainForm), "notifyIcon").NotifyIcon;
+			MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0);
+			Call(icon, "OnMouseDown", right);
+			Call(icon, "OnMouseUp", right);
+		}
+		if (failed != null || steps == 0 || steps > 100) throw new InvalidOperationException(caption + " was not chosen", failed);
 	}
 	public static MenuItem Find(Menu menu, string caption)
 	{

@@ -102,11 +102,11 @@ public class SessionJobsTests : IDisposable
 				MenuItem item = Behind.Find(Popup("День недели"), "Суббота\t" + AlarmManager.GetAlarmCount(saturday));
 				Assert.False(item.DefaultItem);
 				Behind.Hold(Keys.Shift);
-				item.PerformClick();
+				Behind.Click(Popup("День недели"), item.Text);
 				Popup("День недели");
 				Assert.True(item.DefaultItem);
 				Behind.Hold(Keys.Control);
-				item.PerformClick();
+				Behind.Click(Popup("День недели"), item.Text);
 				Popup("День недели");
 				Assert.Equal(new object[] { "Суббота", -1 }, new object[] { item.Text, AlarmManager.GetGroup(info) });
 			}

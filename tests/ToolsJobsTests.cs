@@ -133,11 +133,7 @@ public class ToolsJobsTests : IDisposable
 		Behind.Hold(Keys.Shift);
 		try
 		{
-			Behind.Key(main, Keys.Shift | Keys.F2);
-		}
-		catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception)
-		{
-			// Mono 6.8 has no shell opener for folders (mono/mono#19836); the program's thread-exception handler drops this
+			Behind.Key(main, Keys.Shift | Keys.F2);	// Mono 6.8 has no shell opener for folders (mono/mono#19836): nothing opens
 		}
 		finally { Behind.Hold(Keys.None); }
 		Assert.False(Program.IsClosing);

@@ -318,7 +318,7 @@ internal class ClockNotifyIcon
 		if( ea.Button == MouseButtons.Right )
 		{
 			tipForMouse = DateTime.MinValue;
-			notifyIcon.Text = null;
+			notifyIcon.Text = "";
 			System.Threading.Thread.Sleep( 100 );
 		}
 	}

@@ -169,6 +169,7 @@ internal class MenuItemEx : MenuItem
 	
     protected override void OnDrawItem(DrawItemEventArgs ea)
     {
+        if (ea.Bounds.Height == 0) return;	// Mono draws the hidden items too, with no height
         if (SelfDrawnMenu)
         {
         	InitMenuFont();

@@ -1666,12 +1666,12 @@ class MainForm : LeadingForm
         clock.Dock = DockStyle.Fill;
         clock.PlayerControl = mediaPlayer; 
         mediaPlayer.PlayingControl = clock;
+        ClockNotifyIcon icon = new ClockNotifyIcon(); notifyIcon = icon;
         SetPlayerPreferences(true);
         clock.PlayItemSelected = Clock_PlayItemSelected;
         clock.DoubleClick += Clock_DoubleClick;
         clock.MouseUp += Clock_MouseUp;
         clock.MouseDown += Clock_MouseDown;
-        ClockNotifyIcon icon = new ClockNotifyIcon(); notifyIcon = icon;
         NotifyIcon trayIcon = icon.NotifyIcon;
         trayIcon.MouseUp += NotifyIcon_MouseUp;
         trayIcon.MouseDown += NotifyIcon_MouseDown;
@@ -3076,7 +3076,7 @@ class MainForm : LeadingForm
     void ShowPreferences(bool show)
     {
         CloseFullScreen();
-        if (show && Common.IsShift) { Process.Start(Config.UserAppDataPath); return; }
+        if (show && Common.IsShift) { Program.StartProcess(Config.UserAppDataPath); return; }
         if (!Program.ContinueRunning() || !Program.CheckUsageCount())
         {
             TestStartUp(true);
