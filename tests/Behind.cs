@@ -96,12 +96,14 @@ static class Behind
 		}
 	}
 	// Chooses the item of that caption in a menu or its submenus, as the user does: a right click on the face (Shift held
-	// for its settings menu) or on the tray icon opens the menu that Mono shows and draws; then, with the modifiers that the
-	// test holds, the keys go down to the item, right into each submenu, and Enter chooses it. Each key is a message that the
-	// menu's own loop takes (the test thread runs no Application.Run, so no timer ticks there).
+	// for its settings menu, over the player for its songs) or on the tray icon opens the menu that Mono shows and draws;
+	// then, with the modifiers that the test holds, the keys go down to the item, right into each submenu, and Enter
+	// chooses it. Each key is a message that the menu's own loop takes (the test thread runs no Application.Run, so no
+	// timer ticks there).
 	public static void Click(Menu menu, string caption)
 	{
 		MenuItem item = Find(menu, caption) ?? throw new ArgumentException(caption);
+		Application.DoEvents();	// the windows are where the X server has them, as the user sees them before the click
 		List<string> path = new List<string>();
 		for (MenuItem level = item; level != null; level = level.Parent as MenuItem) path.Insert(0, level.Text);
 		ContextMenu top = item.GetContextMenu();
@@ -115,11 +117,13 @@ static class Behind
 			Keys key = Keys.Escape;
 			try
 			{
-				Hold(held);
 				Menu current = Get<Menu>(Get<object>(top, "tracker"), "CurrentMenu");
+				Control shown = Get<Control>(current, "Wnd");
+				if ((shown == null || !shown.Visible) && ++steps <= 100) { clock.BeginInvoke(step); return; }	// not open yet
+				Hold(held);
 				int depth = 0;
 				for (Menu level = current; level is MenuItem; level = ((MenuItem)level).Parent) depth++;
-				Get<Control>(current, "Wnd").Refresh();
+				shown.Refresh();
 				MenuItem selected = Get<MenuItem>(current, "SelectedItem");
 				if (++steps <= 100) key = selected == null || selected.Text != path[depth] ? Keys.Down : depth < path.Count - 1 ? Keys.Right : Keys.Return;
 			}
@@ -128,10 +132,12 @@ static class Behind
 			if (key != Keys.Return && key != Keys.Escape) clock.BeginInvoke(step);
 		};
 		clock.BeginInvoke(step);
-		if (top == clock.ContextMenu || top == clock.ShiftedMenu)
+		ContextMenu songs = Get<ContextMenu>(clock, "playMenu");
+		if (top == clock.ContextMenu || top == clock.ShiftedMenu || top == songs)
 		{
 			Hold(top == clock.ShiftedMenu ? Keys.Shift : Keys.None);
-			Cursor.Position = clock.PointToScreen(new Point(clock.Width / 2, clock.Height / 2));
+			Rectangle over = top == songs ? clock.PlayerControl.BoundRectangle : clock.ClientRectangle;
+			Cursor.Position = clock.PointToScreen(over.Location + new Size(over.Width / 2, over.Height / 2));
 			Call(clock, "WndProc", Message.Create(clock.Handle, 0x7B, clock.Handle, (IntPtr)(Cursor.Position.Y << 16 | Cursor.Position.X)));	// WM_CONTEXTMENU
 		}
 		else

@@ -189,13 +189,12 @@ public class FaceJobsTests : IDisposable
 		}
 	}
 
-	[Fact] // J9: Ctrl+W paints the wallpaper on the face, Ctrl+Shift+W keeps a copy; a dropped picture replaces it; "Изображение" Нет hides it
+	[Fact] // J9: Ctrl+W paints the wallpaper on the face, Ctrl+Shift+W keeps a copy that the next start shows; a dropped picture replaces it; "Изображение" Нет hides it
 	public void WallpaperAndDroppedPictureFillTheFace()
 	{
 		ClockConfig cfg = Cfg;
 		string folder = Path.Combine(Path.GetTempPath(), "FaceJobsTests" + Guid.NewGuid().ToString("N"));
 		string appData = Config.UserAppDataPath, schemes = Config.UserSchemesPath;
-		string[] kinds = Common.imageExtensions;
 		Directory.CreateDirectory(folder);
 		Func<string, Color, string> picture = (name, color) =>
 		{
@@ -209,37 +208,41 @@ public class FaceJobsTests : IDisposable
 		};
 		Environment.SetEnvironmentVariable("WALLPAPER", picture("wall.png", Color.Red));
 		Config.UserAppDataPath = Config.UserSchemesPath = folder;
-		using (MainForm main = Behind.Clock())
+		try
 		{
-			try
+			using (MainForm main = Behind.Clock())
 			{
-				ClockPreferences preferences = Static<ClockPreferences>("preferences");
-				preferences.Изображение = YesNo.Да;
+				Static<ClockPreferences>("preferences").Изображение = YesNo.Да;
 				Behind.Key(main, Keys.Control | Keys.W);
 				Assert.True(File.Exists(Path.Combine(folder, "Desktop_1.png")));
 				Assert.True(Face(Color.Red) > 50);
 				Behind.Key(main, Keys.Control | Keys.Shift | Keys.W);
 				Assert.True(File.Exists(Path.Combine(folder, "SavedImage.png")));
 				Assert.Equal("SavedImage", Path.GetFileNameWithoutExtension(cfg.ImageFile));
-
-				// the picture kinds come from the file classes of the Windows registry, which Mono has not
-				Common.imageExtensions = new[] { "png" };
-				string[] drop = { picture("blue.png", Color.Blue) };
-				Behind.Call(main, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, drop), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
-				Assert.True(Face(Color.Blue) > 50);
-				preferences.Изображение = YesNo.Нет;
-				Assert.Equal(0, Face(Color.Blue));
-			}
-			finally
-			{
-				Static<ClockPreferences>("preferences").Изображение = YesNo.Да;
-				Environment.SetEnvironmentVariable("WALLPAPER", null);
-				Common.imageExtensions = kinds;
-				Config.UserAppDataPath = appData;
-				Config.UserSchemesPath = schemes;
 				main.Close();
-				Directory.Delete(folder, true);
 			}
+			Environment.SetEnvironmentVariable("WALLPAPER", null);
+			using (MainForm main = Behind.Clock())
+			{
+				Assert.True(Face(Color.Red) > 50);
+				DataObject drop = new DataObject(DataFormats.FileDrop, new[] { picture("blue.png", Color.Blue) });
+				DragEventArgs over = new DragEventArgs(drop, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+				Behind.Call(main, "OnDragOver", over);
+				Assert.Equal(DragDropEffects.Move, over.Effect);
+				Behind.Call(main, "OnDragDrop", new DragEventArgs(drop, 0, 0, 0, DragDropEffects.All, over.Effect));
+				Assert.True(Face(Color.Blue) > 50);
+				Static<ClockPreferences>("preferences").Изображение = YesNo.Нет;
+				Assert.Equal(0, Face(Color.Blue));
+				main.Close();
+			}
+		}
+		finally
+		{
+			Static<ClockPreferences>("preferences").Изображение = YesNo.Да;
+			Environment.SetEnvironmentVariable("WALLPAPER", null);
+			Config.UserAppDataPath = appData;
+			Config.UserSchemesPath = schemes;
+			Directory.Delete(folder, true);
 		}
 	}
 }

@@ -137,22 +137,26 @@ public class MainWindowTests : IDisposable
 		}
 	}
 
-	[Fact] // J3: "Полноэкранные" or Ctrl+F make the face full screen without its menu, any key leaves
+	[Fact] // J3: "Полноэкранные" or Ctrl+F make the face fill the screen without its menu, any key gives the clock its place back
 	public void FullScreenIsLeftByAnyKey()
 	{
 		MainForm.config.DigitalClock = false;
 		using (MainForm main = Behind.Clock())
 		{
+			Rectangle place = main.Bounds;
 			Menu("Полноэкранные");
 			Assert.True(Face.FullScreen);
 			Assert.Null(Face.ContextMenu);
+			Assert.Equal(Screen.FromControl(main).Bounds, main.Bounds);
+			Assert.Equal(place, MainForm.config.Bounds);
 			Assert.True(Behind.Key(main, Keys.A));
 			Assert.False(Face.FullScreen);
 			Assert.NotNull(Face.ContextMenu);
+			Assert.Equal(place, main.Bounds);
 			Behind.Key(main, Keys.Control | Keys.F);
-			Assert.True(Face.FullScreen);
+			Assert.Equal(Screen.FromControl(main).Bounds, main.Bounds);
 			Behind.Key(main, Keys.Escape);
-			Assert.False(Face.FullScreen);
+			Assert.Equal(place, main.Bounds);
 			main.Close();
 		}
 	}

@@ -215,6 +215,12 @@ public class PlayerJobsTests : IDisposable
 			Behind.Click(menu, "Сортировать");
 			Assert.Equal("сортирован", Shown);
 			Assert.Equal(new[] { songs[1], songs[2], songs[0] }, new[] { 0, 1, 2 }.Select(Media.Player.ItemInList));
+			// the songs' menu, over the player, ticks the song that plays and plays the one chosen
+			ContextMenu titles = (ContextMenu)Behind.Call(Behind.Get<Clock>(typeof(MainForm), "clock"), "PlayMenu", Media);
+			Wait();
+			Behind.Click(titles, "c");
+			Assert.Equal(new[] { "a" }, titles.MenuItems.Cast<MenuItem>().Where(item => item.Checked).Select(item => item.Text));
+			Assert.Equal(songs[0], Media.Player.PlayedItem);
 			main.Close();
 		}
 	}

@@ -67,17 +67,29 @@ public class SessionJobsTests : IDisposable
 		for (int i = 0; i < 14; i++) Behind.Release(AlarmManager.GetForm(i));
 	}
 
-	[Fact] // J19: a day item of "Напоминалки" and Ctrl+1 show that day's list with its rows
+	[Fact] // J19: a day item of "Напоминалки" and Ctrl+1 show that day's list at its place, as high as its shown rows; "+" adds one
 	public void DayItemAndCtrlDigitShowThatDaysAlarmList()
 	{
+		const int day = (int)AlarmItem.Tomorrow;
 		using (MainForm main = Behind.Clock())
 		{
 			try
 			{
+				// the bounds kept from an open before the list had the size of its rows
+				AlarmManager.bounds[day] = AlarmManager.SameBound = new Rectangle(100, 120, 382, 300);
+				AlarmManager.aligns[day] = AlarmManager.SameAlign = 0;
 				Behind.Click(Popup("Напоминалки"), "Завтра");
-				AlarmForm tomorrow = AlarmManager.GetForm((int)AlarmItem.Tomorrow);
+				AlarmForm tomorrow = AlarmManager.GetForm(day);
 				Assert.True(tomorrow.Visible);
 				Assert.Equal(12, Behind.Get<AlarmControl[]>(tomorrow, "alarms").Length);
+				Func<int> rows = () => Behind.Get<Control>(tomorrow, "lastAlarm").Bottom;
+				Assert.Equal(new Point(100, 120), tomorrow.Location);
+				Assert.Equal(rows(), tomorrow.ClientSize.Height);
+				Assert.InRange(tomorrow.Width, tomorrow.MinimumSize.Width, tomorrow.MaximumSize.Width);
+				int height = tomorrow.Height;
+				Behind.Get<Button>(tomorrow, "btnPlus").PerformClick();
+				Assert.Equal(rows(), tomorrow.ClientSize.Height);
+				Assert.True(tomorrow.Height > height);
 				Behind.Key(main, Keys.Control | Keys.D1);
 				Assert.True(AlarmManager.GetForm((int)AlarmItem.Everyday).Visible);
 			}

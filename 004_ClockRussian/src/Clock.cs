@@ -197,7 +197,7 @@ using System.Windows.Forms;
       if (!player.SingleMode && player.FullTitleList != null) {
         for (int i = player.FirstTipIndex; i <= player.LastTipIndex; i++) {
           MenuItem item = Common.AddMenuItem(playMenu, player.GetTitle(i), PlayItem_Click);
-          item.Tag = i; item.Checked = i == player.PlayedIndex;
+          item.Tag = i; item.Checked = i == player.PlayedIndex - 1;
         }
       }
       return playMenu;

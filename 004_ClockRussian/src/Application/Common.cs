@@ -819,15 +819,18 @@ static class Common
 			}
 		}
 
-		// Mono off Windows has no file classes in its registry: the system's MIME table tells the sound kinds instead
+		// Mono off Windows has no file classes in its registry: the system's MIME table tells the perceived types instead
 		if (all.Count == 0 && File.Exists("/etc/mime.types"))
 		{
 			foreach (string line in File.ReadAllLines("/etc/mime.types"))
 			{
 				string[] words = line.Split(new char[]{' ', '\t'}, StringSplitOptions.RemoveEmptyEntries);
-				for (int i = 1; i < words.Length && words[0].StartsWith("audio/"); i++)
+				string perceivedType = words.Length > 1 ? words[0].Split('/')[0] : null;
+				for (int i = 1; i < words.Length; i++)
 				{
-					audio.Add(words[i]);
+					if (perceivedType == "audio") audio.Add(words[i]);
+					if (perceivedType == "video") video.Add(words[i]);
+					if (perceivedType == "image") image.Add(words[i]);
 					all.Add(words[i]);
 				}
 			}

@@ -809,7 +809,7 @@ class MainForm : LeadingForm
             }
         }
     }
-    bool TrueSize { get { return isInitiated && WindowState == FormWindowState.Normal; } }
+    bool TrueSize { get { return isInitiated && WindowState == FormWindowState.Normal && !clock.FullScreen; } }
 
     void SetCornerPath()
     {
@@ -1516,12 +1516,14 @@ class MainForm : LeadingForm
             this.Visible = false;
             clock.FullScreen = true;
             clock.ContextMenu = null;
+            this.Bounds = Screen.FromControl(this).Bounds;
             this.Visible = true;
         }
         else
         {
             clock.ContextMenu = menuCommonFull;
             clock.FullScreen = false;
+            GetBounds(true);
         }
         CaptureIt = captureIt;
     }

@@ -76,6 +76,7 @@ internal class AlarmForm : EscapeForm {
    ClientSize = new System.Drawing.Size(size.Width, alarm.Bottom);
    MaximumSize = new System.Drawing.Size(Program.GetScaledSize(600), Size.Height);
    MinimumSize = new System.Drawing.Size(Program.GetScaledSize(444), Size.Height);
+   Width = Math.Min(Math.Max(Width, MinimumSize.Width), MaximumSize.Width); // as Windows keeps a form within them, Mono does not
    locked = false;
    CaptureIt = capture;
   }
@@ -129,7 +130,7 @@ internal class AlarmForm : EscapeForm {
   } else align = AlarmManager.aligns[index];
   bounds = bound;
   if (bound.IsEmpty) Common.CenterToScreen(this);
-  else Bounds = LastBounds;
+  else Bounds = new Rectangle(LastBounds.Location, Size);
   SaveBounds();
  }
  private void SaveBounds() {
