@@ -47,8 +47,7 @@ static class Behind
 		Program.IsClosing = false;
 		foreach (string flag in new[] { "isInitiated", "exiting", "lookForAlarm", "mouseIconLeft" }) typeof(MainForm).GetField(flag, Any).SetValue(null, false);
 		typeof(MainForm).GetField("notifyIcon", Any).SetValue(null, null);
-		// the program's folder is Watch.exe's, not the test host's (the face picture is looked for under it)
-		Config.ApplicationPath = System.IO.Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+		InProgramFolder();
 		MainForm main = new MainForm();
 		Program.IsClosing = false;	// its trial check's Application.Exit closed the forms left open, which marks the program closing
 		main.Show();
@@ -57,6 +56,12 @@ static class Behind
 		main.BeginInvoke((MethodInvoker)delegate { reached = true; });
 		while (!reached) Application.DoEvents();
 		return main;
+	}
+	// The program's folder is Watch.exe's, not the test host's: the face picture is looked for under it and under its parent,
+	// for each picture kind (under the test host's, that is the whole .NET SDK)
+	public static void InProgramFolder()
+	{
+		Config.ApplicationPath = System.IO.Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
 	}
 	// The clock's settings as a test found them, put back field by field when it ends: the program keeps its one ClockConfig
 	public sealed class Settings : IDisposable

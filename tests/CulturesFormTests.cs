@@ -14,6 +14,8 @@ public class CulturesFormTests : IDisposable
 
 	static object Field(Type type, object target, string name) { return type.GetField(name, Any).GetValue(target); }
 
+	public CulturesFormTests() { Behind.InProgramFolder(); }
+
 	// the choosers outlive their clock (Mono leaves owned forms undisposed): none stays shown over later tests' forms
 	public void Dispose()
 	{

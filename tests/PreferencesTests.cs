@@ -18,6 +18,7 @@ public class PreferencesTests : IDisposable
 	public PreferencesTests()
 	{
 		Directory.CreateDirectory(folder);
+		Behind.InProgramFolder();
 	}
 
 	public void Dispose()
