@@ -3,6 +3,7 @@
  * an X window id, of a top-level window or a Mono one (Form.Handle, Control.Handle: the X client window of the control);
  * Mono's X11 driver turns a ClientMessage of atom _SWF_PostMessageAtom (hwnd, message, wParam, lParam) sent to it
  * into that window message. Mapped from "User32.dll" by <dllmap> in each App.config. */
+#include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -209,8 +210,11 @@ static struct { Window window; int id, modifiers, key, down; KeyCode code; unsig
 static pthread_mutex_t hotKeysLock = PTHREAD_MUTEX_INITIALIZER;
 static Display *keysDisplay;
 static int refused;
+static XErrorHandler previous;
 
+/* While a key is grabbed, the error of a key that another program holds is the refusal; the program's own errors go on to its handler. */
 static int RefuseGrab(Display *dpy, XErrorEvent *error) {
+	if (dpy != keysDisplay) return previous ? previous(dpy, error) : 0;
 	if (error->error_code == BadAccess) refused = 1;
 	return 0;
 }
@@ -245,23 +249,29 @@ static void GrabKey(Display *dpy, KeyCode code, unsigned int mask, int grab) {
 }
 
 /* The thread of the hot keys: waits on its own connection for the grabbed keys and posts WM_HOTKEY
- * (wParam the id, lParam the modifiers and the key << 16) to the window; with MOD_NOREPEAT a held key posts once. */
+ * (wParam the id, lParam the modifiers and the key << 16) to the window; with MOD_NOREPEAT a held key posts once.
+ * It reads the connection only under the lock, so that the refusal of a grab reaches RegisterHotKey, not this thread
+ * (the process's X error handler would then be the program's, called on a thread that the program does not know). */
 static void *WaitForHotKeys(void *unused) {
 	XEvent event;
+	struct pollfd wait = { ConnectionNumber(keysDisplay), POLLIN, 0 };
 	for (;;) {
-		XNextEvent(keysDisplay, &event);
-		if (event.type != KeyPress && event.type != KeyRelease) continue;
-		unsigned int mask = event.xkey.state & (ShiftMask | ControlMask | Mod1Mask | Mod4Mask);
+		poll(&wait, 1, 100);
 		pthread_mutex_lock(&hotKeysLock);
-		for (int index = 0; index < HOT_KEYS; index++) {
-			if (!hotKeys[index].window || hotKeys[index].code != event.xkey.keycode) continue;
-			if (event.type == KeyRelease) hotKeys[index].down = 0;
-			else if (hotKeys[index].mask == mask) {
-				if (!hotKeys[index].down || !(hotKeys[index].modifiers & MOD_NOREPEAT)) {
-					Post(keysDisplay, hotKeys[index].window, WM_HOTKEY, hotKeys[index].id,
-						(hotKeys[index].modifiers & ~MOD_NOREPEAT) | hotKeys[index].key << 16);
+		while (XPending(keysDisplay)) {
+			XNextEvent(keysDisplay, &event);
+			if (event.type != KeyPress && event.type != KeyRelease) continue;
+			unsigned int mask = event.xkey.state & (ShiftMask | ControlMask | Mod1Mask | Mod4Mask);
+			for (int index = 0; index < HOT_KEYS; index++) {
+				if (!hotKeys[index].window || hotKeys[index].code != event.xkey.keycode) continue;
+				if (event.type == KeyRelease) hotKeys[index].down = 0;
+				else if (hotKeys[index].mask == mask) {
+					if (!hotKeys[index].down || !(hotKeys[index].modifiers & MOD_NOREPEAT)) {
+						Post(keysDisplay, hotKeys[index].window, WM_HOTKEY, hotKeys[index].id,
+							(hotKeys[index].modifiers & ~MOD_NOREPEAT) | hotKeys[index].key << 16);
+					}
+					hotKeys[index].down = 1;
 				}
-				hotKeys[index].down = 1;
 			}
 		}
 		pthread_mutex_unlock(&hotKeysLock);
@@ -288,7 +298,7 @@ int RegisterHotKey(void *hWnd, int id, unsigned int modifiers, unsigned int key)
 	if (code && slot >= 0) {
 		unsigned int mask = (modifiers & MOD_ALT ? Mod1Mask : 0) | (modifiers & MOD_CONTROL ? ControlMask : 0)
 			| (modifiers & MOD_SHIFT ? ShiftMask : 0) | (modifiers & MOD_WIN ? Mod4Mask : 0);
-		XErrorHandler previous = XSetErrorHandler(RefuseGrab);
+		previous = XSetErrorHandler(RefuseGrab);
 		refused = 0;
 		GrabKey(keysDisplay, code, mask, 1);
 		XSync(keysDisplay, False);
