@@ -825,7 +825,8 @@ static class Common
 			foreach (string line in File.ReadAllLines("/etc/mime.types"))
 			{
 				string[] words = line.Split(new char[]{' ', '\t'}, StringSplitOptions.RemoveEmptyEntries);
-				string perceivedType = words.Length > 1 ? words[0].Split('/')[0] : null;
+				if (words.Length < 2 || words[0].StartsWith("#")) continue;
+				string perceivedType = words[0].Split('/')[0];
 				for (int i = 1; i < words.Length; i++)
 				{
 					if (perceivedType == "audio") audio.Add(words[i]);
