@@ -73,4 +73,13 @@ public class RunClockTests : IDisposable
 		Assert.Equal(runOnVista ? "Clock Vista" : "Clock XP", Run());
 		Assert.Equal(new[] { "Watch.exe" }, Files());
 	}
+
+	[Fact]
+	public void AnOlderWatchGivesWayToTheNewerBuildOfTheOtherSystem()
+	{
+		Build("Watch.exe", "2.1.3.3", "Clock older");
+		Build(runOnVista ? "WatchXP.exe" : "Watch07.exe", "2.1.3.4", runOnVista ? "Clock XP" : "Clock Vista");
+		Assert.Equal(runOnVista ? "Clock XP" : "Clock Vista", Run());
+		Assert.Equal(new[] { "Watch.exe" }, Files());
+	}
 }

@@ -30,7 +30,8 @@ class Program
             if (exeXpExists && exeXpVersion2 < latestVersion)
             {
                 File.Delete("Watch.exe");
-                exeXpExists = exeXpIsVista2 = false;
+                exeXpExists = false;
+                exeXpIsVista2 = !runOnVista;    // no Watch.exe now: the swap for this system names its newest build Watch.exe
             }
             if (exeVistaExists && exeVistaVersion < latestVersion)
             {
@@ -76,9 +77,10 @@ class Program
                     File.Move("WatchXP.exe", "Watch.exe");
                 }
             }
+            if (!File.Exists("Watch.exe") && (exeXpXpExists || exeVistaExists)) File.Move(exeXpXpExists ? "WatchXP.exe" : "Watch07.exe", "Watch.exe");   // no build for this system: the other one
             Process.Start("Watch.exe");
         }
-        catch { }
+        catch (Exception e) { MessageBox.Show(e.Message, "RunClock", MessageBoxButtons.OK, MessageBoxIcon.Error); }
     }
     private static Version GetVersion(string fileName, out bool isVista)
     {
