@@ -3,6 +3,7 @@
  * an X window id, of a top-level window or a Mono one (Form.Handle, Control.Handle: the X client window of the control);
  * Mono's X11 driver turns a ClientMessage of atom _SWF_PostMessageAtom (hwnd, message, wParam, lParam) sent to it
  * into that window message. Mapped from "User32.dll" by <dllmap> in each App.config. */
+#include <dlfcn.h>
 #include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -348,4 +349,15 @@ int SystemParametersInfo(unsigned int action, unsigned int param, char *inOut, u
 /* AnimateWindow: no animation; the form itself shows or hides the window right after. */
 int AnimateWindow(void *hWnd, unsigned int time, unsigned int flags) {
 	return 1;
+}
+
+/* DestroyIcon: under Mono an icon handle from Bitmap.GetHicon is a libgdiplus image of its own, which Icon.Dispose
+ * leaves: it is disposed here. */
+int DestroyIcon(void *hIcon) {
+	static int (*disposeImage)(void *);
+	if (!disposeImage) {
+		void *library = dlopen("libgdiplus.so.0", RTLD_LAZY);
+		if (library) disposeImage = (int (*)(void *))dlsym(library, "GdipDisposeImage");
+	}
+	return hIcon && disposeImage && disposeImage(hIcon) == 0;
 }

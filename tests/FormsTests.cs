@@ -19,8 +19,8 @@ public class FormsTests : IDisposable
 	public void Dispose()
 	{
 		CapturedForm.DeltaCapture = 32;
-		AlwaysLeadingForm.LeadThem = false;
-		ExtendedForm.ColorScheme = false;
+		AlwaysLeadingForm.LeadThem = AlwaysLeadingForm.LeadAlways = false;
+		ExtendedForm.ColorScheme = ExtendedForm.UseGradient = false;
 		InfoForm.ColorsCommon = false;
 	}
 
@@ -78,6 +78,11 @@ public class FormsTests : IDisposable
 			clock.Location = At(220, 130);
 			Assert.Equal(At(320, 150), captured.Location);
 			Assert.Equal(At(50, 300), apart.Location);
+			// leading off: no form is led, whether captured or at its edge
+			AlwaysLeadingForm.LeadThem = false;
+			AlwaysLeadingForm.LeadAlways = true;
+			clock.Location = At(200, 100);
+			Assert.Equal(At(320, 150), captured.Location);
 		}
 	}
 
@@ -99,6 +104,11 @@ public class FormsTests : IDisposable
 			ExtendedForm.RefreshAll();
 			Assert.Equal(Color.White, info.BackColor);
 		}
+		// a gradient background with no room left to paint paints the plain one
+		ExtendedForm.UseGradient = true;
+		using (ExtendedForm form = new ExtendedForm { FormBorderStyle = FormBorderStyle.Sizable, ClientSize = new Size(100, 0) })
+		using (Graphics graphics = form.CreateGraphics())
+			Behind.Call(form, "OnPaintBackground", new PaintEventArgs(graphics, form.ClientRectangle));
 	}
 
 	[Fact] // InfoForm.AskFor: Yes/No buttons answer the question, every new dialog lays its row out anew

@@ -120,4 +120,15 @@ public class PlayerTests : IDisposable
             Assert.Contains("winmm set Drive/ door closed\n", added);
         }
     }
+
+    [Fact]
+    public void APlayerThatIsItsOwnPlayingControlTakesEachMouseMoveOnce()
+    {
+        var player = new PlayerControl("TestSelf");
+        int moves = 0;
+        player.MouseMove += delegate { if (++moves > 1) throw new InvalidOperationException("the move came back"); };
+        player.PlayingControl = player;
+        Behind.Call(player, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));
+        Assert.Equal(1, moves);
+    }
 }

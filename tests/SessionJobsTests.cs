@@ -90,6 +90,10 @@ public class SessionJobsTests : IDisposable
 				Behind.Get<Button>(tomorrow, "btnPlus").PerformClick();
 				Assert.Equal(rows(), tomorrow.ClientSize.Height);
 				Assert.True(tomorrow.Height > height);
+				// the clock has the focus, no row of the list: Ctrl+0 (no warning) and Ctrl+Alt+Up (a minute on) change nothing
+				Behind.Get<Clock>(typeof(MainForm), "clock").Focus();
+				foreach (Keys keys in new[] { Keys.Control | Keys.D0, Keys.Control | Keys.Alt | Keys.Up })
+					Behind.Call(tomorrow, "OnKeyDown", new KeyEventArgs(keys));
 				Behind.Key(main, Keys.Control | Keys.D1);
 				Assert.True(AlarmManager.GetForm((int)AlarmItem.Everyday).Visible);
 			}
@@ -110,6 +114,8 @@ public class SessionJobsTests : IDisposable
 			try
 			{
 				AlarmInfo info = Add(AlarmInfo.Weekday(saturday) + new TimeSpan(8, 0, 0), "Рынок");
+				Add(AlarmInfo.Weekday((int)AlarmItem.Sunday) + new TimeSpan(9, 0, 0), "Церковь");
+				int sunday = AlarmManager.GetAlarmCount((int)AlarmItem.Sunday);
 				Behind.Click(Popup("День недели"), "Количество");
 				MenuItem item = Behind.Find(Popup("День недели"), "Суббота\t" + AlarmManager.GetAlarmCount(saturday));
 				Assert.False(item.DefaultItem);
@@ -121,6 +127,7 @@ public class SessionJobsTests : IDisposable
 				Behind.Click(Popup("День недели"), item.Text);
 				Popup("День недели");
 				Assert.Equal(new object[] { "Суббота", -1 }, new object[] { item.Text, AlarmManager.GetGroup(info) });
+				Assert.Equal(sunday, AlarmManager.GetAlarmCount((int)AlarmItem.Sunday));	// the other days' lists are not doubled
 			}
 			finally
 			{
@@ -166,6 +173,11 @@ public class SessionJobsTests : IDisposable
 			((Button)form.AcceptButton).PerformClick();
 			Assert.Equal(DialogResult.OK, form.DialogResult);
 		}
+		// an hour and more ahead, on this day or past midnight: all the minutes left
+		info = new AlarmInfo(now.AddMinutes(now.Second > 10 ? 66 : 65), AlarmInfo.PriorTime, "Позвонить");
+		info.SetBefore();
+		using (AlarmMessageForm form = new AlarmMessageForm(info, true, false))
+			Assert.Equal("65", Behind.Get<Control>(form, "lblMin").Controls[0].Text);
 	}
 
 	[Fact] // J31: Esc hides one child, Shift+Esc all, Enter shows the last again; the snapping items switch what moved forms do

@@ -51,7 +51,7 @@ internal class AlwaysLeadingForm : CapturedForm
 	{
 		Rectangle from = leadBounds, to = leadBounds = Bounds;
 
-		if (leading || locked || !Visible || from.IsEmpty || from == to)
+		if (!LeadThem || leading || locked || !Visible || from.IsEmpty || from == to)
 			return;
 
 		leading = true;

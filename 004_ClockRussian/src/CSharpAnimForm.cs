@@ -11,10 +11,10 @@ internal enum AnimOptions
     AWShow = 131072,
     AWSlide = 262144,
     AWBlend = 524288,
-    VertPositive = 1,
-    VertNegative = 2,
-    HorzPositive = 4,
-    HorzNegative = 8,
+    VertPositive = 4,
+    VertNegative = 8,
+    HorzPositive = 1,
+    HorzNegative = 2,
     Center = 16
 }
 

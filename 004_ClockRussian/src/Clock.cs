@@ -221,7 +221,7 @@ using System.Windows.Forms;
       timer.Enabled = true;
     }
     protected override void Dispose(bool disposing) {
-      if (disposing) timer.Dispose();
+      if (disposing) { timer.Dispose(); toolTip.Dispose(); }
       base.Dispose(disposing);
     }
 

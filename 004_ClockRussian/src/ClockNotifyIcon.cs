@@ -291,6 +291,9 @@ internal class ClockNotifyIcon
 	private string    hourFormat  = "HH";
 
 	private NotifyIcon notifyIcon = new NotifyIcon();
+
+	[System.Runtime.InteropServices.DllImport( "user32.dll" )]
+	private static extern bool DestroyIcon( IntPtr handle );
 	private Timer timer = new Timer();
 
 	private ImageDrawer imageDrawer = new ImageDrawer();
@@ -745,6 +748,7 @@ internal class ClockNotifyIcon
 				if( oldIcon != null )
 				{
 					oldIcon.Dispose();
+					DestroyIcon( oldIcon.Handle );	// made by GetHicon: the icon does not free it
 				}
 			}
 			#endregion

@@ -151,7 +151,7 @@ internal class ExtendedForm : Form
 		Graphics grfx = ea.Graphics;
 		Rectangle rect = ClientRectangle;
 
-		if (ownPainted && paintBack && gradiented && UseGradient)
+		if (ownPainted && paintBack && gradiented && UseGradient && rect.Width > 0 && rect.Height > 0)
 		{
 			Color back = BackColor, corner = Colors.GetRelColor(back, CornerColor);
 

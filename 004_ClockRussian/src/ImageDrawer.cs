@@ -68,7 +68,7 @@ namespace Watch {
         //画像の貼り付け位置を決定
         if (IsProportional || IsProportionalPlus) { dstRect = fitRect; }
         else if (drawType == DrawType.Stretched) { dstRect = rectClip; }
-        else { dstRect.Offset((rectClip.Width - image.Width) / 2f, (rectClip.Height - image.Height) / 2f); }
+        else { dstRect.Offset(rectClip.Left + (rectClip.Width - image.Width) / 2f, rectClip.Top + (rectClip.Height - image.Height) / 2f); }
         //画像を矩形内に貼り付ける
         grfx.DrawImage(image, dstRect, srcRect, GraphicsUnit.Pixel);
       }

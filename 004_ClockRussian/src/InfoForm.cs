@@ -45,8 +45,8 @@ internal class InfoForm : CapturedForm
 			Program.MainForm.Activate();
 		}
 
-		return Common.CenterToScreen( new InfoForm( text,
-			caption, buttons ) ).ShowDialog();
+		using( InfoForm form = new InfoForm( text, caption, buttons ) )
+			return Common.CenterToScreen( form ).ShowDialog();
 	}
 	//====================================================================
 
@@ -56,6 +56,7 @@ internal class InfoForm : CapturedForm
 		this.Icon = icon;
 		this.Text = caption;
 
+		Opacity = opacity;
 		LeadIt = false;
 		AlignToGrid = false;
 		CaptureBySize = false;

@@ -102,6 +102,7 @@ internal class MenuItemEx : MenuItem
 			{
 	            itemHeight = menuItemHeightNow + 3;
 			}
+            if (boldsFont != null) boldsFont.Dispose();
             boldsFont = new Font(itemsFont, FontStyle.Bold);
         }
 	}

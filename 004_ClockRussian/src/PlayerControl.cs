@@ -322,6 +322,9 @@ using System.Runtime.CompilerServices;
           control.MouseMove -= new MouseEventHandler(Control_MouseMove);
         }
         control = value;
+        if (IsSelfControl) {
+          return;   // its own mouse events come to the overrides already
+        }
         control.MouseUp += new MouseEventHandler(Control_MouseUp);
         control.MouseDown += new MouseEventHandler(Control_MouseDown);
         control.MouseMove += new MouseEventHandler(Control_MouseMove);

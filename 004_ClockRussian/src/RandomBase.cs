@@ -35,7 +35,7 @@ using System.Windows.Forms;
     public void Start() {
       timer.Start();
     }
-    public void Dispose() {
+    public virtual void Dispose() {
       timer.Dispose();
     }
   }

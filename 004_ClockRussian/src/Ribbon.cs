@@ -51,6 +51,10 @@ using System.Windows.Forms;
     }
     public Ribbon(Control control) : base(control, 55) {
     }
+    public override void Dispose() {
+      pen.Dispose();
+      base.Dispose();
+    }
     public override void Reset() {
       Stop();
       maxX = control.Width;

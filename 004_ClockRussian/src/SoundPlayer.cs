@@ -59,6 +59,7 @@ internal class SoundPlayer : IMediaPlayer {
 			stream.Read(bytes, 0, nbytes);
 			stream.Close();
 			list.Add(sound, bytes);
+			GCHandle.Alloc(bytes, GCHandleType.Pinned);	// kept in the list for good: the asynchronous play reads it after the call
 		    }
 		}
 	    }

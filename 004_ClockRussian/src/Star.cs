@@ -120,6 +120,6 @@ class Star
 				green * shade,
 				blue * shade);
 		}
-		SetPixelV(hDC, place.X, place.Y, color.ToArgb());
+		SetPixelV(hDC, place.X, place.Y, ColorTranslator.ToWin32(color));
 	}
 }

@@ -118,7 +118,7 @@ internal class MessageForm : AnimForm
 
             // Create priority label
             ValueLabel lv;
-            lv = lblMin = new ValueLabel(strPrefix, (design ? alarm.Prior : (dtAlarm.TimeOfDay - dtNow.TimeOfDay).Minutes).ToString(), strSuffix, fontNorm);
+            lv = lblMin = new ValueLabel(strPrefix, (design ? alarm.Prior : (int)(alarm.IsSpecial ? dtAlarm.TimeOfDay - dtNow.TimeOfDay : dtAlarm - dtNow).TotalMinutes).ToString(), strSuffix, fontNorm);
             lv.Parent = this;
             lv.Top = lblNow.Bottom;
             lv.Left = fh;
@@ -188,8 +188,9 @@ internal class MessageForm : AnimForm
         this.CancelButton = button1;
 
         minW = Math.Max(minW, button2.Width + button1.Width + fh);
+        wholeWidth = minW;
         PlaceButtons(InAlarms.SwapButtons);
-        ClientSize = new Size((wholeWidth = minW) + ff, button1.Bottom + fh);
+        ClientSize = new Size(wholeWidth + ff, button1.Bottom + fh);
 
         this.StartPosition = SWF.FormStartPosition.Manual;
         if (topMost)

@@ -57,8 +57,8 @@ static class AlarmManager
 		ClearPast clear = ClearPast;
 		return !(alarm.IsInPast && (!alarm.Anyway||alarm.IsShown) &&
 			((clear != Local.PastDontClear) &&
-				((clear != Local.PastPassedHour || ts.Hours != 0)
-					&& (clear != Local.PastNextMinute || ts.Minutes != 0) &&
+				((clear != Local.PastPassedHour || (int)ts.TotalHours != 0)
+					&& (clear != Local.PastNextMinute || (int)ts.TotalMinutes != 0) &&
 					(clear != Local.PastOnNextDay || !alarm.IsThisDays) &&
 					(clear != Local.PastAfterDays || -alarm.Days > KeepAlarms))));
 	}
@@ -129,7 +129,7 @@ static class AlarmManager
 			{
 				AlarmManager.alarms.Remove(info);
 			}
-			alarms.Clear();
+			foreach(ArrayList list in lists) list.Clear();
 			SetAlarms(false);
 		}
 	}

@@ -673,16 +673,16 @@ class MainForm : LeadingForm
         if (args.Length == 2)
         {
             string filePath = args[1];
-            string prefix = Common.Substring(filePath, 2).ToLower();
+            string prefix = (filePath.Length < 2 ? filePath : Common.Substring(filePath, 2)).ToLower();
             bool clock = prefix == "u:";
             bool cdrom = prefix == "c:";
             bool some = prefix == "s:";
-            bool open = !some && !clock && !cdrom && filePath[1] != ':';
+            bool open = !some && !clock && !cdrom && (filePath.Length < 2 || filePath[1] != ':');
             if (some || clock || cdrom || open)
             {
                 string name = open ? filePath : filePath.Substring(2);
                 string fullPref = Common.TestSchemeExt(name);
-                fullPref.Trim();
+                fullPref = fullPref.Trim();
                 SchemesConfig cfg = schemes;
                 if (some || open) clock = cfg.UserSchemes; else cfg.UserSchemes = clock;
                 string fullName = Path.Combine(cfg.SchemesFolder, fullPref);
@@ -1364,7 +1364,7 @@ class MainForm : LeadingForm
         icon.ShowDate = cfg.IconDate;
         icon.Localized = cfg.IconLocalized;
         icon.NameInIcon = cfg.NameInIcon;
-        icon.ToolTipText += NotifyIcon_ToolTipText;
+        icon.ToolTipText = NotifyIcon_ToolTipText;
         icon.FillShape = cfg.IconFillShape;
         icon.DrawImage = cfg.IconDrawImage;
         icon.DrawBorder = cfg.IconDrawBorder;

@@ -568,7 +568,7 @@ internal class ClockConfig : Config
 
 	public string GetCommonSoundsFolder()
 	{
-		string lastFolder = LastOpensFolder;
+		string lastFolder = LastSoundsFolder;
 		if (lastFolder != "" && Common.FilesExistIn(lastFolder))
 			return lastFolder;
 		string soundsDir = UseSoundsDir ? UsrSoundsDir : "Sounds";

@@ -140,7 +140,7 @@ public class MediaPlayer{
  public int LastTipIndex { get { return lastIndex; } }
 
  public bool IsValidIndex { get { return IsValid(currentIndex); } }
- public bool CanToPlay { get { return HasToPlay && currentIndex > 0 && currentIndex < ItemsCount; } }
+ public bool CanToPlay { get { return HasToPlay && currentIndex >= 0 && currentIndex < ItemsCount; } }
  public bool IsPlaying { get {
    return (IsValidIndex || SingleMode)
      && player.IsOpen;
@@ -222,8 +222,8 @@ public class MediaPlayer{
          if(line[0]=='#') {
            if(len < 8) continue; // @"#EXTINF:0,"
            if(Common.Substring(line,8).ToUpper() == "#EXTINF:") {
-             pos = 8; if(Char.IsDigit(line,pos)) for(end = line.Length; pos < end && Char.IsDigit(line,pos); pos++);
-             int cut = line[pos]==',' ? pos+1 : 8;
+             pos = 8; if(pos < len && Char.IsDigit(line,pos)) for(end = line.Length; pos < end && Char.IsDigit(line,pos); pos++);
+             int cut = pos < len && line[pos]==',' ? pos+1 : 8;
              title = line.Substring(cut);
            }
          } else song = Path.IsPathRooted(line) ? line : Path.Combine(lastPath,line);
@@ -267,9 +267,12 @@ public class MediaPlayer{
     string current = IsPlaying ? PlayedTitle : null;
     Array tmpNames = listNames.ToArray();
     Array tmpPaths = listPaths.ToArray();
+    Array tmpOpens = listOpens.ToArray();
+    Array.Sort(listNames.ToArray(), tmpOpens); // the same keys: the same order as the paths
     Array.Sort(tmpNames, tmpPaths);
     listNames.Clear(); listNames.AddRange(tmpNames);
     listPaths.Clear(); listPaths.AddRange(tmpPaths);
+    listOpens.Clear(); listOpens.AddRange(tmpOpens);
     currentIndex = listNames.IndexOf(current);
     if(notify && ListIsSorted != null)
       ListIsSorted.Invoke(this, null);
@@ -292,7 +295,7 @@ public class MediaPlayer{
          file.WriteLine("#EXTINF:"+','+GetTitle(i));
          file.WriteLine(path);
        }         
-     } catch {}
+     } catch { if(file != null) file.Close(); return false; }
      if(file != null) file.Close();
      listName = Path.GetFileNameWithoutExtension(listPath = filePath);
      return true;

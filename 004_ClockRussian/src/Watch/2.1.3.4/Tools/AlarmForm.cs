@@ -182,7 +182,7 @@ internal class AlarmForm : EscapeForm {
     else {
      int focused = GetFocusedAlarm();
      int next = -1;
-     if (num0) SetPrior(focused, 0);
+     if (num0) { if (focused >= 0) SetPrior(focused, 0); }
      else {
       bool withFocus = left || num || !right && CheckFocused(focused);
       if (alt) next = num ? index : left || right ? focused : SetFocusedAlarm(dn, false);
@@ -240,7 +240,8 @@ internal class AlarmForm : EscapeForm {
   return index < 0 || index > lastIndex || alarms[index].CheckFocused();
  }
  private void ChangeForTimeIn(int mins) {
-  alarms[GetFocusedAlarm()].ChangeTime(mins);
+  int focused = GetFocusedAlarm();
+  if (focused >= 0) alarms[focused].ChangeTime(mins);
  }
  private void ChangeForAlarms(bool dn) {
   if (dn) ButtonPlus_Click(null, null);

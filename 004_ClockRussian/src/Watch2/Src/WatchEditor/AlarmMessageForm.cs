@@ -165,7 +165,7 @@ class AlarmMessageForm : AnimatedForm
 		if( design || alarm.IsBefore )
 		{
 			int iPrior = design ? alarm.Prior
-				              : (int)( dtAlrm.TimeOfDay - dtCrnt.TimeOfDay ).Minutes;
+				              : (int)( alarm.IsSpecial ? dtAlrm.TimeOfDay - dtCrnt.TimeOfDay : dtAlrm - dtCrnt ).TotalMinutes;
 			
 			ValueLabel vl = lblMin = new ValueLabel( strPrefix, iPrior.ToString(), strSuffix, FontStd );
 			c = vl;
@@ -439,7 +439,7 @@ class ValueLabel : Panel
 		lbl2.Text   = text;
 		lbl2.TextAlign = ContentAlignment.MiddleLeft;
 
-		if( fontBolded == null )
+		if( fontBolded == null || fontBolded.Name != font.Name || fontBolded.Size != font.Size )
 			fontBolded = new Font( font, FontStyle.Bold );
 		lbl2.Font = fontBolded;
 		int LegndWidth  = Common.GetLegendWidth( text, g, fontBolded ) + FontQuarter;

@@ -14,6 +14,8 @@ internal class FolderEditor : UITypeEditor {
 
     public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object data) {
         string path = (string)data;
+        if (!Common.IsEmpty(path))
+            folderBrowser.SelectedPath = path;
         if (folderBrowser.ShowDialog() == DialogResult.OK)
             return(folderBrowser.SelectedPath);
         return(data);

@@ -50,8 +50,8 @@ internal static class InAlarms {
         TimeSpan diffTime = alarm.DTime - AlarmInfo.Now;
         ClearPast clear = ClearPast;
         if (alarm.IsInPast && (!alarm.Anyway || alarm.IsShown) && clear != Local.PastDontClear &&
-                (clear != Local.PastPassedHour || diffTime.Hours != 0) &&
-                (clear != Local.PastNextMinute || diffTime.Minutes != 0) &&
+                (clear != Local.PastPassedHour || (int)diffTime.TotalHours != 0) &&
+                (clear != Local.PastNextMinute || (int)diffTime.TotalMinutes != 0) &&
                 (clear != Local.PastOnNextDay || !alarm.IsThisDays) &&
                 (clear != Local.PastAfterDays || -alarm.Days > KeepAlarms))
             return(false);
@@ -115,7 +115,8 @@ internal static class InAlarms {
         while (e.MoveNext()) {
             list2.Remove((AlarmInfo)e.Current);
         }
-        list1.Clear();
+        foreach (ArrayList list in lists)
+            list.Clear();
         SetAlarms(false);
         Monitor.Exit(list2);
     }
