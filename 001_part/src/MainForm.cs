@@ -226,11 +226,11 @@ class MainForm : Form {
 		var list = MainForm.list;
 		var comparer = lvComparer;
 		if (column < 3 && comparer.Column != column) {
-			int index = list.SelectedIndices.Count > 0 ? list.SelectedIndices[0] : -1;
+			ListViewItem selected = list.SelectedItems.Count > 0 ? list.SelectedItems[0] : null;
 			comparer.Column = column;
 			list.Sort();
-			if (index >= 0) {
-				list.EnsureVisible(index);
+			if (selected != null) {
+				list.EnsureVisible(selected.Index);
 			}
 		}
 	}

@@ -15,9 +15,13 @@ static class Preferences {
 
 	static Preferences() {
 		string appPath = Path.GetDirectoryName(Application.ExecutablePath);
-		var driveAppPath = new DriveInfo(appPath);
-		bool isDriveLocal = driveAppPath.DriveType == DriveType.Fixed && (string.IsNullOrEmpty(driveAppPath.VolumeLabel)
-															 || string.Compare(driveAppPath.Name, 0, Environment.SystemDirectory, 0, 3, ignoreCase: true) == 0 );
+		bool isDriveLocal = false;	// a network share (\\server\share) has no drive: the data stays beside the program
+		try {
+			var driveAppPath = new DriveInfo(appPath);
+			isDriveLocal = driveAppPath.DriveType == DriveType.Fixed && (string.IsNullOrEmpty(driveAppPath.VolumeLabel)
+																 || string.Compare(driveAppPath.Name, 0, Environment.SystemDirectory, 0, 3, ignoreCase: true) == 0 );
+		} catch (ArgumentException) {
+		}
 		CommonPath =  Path.Combine(isDriveLocal ? Path.GetDirectoryName(Application.UserAppDataPath) : appPath,
 			"CulturesNext.dat");
 

@@ -393,14 +393,14 @@ class MainForm : Form
 
         if (column < 3 && lvComparer_.Column != column)
         {
-            int selected = li.SelectedIndices.Count > 0 ? li.SelectedIndices[0] : -1;
+            ListViewItem selected = li.SelectedItems.Count > 0 ? li.SelectedItems[0] : null;
 
             lvComparer_.Column = column;
             li.Sort();
 
-            if (selected >= 0)
+            if (selected != null)
             {
-                li.EnsureVisible(selected);
+                li.EnsureVisible(selected.Index);
             }
         }
     }
@@ -466,11 +466,18 @@ static class Preferences
     static Preferences()
     {
         string exePath = Path.GetDirectoryName(Application.ExecutablePath);
-        DriveInfo drive = new DriveInfo(exePath);
+        bool driveUsb = false;  // a network share (\\server\share) has no drive: the data stays beside the program
+        try
+        {
+            DriveInfo drive = new DriveInfo(exePath);
 
-        bool driveUsb = drive.DriveType == DriveType.Fixed
-            && (String.IsNullOrEmpty(drive.VolumeLabel)
-            || String.Compare(drive.Name, 0, Environment.SystemDirectory, 0, 3, true) == 0);
+            driveUsb = drive.DriveType == DriveType.Fixed
+                && (String.IsNullOrEmpty(drive.VolumeLabel)
+                || String.Compare(drive.Name, 0, Environment.SystemDirectory, 0, 3, true) == 0);
+        }
+        catch (ArgumentException)
+        {
+        }
 
         CommonPath = Path.Combine(driveUsb
             ? Path.GetDirectoryName(Application.UserAppDataPath)
