@@ -1,14 +1,7 @@
 /* Stand-in for the Windows gdi32.dll: SetPixelV, with which the About window draws its stars. Under Mono the device
  * context that Graphics.GetHdc hands out is libgdiplus's graphics itself, so the pixel is filled through libgdiplus
  * (already loaded by Mono's System.Drawing). The colour is a COLORREF 0x00BBGGRR. */
-#include <dlfcn.h>
-#include <stddef.h>
-
-static void *Gdiplus(const char *name) {
-	static void *library;
-	if (!library) library = dlopen("libgdiplus.so.0", RTLD_LAZY);
-	return library ? dlsym(library, name) : NULL;
-}
+#include "stubs.h"
 
 int SetPixelV(void *hdc, int x, int y, unsigned int color) {
 	int (*createSolidFill)(unsigned int, void **) = Gdiplus("GdipCreateSolidFill");

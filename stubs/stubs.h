@@ -1,6 +1,14 @@
-/* Shared by the stand-ins of Windows programs in stubs/: each records the request it was given. */
+/* Shared by the stand-ins in stubs/: the programs record the request they were given, the DLLs that draw reach libgdiplus. */
+#include <dlfcn.h>
 #include <stdio.h>
 #include <stdlib.h>
+
+/* A function of libgdiplus (already loaded by Mono's System.Drawing), or NULL. */
+static void *Gdiplus(const char *name) {
+	static void *library;
+	if (!library) library = dlopen("libgdiplus.so.0", RTLD_LAZY);
+	return library ? dlsym(library, name) : NULL;
+}
 
 /* Prints "program arguments" and appends it to the stand-ins' log; a request always succeeds. */
 static int RecordRequest(const char *program, int argc, char **argv) {

@@ -3,7 +3,6 @@
  * an X window id, of a top-level window or a Mono one (Form.Handle, Control.Handle: the X client window of the control);
  * Mono's X11 driver turns a ClientMessage of atom _SWF_PostMessageAtom (hwnd, message, wParam, lParam) sent to it
  * into that window message. Mapped from "User32.dll" by <dllmap> in each App.config. */
-#include <dlfcn.h>
 #include <poll.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -14,6 +13,7 @@
 #include <X11/XKBlib.h>
 #include <X11/Xatom.h>
 #include <X11/Xutil.h>
+#include "stubs.h"
 
 static Display *display;
 
@@ -354,10 +354,6 @@ int AnimateWindow(void *hWnd, unsigned int time, unsigned int flags) {
 /* DestroyIcon: under Mono an icon handle from Bitmap.GetHicon is a libgdiplus image of its own, which Icon.Dispose
  * leaves: it is disposed here. */
 int DestroyIcon(void *hIcon) {
-	static int (*disposeImage)(void *);
-	if (!disposeImage) {
-		void *library = dlopen("libgdiplus.so.0", RTLD_LAZY);
-		if (library) disposeImage = (int (*)(void *))dlsym(library, "GdipDisposeImage");
-	}
+	int (*disposeImage)(void *) = Gdiplus("GdipDisposeImage");
 	return hIcon && disposeImage && disposeImage(hIcon) == 0;
 }
