@@ -223,11 +223,9 @@ class MainForm : Form {
 	}
 	private void ListView_ColumnClick(object sender, ColumnClickEventArgs ea) {
 		int column = ea.Column;
-		var list = MainForm.list;
-		var comparer = lvComparer;
-		if (column < 3 && comparer.Column != column) {
+		if (column < 3 && lvComparer.Column != column) {
 			ListViewItem selected = list.SelectedItems.Count > 0 ? list.SelectedItems[0] : null;
-			comparer.Column = column;
+			lvComparer.Column = column;
 			list.Sort();
 			if (selected != null) {
 				list.EnsureVisible(selected.Index);
