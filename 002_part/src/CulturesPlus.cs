@@ -56,18 +56,18 @@ class MainForm : Form
         Font            = new Font("Arial", 9);
         Icon            = new Icon(GetType(), "Project.ico");
 
-        ListView li     = list = new ListView();
-        li.Parent       = this;
-        li.Dock         = DockStyle.Fill;
-        li.View         = View.Details;
-        li.Sorting      = SortOrder.Ascending;
-        li.MultiSelect  = false;
-        li.FullRowSelect = true;
-        li.HideSelection = false;
+        list            = new ListView();
+        list.Parent     = this;
+        list.Dock       = DockStyle.Fill;
+        list.View       = View.Details;
+        list.Sorting    = SortOrder.Ascending;
+        list.MultiSelect = false;
+        list.FullRowSelect = true;
+        list.HideSelection = false;
 
-        li.ListViewItemSorter = lvComparer = new LVComparer();
+        list.ListViewItemSorter = lvComparer = new LVComparer();
 
-        ListView.ColumnHeaderCollection columns = li.Columns;
+        ListView.ColumnHeaderCollection columns = list.Columns;
         int[] columnWidths = Preferences.ColumnWidths;
 
         columns.Add("Culture", 0, HorizontalAlignment.Left);
@@ -80,8 +80,8 @@ class MainForm : Form
         columns.Add("Weekday", columnWidths[5], HorizontalAlignment.Left);
         columns.Add("Month", columnWidths[6], HorizontalAlignment.Left);
 
-        li.ItemActivate     += ListView_ItemActivate;
-        li.ColumnClick      += ListView_ColumnClick;
+        list.ItemActivate   += ListView_ItemActivate;
+        list.ColumnClick    += ListView_ColumnClick;
 
         Rectangle bounds = Preferences.FormBounds;
 
@@ -112,17 +112,16 @@ class MainForm : Form
     static void FillList()
     {
         DateTime today = DateTime.Now;
-        ListView lv = list;
 
-        lv.BeginUpdate();
-        lv.Items.Clear();
+        list.BeginUpdate();
+        list.Items.Clear();
 
         foreach (CultureInfo info in CultureInfo.GetCultures(CultureTypes.AllCultures))
         {
             if (info.IsNeutralCulture || info.Name == "")
             { continue; }
 
-            ListViewItem item = lv.Items.Add(info.EnglishName);
+            ListViewItem item = list.Items.Add(info.EnglishName);
             ListViewItem.ListViewSubItemCollection subItems = item.SubItems;
 
             subItems.Add(info.DisplayName);
@@ -142,7 +141,7 @@ class MainForm : Form
             }
         }
 
-        lv.EndUpdate();
+        list.EndUpdate();
     }
 
     static string Capital(string item)
@@ -170,34 +169,34 @@ class MainForm : Form
     {
         if (isInitiated)
         {
-            ListView.ColumnHeaderCollection _columns = list.Columns;
+            ListView.ColumnHeaderCollection columns = list.Columns;
 
-            int fourth = list.ClientSize.Width
-                - _columns[2].Width
-                - _columns[3].Width
-                - _columns[4].Width
-                - _columns[5].Width
-                - _columns[6].Width
-                - _columns[7].Width
-                - _columns[8].Width;
+            int width = list.ClientSize.Width
+                - columns[2].Width
+                - columns[3].Width
+                - columns[4].Width
+                - columns[5].Width
+                - columns[6].Width
+                - columns[7].Width
+                - columns[8].Width;
 
-            bool bHalf = !Preferences.InDisplay && Thread.CurrentThread.CurrentCulture.ThreeLetterISOLanguageName != "eng";
-            int delta = bHalf ? fourth / 2 : fourth;
+            bool hasDisplay = !Preferences.InDisplay && Thread.CurrentThread.CurrentCulture.ThreeLetterISOLanguageName != "eng";
+            int widthDisplay = hasDisplay ? width / 2 : width;
 
-            if (delta < 180)
+            if (widthDisplay < 180)
             {
-                delta = 180;
+                widthDisplay = 180;
             }
 
-            delta = fourth - delta;
+            widthDisplay = width - widthDisplay;
 
-            if (delta < 99)
+            if (widthDisplay < 99)
             {
-                delta = 0;
+                widthDisplay = 0;
             }
 
-            _columns[0].Width = fourth - delta;
-            _columns[1].Width = delta;
+            columns[0].Width = width - widthDisplay;
+            columns[1].Width = widthDisplay;
         }
     }
 
@@ -220,9 +219,8 @@ class MainForm : Form
         base.OnLoad(ea);
         isInitiated = true;
 
-        ListView li = list;
-        System.Windows.Forms.ContextMenu cm = li.ContextMenu = new System.Windows.Forms.ContextMenu();
-        Menu.MenuItemCollection items = cm.MenuItems;
+        ContextMenu contextMenu = list.ContextMenu = new ContextMenu();
+        Menu.MenuItemCollection items = contextMenu.MenuItems;
         EventHandler handler = new EventHandler(MenuItem_Common);
 
         items.Add(new MenuItem("Copy Name", handler, Shortcut.Ins));
@@ -236,7 +234,7 @@ class MainForm : Form
         FillList();
         SetColumnWidths();
 
-        li.SelectedIndices.Add(li.Top);
+        list.SelectedIndices.Add(list.Top);
     }
 
     protected override void OnClosing(System.ComponentModel.CancelEventArgs ea)
@@ -283,9 +281,8 @@ class MainForm : Form
         }
         else if (modifier == Keys.Control)
         {
-            int index = (int)key - 49;
-            ListView li = list;
-            ListView.ColumnHeaderCollection columns = li.Columns;
+            int index = key - Keys.D1;
+            ListView.ColumnHeaderCollection columns = list.Columns;
             int count = columns.Count;
 
             if (index >= 0 && index < count)
@@ -374,14 +371,13 @@ class MainForm : Form
     void ListView_ColumnClick(object sender, ColumnClickEventArgs ea)
     {
         int column = ea.Column;
-        ListView li = list;
 
         if (column == 3)
         {
             Preferences.LCIDInHex = !Preferences.LCIDInHex;
-            li.Columns[3].Text = NameLCID;
+            list.Columns[3].Text = NameLCID;
 
-            foreach (ListViewItem item in li.Items)
+            foreach (ListViewItem item in list.Items)
             {
                 item.SubItems[3].Text = GetInfoLCID(item.Tag as CultureInfo);
             }
@@ -389,18 +385,16 @@ class MainForm : Form
             return;
         }
 
-        LVComparer lvComparer_ = lvComparer;
-
-        if (column < 3 && lvComparer_.Column != column)
+        if (column < 3 && lvComparer.Column != column)
         {
-            ListViewItem selected = li.SelectedItems.Count > 0 ? li.SelectedItems[0] : null;
+            ListViewItem selected = list.SelectedItems.Count > 0 ? list.SelectedItems[0] : null;
 
-            lvComparer_.Column = column;
-            li.Sort();
+            lvComparer.Column = column;
+            list.Sort();
 
             if (selected != null)
             {
-                li.EnsureVisible(selected.Index);
+                list.EnsureVisible(selected.Index);
             }
         }
     }
@@ -466,12 +460,12 @@ static class Preferences
     static Preferences()
     {
         string exePath = Path.GetDirectoryName(Application.ExecutablePath);
-        bool driveUsb = false;  // a network share (\\server\share) has no drive: the data stays beside the program
+        bool isDriveLocal = false;  // a network share (\\server\share) has no drive: the data stays beside the program
         try
         {
             DriveInfo drive = new DriveInfo(exePath);
 
-            driveUsb = drive.DriveType == DriveType.Fixed
+            isDriveLocal = drive.DriveType == DriveType.Fixed
                 && (String.IsNullOrEmpty(drive.VolumeLabel)
                 || String.Compare(drive.Name, 0, Environment.SystemDirectory, 0, 3, true) == 0);
         }
@@ -479,7 +473,7 @@ static class Preferences
         {
         }
 
-        CommonPath = Path.Combine(driveUsb
+        CommonPath = Path.Combine(isDriveLocal
             ? Path.GetDirectoryName(Application.UserAppDataPath)
             : exePath, "CulturesPlus.dat");
 
