@@ -549,13 +549,13 @@ class MainForm : LeadingForm
                         OpenTextFile(player.PlayListPath);
                         return true;
                     case Keys.U:
-                        ChangeByMenuItem(ref cfg.IconMarkLine, 247);
+                        ChangeByMenuItem(ref cfg.IconMarkLine, ClockReason.DigitsInIcon);
                         return true;
                     case Keys.E:
-                        ChangeByMenuItem(ref cfg.IconMarkEven, 247);
+                        ChangeByMenuItem(ref cfg.IconMarkEven, ClockReason.DigitsInIcon);
                         return true;
                     case Keys.I:
-                        ChangeByMenuItem(ref cfg.HourDigits, 247);
+                        ChangeByMenuItem(ref cfg.HourDigits, ClockReason.DigitsInIcon);
                         return true;
                     case Keys.J:
                         RunScreenSaver();
@@ -642,7 +642,7 @@ class MainForm : LeadingForm
                     return true;
                 case Keys.T:
                 case Keys.I:
-                    ChangeByMenuItem(ref cfg.IconAlways, 17);
+                    ChangeByMenuItem(ref cfg.IconAlways, ClockReason.SysTrayIcon);
                     return true;
                 case Keys.D:
                     SwitchDigital(false);
@@ -1493,8 +1493,8 @@ class MainForm : LeadingForm
         if (Common.OpenSaveFile(load, ref initDir, Common.GetFilter("Схемы|*.cfg", "Всё что есть|*.*"), ref initFile, "Выберите схему"))
         {
             cfg.SchemesFolder = initDir;
-            if (load) PreferencesBase.SetFileName(ref cfg.LoadScheme, initFile, "Default", initDir, "cfg", true, 156);
-            else PreferencesBase.SetFileName(ref cfg.SaveScheme, initFile, "Clock", initDir, "cfg", false, 157);
+            if (load) PreferencesBase.SetFileName(ref cfg.LoadScheme, initFile, "Default", initDir, "cfg", true, ClockReason.LoadScheme);
+            else PreferencesBase.SetFileName(ref cfg.SaveScheme, initFile, "Clock", initDir, "cfg", false, ClockReason.SaveScheme);
         }
     }
 
@@ -1816,7 +1816,7 @@ class MainForm : LeadingForm
         else if (!alt && shift && ctrl)
         {
             if (!isIcon) clock.ShowTips = !clock.ShowTips;
-            else ChangeByMenuItem(ref cfg.ShowClock, 46);
+            else ChangeByMenuItem(ref cfg.ShowClock, ClockReason.ShowClock);
         }
         else if (alt && !shift && !ctrl) ShowAlarmForm(cfg.AltAlarms);
         else if (!alt && shift && !ctrl) ShowAlarmForm(cfg.ShiftAlarms);
@@ -2159,25 +2159,25 @@ class MainForm : LeadingForm
                 ShowControlPanel("date/time");
                 return;
             case "Текушее время":
-                ChangeByMenuItem(ref cfg.ShowTime, 12);
+                ChangeByMenuItem(ref cfg.ShowTime, ClockReason.ShowTime);
                 return;
             case "Текушая дата":
-                ChangeByMenuItem(ref cfg.ShowDate, 11);
+                ChangeByMenuItem(ref cfg.ShowDate, ClockReason.ShowDate);
                 return;
             case "На языке юзера":
-                ChangeByMenuItem(ref cfg.Localized, 13);
+                ChangeByMenuItem(ref cfg.Localized, ClockReason.Localized);
                 return;
             case "Показывать часы":
-                ChangeByMenuItem(ref cfg.ShowClock, 46);
+                ChangeByMenuItem(ref cfg.ShowClock, ClockReason.ShowClock);
                 return;
             case "Тонкая рамка":
-                ChangeByMenuItem(ref cfg.DrawBorder, 15);
+                ChangeByMenuItem(ref cfg.DrawBorder, ClockReason.DrawBorder);
                 return;
             case "Маленькие точки":
-                ChangeByMenuItem(ref cfg.DrawSmalls, 14);
+                ChangeByMenuItem(ref cfg.DrawSmalls, ClockReason.DrawSmalls);
                 return;
             case "В группе Startup":
-                ChangeByMenuItem(ref cfg.OnStartUp, 151);
+                ChangeByMenuItem(ref cfg.OnStartUp, ClockReason.OnStartUp);
                 return;
             case "Частный каталог":
                 schCfg.UserSchemes = true;
@@ -2210,16 +2210,16 @@ class MainForm : LeadingForm
                 SwitchDigital(false);
                 return;
             case "Равнять формы":
-                ChangeByMenuItem(ref cfg.CaptureForms, 38);
+                ChangeByMenuItem(ref cfg.CaptureForms, ClockReason.CaptureForms);
                 return;
             case "Вести захваченные":
-                ChangeByMenuItem(ref cfg.LeadCaptured, 36);
+                ChangeByMenuItem(ref cfg.LeadCaptured, ClockReason.LeadCaptured);
                 return;
             case "Выравнивать часы":
-                ChangeByMenuItem(ref cfg.CaptureClock, 40);
+                ChangeByMenuItem(ref cfg.CaptureClock, ClockReason.CaptureClock);
                 return;
             case "Панельная иконка":
-                ChangeByMenuItem(ref cfg.SysTrayIcon, 17);
+                ChangeByMenuItem(ref cfg.SysTrayIcon, ClockReason.SysTrayIcon);
                 return;
         }
         #region mediaPlayer
@@ -2252,8 +2252,8 @@ class MainForm : LeadingForm
                 return;
             case "Количество":
                 if (ctrl) { AlarmManager.ClearAlarms(); return; }
-                if (shift) ChangeByMenuItem(ref cfg.ShowAlarms, 0);
-                else ChangeByMenuItem(ref cfg.SetAlarmCount, 0);
+                if (shift) ChangeByMenuItem(ref cfg.ShowAlarms, ClockReason.Nothing);
+                else ChangeByMenuItem(ref cfg.SetAlarmCount, ClockReason.Nothing);
                 return;
         }
         #endregion
@@ -3224,8 +3224,8 @@ class MainForm : LeadingForm
         {
             schCfg.PropersFolder = initDir;
             config.LastProperties = initFile;
-            if (load) PreferencesBase.SetFileName(ref schCfg.LoadProprs, initFile, "Selected", initDir, "prs", true, 68);
-            else PreferencesBase.SetFileName(ref schCfg.SaveProprs, initFile, "Selected", initDir, "prs", false, 69);
+            if (load) PreferencesBase.SetFileName(ref schCfg.LoadProprs, initFile, "Selected", initDir, "prs", true, ClockReason.LoadProprs);
+            else PreferencesBase.SetFileName(ref schCfg.SaveProprs, initFile, "Selected", initDir, "prs", false, ClockReason.SaveProprs);
         }
     }
 
@@ -3391,215 +3391,215 @@ class MainForm : LeadingForm
         AlarmMessageForm design = forDesign;
         ClockNotifyIcon icon = notifyIcon;
         MonthCalendarForm calendar = monthCalendar;
-        if (reason >= 29 && reason <= 35) ShowCalendar(true);
-        if (reason >= 58 && reason <= 67 && !cfg.DrawAlarms) return;
+        if (reason >= ClockReason.CalendarFirst && reason <= ClockReason.CalendarLast) ShowCalendar(true);
+        if (reason >= ClockReason.AlarmColorsF && reason <= ClockReason.AlarmColorsL && !cfg.DrawAlarms) return;
         bool reset = false;
         bool refresh = false;
         switch (reason)
         {
-            case 10: clock.ShowTips = cfg.ShowTips; break;
-            case 12: clock.ShowTime = cfg.ShowTime; break;
-            case 11: clock.ShowDate = cfg.ShowDate; break;
-            case 13: clock.Localized = cfg.Localized; break;
-            case 28: clock.DrawBigs = cfg.DrawBigs; break;
-            case 14: clock.DrawSmalls = cfg.DrawSmalls; break;
-            case 163: clock.DrawHands = cfg.DrawHands; break;
-            case 41: clock.DotsOnRound = cfg.DotsOnRound; break;
-            case 43: clock.ShiftByX = cfg.ShiftByX; break;
-            case 44: clock.ShiftByY = cfg.ShiftByY; break;
-            case 214: clock.ShiftDots = cfg.ShiftDots; break;
-            case 235: clock.AllBack = cfg.AllBack; break;
-            case 234: clock.OneBack = cfg.OneBack; break;
-            case 236: clock.HourBack = cfg.HourBack; break;
-            case 237: clock.SecondBack = cfg.SecondBack; break;
-            case 238: clock.MinuteBack = cfg.MinuteBack; break;
-            case 239: clock.SmallCircle = cfg.SmallCircle; break;
-            case 226: clock.DeltaHands = cfg.DeltaHands; break;
-            case 212: clock.SmoothDots = cfg.SmoothDots; break;
-            case 213: clock.SmoothEdge = cfg.SmoothEdge; break;
-            case 142: clock.SmoothName = cfg.SmoothName; break;
-            case 152: clock.SmoothHand = cfg.SmoothHand; break;
-            case 15: clock.DrawBorder = cfg.DrawBorder; break;
-            case 177: clock.EdgesWidth = cfg.EdgesWidth; break;
-            case 42: clock.BorderWidth = cfg.BorderWidth; break;
-            case 92: clock.DrawSecHand = cfg.DrawSecHand; break;
-            case 19: clock.DotsColor = cfg.DotsColor; break;
-            case 18: clock.BigsColor = cfg.BigsColor; break;
-            case 25: Opacity = cfg.Opacity; break;
-            case 26: Opacity = cfg.OpacityNA; break;
-            case 245:
+            case ClockReason.ShowTips: clock.ShowTips = cfg.ShowTips; break;
+            case ClockReason.ShowTime: clock.ShowTime = cfg.ShowTime; break;
+            case ClockReason.ShowDate: clock.ShowDate = cfg.ShowDate; break;
+            case ClockReason.Localized: clock.Localized = cfg.Localized; break;
+            case ClockReason.DrawBigs: clock.DrawBigs = cfg.DrawBigs; break;
+            case ClockReason.DrawSmalls: clock.DrawSmalls = cfg.DrawSmalls; break;
+            case ClockReason.DrawHands: clock.DrawHands = cfg.DrawHands; break;
+            case ClockReason.DotsOnRound: clock.DotsOnRound = cfg.DotsOnRound; break;
+            case ClockReason.ShiftByX: clock.ShiftByX = cfg.ShiftByX; break;
+            case ClockReason.ShiftByY: clock.ShiftByY = cfg.ShiftByY; break;
+            case ClockReason.ShiftDots: clock.ShiftDots = cfg.ShiftDots; break;
+            case ClockReason.AllBack: clock.AllBack = cfg.AllBack; break;
+            case ClockReason.OneBack: clock.OneBack = cfg.OneBack; break;
+            case ClockReason.HourBack: clock.HourBack = cfg.HourBack; break;
+            case ClockReason.SecondBack: clock.SecondBack = cfg.SecondBack; break;
+            case ClockReason.MinuteBack: clock.MinuteBack = cfg.MinuteBack; break;
+            case ClockReason.SmallCircle: clock.SmallCircle = cfg.SmallCircle; break;
+            case ClockReason.DeltaHands: clock.DeltaHands = cfg.DeltaHands; break;
+            case ClockReason.SmoothDots: clock.SmoothDots = cfg.SmoothDots; break;
+            case ClockReason.SmoothEdge: clock.SmoothEdge = cfg.SmoothEdge; break;
+            case ClockReason.SmoothName: clock.SmoothName = cfg.SmoothName; break;
+            case ClockReason.SmoothHand: clock.SmoothHand = cfg.SmoothHand; break;
+            case ClockReason.DrawBorder: clock.DrawBorder = cfg.DrawBorder; break;
+            case ClockReason.EdgesWidth: clock.EdgesWidth = cfg.EdgesWidth; break;
+            case ClockReason.BorderWidth: clock.BorderWidth = cfg.BorderWidth; break;
+            case ClockReason.DrawSecHand: clock.DrawSecHand = cfg.DrawSecHand; break;
+            case ClockReason.DotsColor: clock.DotsColor = cfg.DotsColor; break;
+            case ClockReason.BigsColor: clock.BigsColor = cfg.BigsColor; break;
+            case ClockReason.Opacity: Opacity = cfg.Opacity; break;
+            case ClockReason.OpacityNA: Opacity = cfg.OpacityNA; break;
+            case ClockReason.Transparent:
                 Color transparent = cfg.Transparent;
                 TransparencyKey = transparent != Color.Transparent ? transparent : Color.Empty;
                 break;
-            case 24:
+            case ClockReason.BackColor:
                 clock.BackColor = cfg.BackColor;
                 cfg.BackColor = clock.BackColor;
                 break;
-            case 20: clock.HourColor = cfg.HourColor; break;
-            case 21: clock.MinuteColor = cfg.MinuteColor; break;
-            case 22: clock.SecondColor = cfg.SecondColor; break;
-            case 23: clock.BorderColor = cfg.BorderColor; break;
-            case 167: clock.BorderAlpha = cfg.BorderAlpha; break;
-            case 70: SetAlarmBack(); break;
-            case 102: SetClockBack(2); break;
-            case 27: SetClockTips(); break;
-            case 46: ShowClock(); break;
-            case 151: TestStartUp(false); break;
-            case 153: SetClockRegion(); break;
-            case 232:
+            case ClockReason.HourColor: clock.HourColor = cfg.HourColor; break;
+            case ClockReason.MinuteColor: clock.MinuteColor = cfg.MinuteColor; break;
+            case ClockReason.SecondColor: clock.SecondColor = cfg.SecondColor; break;
+            case ClockReason.BorderColor: clock.BorderColor = cfg.BorderColor; break;
+            case ClockReason.BorderAlpha: clock.BorderAlpha = cfg.BorderAlpha; break;
+            case ClockReason.BackAlarm: SetAlarmBack(); break;
+            case ClockReason.CapsLock: SetClockBack(2); break;
+            case ClockReason.CommonTips: SetClockTips(); break;
+            case ClockReason.ShowClock: ShowClock(); break;
+            case ClockReason.OnStartUp: TestStartUp(false); break;
+            case ClockReason.RoundEdge: SetClockRegion(); break;
+            case ClockReason.KeepRatio:
                 if (cfg.KeepRatio) SaveProportion(ClientSize);
                 break;
-            case 16:
+            case ClockReason.KeepSquare:
                 AdjustSize();
                 reset = true;
                 break;
-            case 31: calendar.TitleBack = cfg.CalTitleBack; break;
-            case 32: calendar.TitleFore = cfg.CalTitleFore; break;
-            case 33: calendar.TrailFore = cfg.CalTrailFore; break;
-            case 30: calendar.Background = cfg.CalBackColor; break;
-            case 29: calendar.Foreground = cfg.CalForeColor; break;
-            case 34: calendar.WeekNumber = cfg.CalLeftWeeks; break;
-            case 35: calendar.BoldedDays = cfg.BoldNextDays; break;
-            case 93: calendar.ShowButton = cfg.PCloseButton; break;
-            case 183: calendar.EdgesColor = cfg.MonthBounds; break;
-            case 196: calendar.Opacity = cfg.MonthOpacity; break;
-            case 161: calendar.LeadIt = cfg.LeadCalendar; break;
-            case 162: calendar.CaptureIt = cfg.AlignCalendar; break;
-            case 36: AlwaysLeadingForm.LeadThem = cfg.LeadCaptured; break;
-            case 37: AlwaysLeadingForm.LeadAlways = cfg.LeadAllForms; break;
-            case 38: CapturedForm.CaptureThem = cfg.CaptureForms; break;
-            case 39: CapturedForm.DeltaCapture = cfg.DeltaCapture; break;
-            case 208: CapturedForm.DeltaGrid = cfg.DeltaGrid; break;
-            case 40: CaptureIt = cfg.CaptureClock; break;
-            case 210: AlignToGrid = cfg.ClockToLines; break;
-            case 211: AlignToScreen = cfg.ClockToScreen; break;
-            case 209: CapturedForm.AlignByGrid = cfg.AlignByGrid; break;
-            case 246: CapturedForm.AlignByMain = cfg.AlignByClock; break;
-            case 154: CapturedForm.AlignByForms = cfg.AlignByForms; break;
-            case 155: CapturedForm.AlignByScreen = cfg.AlignByScreen; break;
-            case 191: AlarmManager.SameBounds = cfg.AlarmOneBounds; break;
-            case 228: AlarmManager.AlarmCheckType = Common.ToFlatStyle(cfg.AlarmCheckType); break;
-            case 77: AlarmManager.AlarmBoxType = Common.ToBorderStyle(cfg.AlarmBoxType); break;
-            case 201: AlarmManager.ShowSigns = cfg.ShowSigns; break;
-            case 91: AlarmManager.OpenSign = cfg.OpenSign; break;
-            case 199: AlarmManager.SoundSign = cfg.SoundSign; break;
-            case 200: AlarmManager.AnywaySign = cfg.AnywaySign; break;
-            case 160: AlarmManager.LeadAlarms = cfg.LeadAlarms; break;
-            case 49: SetAlarmFormsColors(); break;
-            case 48: SetAlarmMessageParts(); break;
-            case 50: SetAlarmCalendarColors(); break;
-            case 190: AlarmMessageForm.TimeOver = cfg.AlarmTimeOver; break;
-            case 86: AlarmInfo.PriorTime = cfg.PriorTime; break;
-            case 192: AlarmInfo.RoundTime = cfg.RoundTime; break;
-            case 87: AlarmInfo.TimePlusA = cfg.TimePlusA; break;
-            case 88: AlarmInfo.TimePlusB = cfg.TimePlusB; break;
-            case 89: AlarmInfo.TimePlusC = cfg.TimePlusC; break;
-            case 90: AlarmInfo.TimePlusD = cfg.TimePlusD; break;
-            case 55: design._InfoBack = cfg.AlarmInfoBack; break;
-            case 56: design._InfoText = cfg.AlarmInfoText; break;
-            case 57: design._InfoFont = cfg.AlarmInfoFont; break;
-            case 223:
+            case ClockReason.CalTitleBack: calendar.TitleBack = cfg.CalTitleBack; break;
+            case ClockReason.CalTitleFore: calendar.TitleFore = cfg.CalTitleFore; break;
+            case ClockReason.CalTrailFore: calendar.TrailFore = cfg.CalTrailFore; break;
+            case ClockReason.CalBackColor: calendar.Background = cfg.CalBackColor; break;
+            case ClockReason.CalForeColor: calendar.Foreground = cfg.CalForeColor; break;
+            case ClockReason.CalLeftWeeks: calendar.WeekNumber = cfg.CalLeftWeeks; break;
+            case ClockReason.BoldNextDays: calendar.BoldedDays = cfg.BoldNextDays; break;
+            case ClockReason.PCloseButton: calendar.ShowButton = cfg.PCloseButton; break;
+            case ClockReason.MonthBounds: calendar.EdgesColor = cfg.MonthBounds; break;
+            case ClockReason.MonthOpacity: calendar.Opacity = cfg.MonthOpacity; break;
+            case ClockReason.LeadCalendar: calendar.LeadIt = cfg.LeadCalendar; break;
+            case ClockReason.AlignCalendar: calendar.CaptureIt = cfg.AlignCalendar; break;
+            case ClockReason.LeadCaptured: AlwaysLeadingForm.LeadThem = cfg.LeadCaptured; break;
+            case ClockReason.LeadAllForms: AlwaysLeadingForm.LeadAlways = cfg.LeadAllForms; break;
+            case ClockReason.CaptureForms: CapturedForm.CaptureThem = cfg.CaptureForms; break;
+            case ClockReason.DeltaCapture: CapturedForm.DeltaCapture = cfg.DeltaCapture; break;
+            case ClockReason.DeltaGrid: CapturedForm.DeltaGrid = cfg.DeltaGrid; break;
+            case ClockReason.CaptureClock: CaptureIt = cfg.CaptureClock; break;
+            case ClockReason.ClockToLines: AlignToGrid = cfg.ClockToLines; break;
+            case ClockReason.ClockToScreen: AlignToScreen = cfg.ClockToScreen; break;
+            case ClockReason.AlignByGrid: CapturedForm.AlignByGrid = cfg.AlignByGrid; break;
+            case ClockReason.AlignByClock: CapturedForm.AlignByMain = cfg.AlignByClock; break;
+            case ClockReason.AlignByForms: CapturedForm.AlignByForms = cfg.AlignByForms; break;
+            case ClockReason.AlignByScreen: CapturedForm.AlignByScreen = cfg.AlignByScreen; break;
+            case ClockReason.AlarmOneBounds: AlarmManager.SameBounds = cfg.AlarmOneBounds; break;
+            case ClockReason.AlarmCheckType: AlarmManager.AlarmCheckType = Common.ToFlatStyle(cfg.AlarmCheckType); break;
+            case ClockReason.AlarmBoxType: AlarmManager.AlarmBoxType = Common.ToBorderStyle(cfg.AlarmBoxType); break;
+            case ClockReason.ShowSigns: AlarmManager.ShowSigns = cfg.ShowSigns; break;
+            case ClockReason.OpenSign: AlarmManager.OpenSign = cfg.OpenSign; break;
+            case ClockReason.SoundSign: AlarmManager.SoundSign = cfg.SoundSign; break;
+            case ClockReason.AnywaySign: AlarmManager.AnywaySign = cfg.AnywaySign; break;
+            case ClockReason.LeadAlarms: AlarmManager.LeadAlarms = cfg.LeadAlarms; break;
+            case ClockReason.AlarmColors: SetAlarmFormsColors(); break;
+            case ClockReason.AlarmText: SetAlarmMessageParts(); break;
+            case ClockReason.CalendarColor: SetAlarmCalendarColors(); break;
+            case ClockReason.AlarmTimeOver: AlarmMessageForm.TimeOver = cfg.AlarmTimeOver; break;
+            case ClockReason.PriorTime: AlarmInfo.PriorTime = cfg.PriorTime; break;
+            case ClockReason.RoundTime: AlarmInfo.RoundTime = cfg.RoundTime; break;
+            case ClockReason.TimePlusA: AlarmInfo.TimePlusA = cfg.TimePlusA; break;
+            case ClockReason.TimePlusB: AlarmInfo.TimePlusB = cfg.TimePlusB; break;
+            case ClockReason.TimePlusC: AlarmInfo.TimePlusC = cfg.TimePlusC; break;
+            case ClockReason.TimePlusD: AlarmInfo.TimePlusD = cfg.TimePlusD; break;
+            case ClockReason.AlarmInfoBack: design._InfoBack = cfg.AlarmInfoBack; break;
+            case ClockReason.AlarmInfoText: design._InfoText = cfg.AlarmInfoText; break;
+            case ClockReason.AlarmInfoFont: design._InfoFont = cfg.AlarmInfoFont; break;
+            case ClockReason.AlarmBaseFont:
                 AlarmMessageForm.BaseFont = cfg.AlarmBaseFont;
                 ShowAlarmForDesign(false);
                 CreateAlarmForDesign();
                 ShowAlarmForDesign(true);
                 break;
-            case 53: design._Background = cfg.AlarmBack; break;
-            case 54: design._Foreground = cfg.AlarmFore; break;
-            case 187: design._NowText = cfg.AlarmNowText; break;
-            case 188: design._ForText = cfg.AlarmForText; break;
-            case 189: design._MinText = cfg.AlarmMinText; break;
-            case 195: design._Opacity = cfg.AlarmOpacity; break;
-            case 185: design._EdgesColor = cfg.AlarmBounds; break;
-            case 227: design._CheckStyle = Common.ToFlatStyle(cfg.AlarmCheck); break;
-            case 186: design._ButtonStyle = Common.ToFlatStyle(cfg.AlarmButton); break;
-            case 45: design._TextBorder = Common.ToBorderStyle(cfg.TextBorder); break;
-            case 184: design._FormBorder = Common.ToFormBorderStyle(cfg.AlarmBorder); break;
-            case 75:
+            case ClockReason.AlarmBack: design._Background = cfg.AlarmBack; break;
+            case ClockReason.AlarmFore: design._Foreground = cfg.AlarmFore; break;
+            case ClockReason.AlarmNowText: design._NowText = cfg.AlarmNowText; break;
+            case ClockReason.AlarmForText: design._ForText = cfg.AlarmForText; break;
+            case ClockReason.AlarmMinText: design._MinText = cfg.AlarmMinText; break;
+            case ClockReason.AlarmOpacity: design._Opacity = cfg.AlarmOpacity; break;
+            case ClockReason.AlarmBounds: design._EdgesColor = cfg.AlarmBounds; break;
+            case ClockReason.AlarmCheck: design._CheckStyle = Common.ToFlatStyle(cfg.AlarmCheck); break;
+            case ClockReason.AlarmButton: design._ButtonStyle = Common.ToFlatStyle(cfg.AlarmButton); break;
+            case ClockReason.TextBorder: design._TextBorder = Common.ToBorderStyle(cfg.TextBorder); break;
+            case ClockReason.AlarmBorder: design._FormBorder = Common.ToFormBorderStyle(cfg.AlarmBorder); break;
+            case ClockReason.BackColors:
                 SetColoring();
                 refresh = true;
                 break;
-            case 182: calendar.FormBorder = Common.ToFormBorderStyle(cfg.MonthBorder); break;
-            case 240:
+            case ClockReason.MonthBorder: calendar.FormBorder = Common.ToFormBorderStyle(cfg.MonthBorder); break;
+            case ClockReason.SwapButtons:
                 AlarmManager.SwapButtons = cfg.SwapButtons;
                 design.PlaceButtons(cfg.SwapButtons);
                 break;
-            case 204: design._FromCommon = cfg.CommonAlarm; break;
-            case 205: design._FromSystem = cfg.SystemAlarm; break;
-            case 206: design._InGradient = cfg.GradientAlarm; break;
-            case 202: AlarmManager.GradientBack = cfg.Gradiented; break;
-            case 225: AlarmManager.ColorsSystem = cfg.SystemDays; break;
-            case 224: AlarmManager.ColorsCommon = cfg.CommonDays; break;
-            case 149: AlarmManager.ClearPast = cfg.ClearPast; break;
-            case 150: AlarmManager.KeepAlarms = cfg.KeepAlarms; break;
-            case 47: AlarmManager.ToolTips = cfg.AlarmTips; break;
-            case 233: AlarmManager.TimeFormat = cfg.TimeFormat; break;
-            case 140: AlarmManager.NameInAlarm = cfg.NameInAlarm; break;
-            case 197: AlarmManager.AnywayCheck = cfg.AnywayCheck; break;
-            case 198: AlarmManager.AnywayText = cfg.AnywayText; break;
-            case 159: AlarmManager.BeginInText = cfg.BeginInText; break;
-            case 76: AlarmManager.ThickBorder = cfg.ThickBorder; break;
-            case 51: AlarmManager.MaximumAlarms = cfg.MaximumAlarms; break;
-            case 52: AlarmManager.MinimumAlarms = cfg.MinimumAlarms; break;
-            case 58: AlarmManager.ThisDaysBack = cfg.ThisDaysBack; break;
-            case 59: AlarmManager.TomorrowBack = cfg.TomorrowBack; break;
-            case 60: AlarmManager.EveryDayBack = cfg.EveryDayBack; break;
-            case 61: AlarmManager.PastDaysBack = cfg.PastDaysBack; break;
-            case 62: AlarmManager.SomeDaysBack = cfg.SomeDaysBack; break;
-            case 63: AlarmManager.HoliDaysBack = cfg.HoliDaysBack; break;
-            case 64: AlarmManager.WorkDaysBack = cfg.WorkDaysBack; break;
-            case 65: AlarmManager.MessagesBack = cfg.MessagesBack; break;
-            case 66: AlarmManager.MessagesText = cfg.MessagesText; break;
-            case 67: AlarmManager.PriorMinText = cfg.PriorMinText; break;
-            case 222: info._InGradient = cfg.InfoGradient; break;
-            case 127: info._FromCommon = cfg.CommonInfo; break;
-            case 128: info._FromSystem = cfg.SystemInfo; break;
-            case 221:
+            case ClockReason.CommonAlarm: design._FromCommon = cfg.CommonAlarm; break;
+            case ClockReason.SystemAlarm: design._FromSystem = cfg.SystemAlarm; break;
+            case ClockReason.GradientAlarm: design._InGradient = cfg.GradientAlarm; break;
+            case ClockReason.Gradiented: AlarmManager.GradientBack = cfg.Gradiented; break;
+            case ClockReason.SystemDays: AlarmManager.ColorsSystem = cfg.SystemDays; break;
+            case ClockReason.CommonDays: AlarmManager.ColorsCommon = cfg.CommonDays; break;
+            case ClockReason.ClearPast: AlarmManager.ClearPast = cfg.ClearPast; break;
+            case ClockReason.KeepAlarms: AlarmManager.KeepAlarms = cfg.KeepAlarms; break;
+            case ClockReason.AlarmTips: AlarmManager.ToolTips = cfg.AlarmTips; break;
+            case ClockReason.TimeFormat: AlarmManager.TimeFormat = cfg.TimeFormat; break;
+            case ClockReason.NameInAlarm: AlarmManager.NameInAlarm = cfg.NameInAlarm; break;
+            case ClockReason.AnywayCheck: AlarmManager.AnywayCheck = cfg.AnywayCheck; break;
+            case ClockReason.AnywayText: AlarmManager.AnywayText = cfg.AnywayText; break;
+            case ClockReason.BeginInText: AlarmManager.BeginInText = cfg.BeginInText; break;
+            case ClockReason.ThickBorder: AlarmManager.ThickBorder = cfg.ThickBorder; break;
+            case ClockReason.MaximumAlarms: AlarmManager.MaximumAlarms = cfg.MaximumAlarms; break;
+            case ClockReason.MinimumAlarms: AlarmManager.MinimumAlarms = cfg.MinimumAlarms; break;
+            case ClockReason.ThisDaysBack: AlarmManager.ThisDaysBack = cfg.ThisDaysBack; break;
+            case ClockReason.TomorrowBack: AlarmManager.TomorrowBack = cfg.TomorrowBack; break;
+            case ClockReason.EveryDayBack: AlarmManager.EveryDayBack = cfg.EveryDayBack; break;
+            case ClockReason.PastDaysBack: AlarmManager.PastDaysBack = cfg.PastDaysBack; break;
+            case ClockReason.SomeDaysBack: AlarmManager.SomeDaysBack = cfg.SomeDaysBack; break;
+            case ClockReason.HoliDaysBack: AlarmManager.HoliDaysBack = cfg.HoliDaysBack; break;
+            case ClockReason.WorkDaysBack: AlarmManager.WorkDaysBack = cfg.WorkDaysBack; break;
+            case ClockReason.MessagesBack: AlarmManager.MessagesBack = cfg.MessagesBack; break;
+            case ClockReason.MessagesText: AlarmManager.MessagesText = cfg.MessagesText; break;
+            case ClockReason.PriorMinText: AlarmManager.PriorMinText = cfg.PriorMinText; break;
+            case ClockReason.InfoGradient: info._InGradient = cfg.InfoGradient; break;
+            case ClockReason.CommonInfo: info._FromCommon = cfg.CommonInfo; break;
+            case ClockReason.SystemInfo: info._FromSystem = cfg.SystemInfo; break;
+            case ClockReason.InfoFont:
                 info._InfoFont = cfg.InfoFont;
                 if (cfg.SameTextFont) AlarmManager.SetTextsFont();
                 break;
-            case 229:
+            case ClockReason.OwnTextFont:
                 AlarmManager.OwnTextFont = cfg.OwnTextFont;
                 cfg.SameTextFont = AlarmManager.SameTextFont;
                 reset = true;
                 break;
-            case 230:
+            case ClockReason.SameTextFont:
                 AlarmManager.SameTextFont = cfg.SameTextFont;
                 cfg.OwnTextFont = AlarmManager.OwnTextFont;
                 reset = true;
                 break;
-            case 231: AlarmManager.AlarmsTextFont = cfg.AlarmsTextFont; break;
-            case 217: info._InfoBack = cfg.InfoMsgBack; break;
-            case 218: info._InfoText = cfg.InfoMsgText; break;
-            case 220: info._EdgesColor = cfg.InfoBounds; break;
-            case 215: info._Background = cfg.InfoDlgBack; break;
-            case 216: info._Foreground = cfg.InfoDlgText; break;
-            case 219:
+            case ClockReason.AlarmsTextFont: AlarmManager.AlarmsTextFont = cfg.AlarmsTextFont; break;
+            case ClockReason.InfoMsgBack: info._InfoBack = cfg.InfoMsgBack; break;
+            case ClockReason.InfoMsgText: info._InfoText = cfg.InfoMsgText; break;
+            case ClockReason.InfoBounds: info._EdgesColor = cfg.InfoBounds; break;
+            case ClockReason.InfoDlgBack: info._Background = cfg.InfoDlgBack; break;
+            case ClockReason.InfoDlgText: info._Foreground = cfg.InfoDlgText; break;
+            case ClockReason.InfoCommon:
                 info._FormBorder = Common.ToFormBorderStyle(cfg.InfoBorder);
                 info._TextBorder = Common.ToBorderStyle(cfg.MessageEdge);
                 info._ButtonStyle = Common.ToFlatStyle(cfg.InfoButton);
                 info._Opacity = cfg.InfoOpacity;
                 break;
-            case 71: PlaySound(SoundPart.Alarm); break;
-            case 73: PlaySound(SoundPart.NewHour); break;
-            case 72: PlaySound(SoundPart.NewHalf); break;
-            case 74: PlaySound(SoundPart.Quarter); break;
-            case 82: PlaySound(cfg.SysAlarm, SoundPart.Alarm, true); break;
-            case 84: PlaySound(cfg.SysNewHour, SoundPart.Clock, true); break;
-            case 83: PlaySound(cfg.SysNewHalf, SoundPart.Clock, true); break;
-            case 85: PlaySound(cfg.SysQuarter, SoundPart.Clock, true); break;
-            case 78: PlaySound(cfg.UsrAlarm, SoundPart.Alarm, false); break;
-            case 80: PlaySound(cfg.UsrNewHour, SoundPart.Clock, false); break;
-            case 79: PlaySound(cfg.UsrNewHalf, SoundPart.Clock, false); break;
-            case 81: PlaySound(cfg.UsrQuarter, SoundPart.Clock, false); break;
-            case 158:
+            case ClockReason.PlayAlarm: PlaySound(SoundPart.Alarm); break;
+            case ClockReason.PlayNewHour: PlaySound(SoundPart.NewHour); break;
+            case ClockReason.PlayNewHalf: PlaySound(SoundPart.NewHalf); break;
+            case ClockReason.PlayQuarter: PlaySound(SoundPart.Quarter); break;
+            case ClockReason.SysAlarm: PlaySound(cfg.SysAlarm, SoundPart.Alarm, true); break;
+            case ClockReason.SysNewHour: PlaySound(cfg.SysNewHour, SoundPart.Clock, true); break;
+            case ClockReason.SysNewHalf: PlaySound(cfg.SysNewHalf, SoundPart.Clock, true); break;
+            case ClockReason.SysQuarter: PlaySound(cfg.SysQuarter, SoundPart.Clock, true); break;
+            case ClockReason.UsrAlarm: PlaySound(cfg.UsrAlarm, SoundPart.Alarm, false); break;
+            case ClockReason.UsrNewHour: PlaySound(cfg.UsrNewHour, SoundPart.Clock, false); break;
+            case ClockReason.UsrNewHalf: PlaySound(cfg.UsrNewHalf, SoundPart.Clock, false); break;
+            case ClockReason.UsrQuarter: PlaySound(cfg.UsrQuarter, SoundPart.Clock, false); break;
+            case ClockReason.RotateSchemes:
                 if (SetRotateScheme(true)) reset = true;
                 break;
-            case 157:
+            case ClockReason.SaveScheme:
                 GetPreferences();
                 SaveConfig(schCfg.SaveScheme);
                 break;
-            case 156:
+            case ClockReason.LoadScheme:
                 if (LoadConfig(schCfg.LoadScheme))
                 {
                     GetPreferences();
@@ -3607,126 +3607,126 @@ class MainForm : LeadingForm
                     reset = true;
                 }
                 break;
-            case 69: SaveProperties(schCfg.SaveProprs); break;
-            case 68:
+            case ClockReason.SaveProprs: SaveProperties(schCfg.SaveProprs); break;
+            case ClockReason.LoadProprs:
                 LoadProperties(schCfg.LoadProprs);
                 reset = true;
                 break;
-            case 94:
+            case ClockReason.ClipTop:
                 drawer.ClipTop = cfg.ClipTop;
                 SetFitRectangle();
                 break;
-            case 95:
+            case ClockReason.ClipLeft:
                 drawer.ClipLeft = cfg.ClipLeft;
                 SetFitRectangle();
                 break;
-            case 96:
+            case ClockReason.ClipRight:
                 drawer.ClipRight = cfg.ClipRight;
                 SetFitRectangle();
                 break;
-            case 98:
+            case ClockReason.ClipSides:
                 drawer.ClipSides = cfg.ClipSides;
                 SetFitRectangle();
                 break;
-            case 97:
+            case ClockReason.ClipBottom:
                 drawer.ClipBottom = cfg.ClipBottom;
                 SetFitRectangle();
                 break;
-            case 100: drawer.UseIt = cfg.DrawImage; break;
-            case 99:
+            case ClockReason.DrawImage: drawer.UseIt = cfg.DrawImage; break;
+            case ClockReason.DrawType:
                 drawer.FillType = cfg.DrawType;
                 SetIconDrawType();
                 AdjustSize();
                 break;
-            case 101: SetClockBackImage(); break;
-            case 17: ShowSysTrayIcon(); break;
-            case 104: icon.BackColor = cfg.IconBack; break;
-            case 108: icon.BorderColor = cfg.IconBorder; break;
-            case 105: icon.HourColor = cfg.IconHour; break;
-            case 106: icon.MinuteColor = cfg.IconMinute; break;
-            case 107: icon.SecondColor = cfg.IconSecond; break;
-            case 139: icon.NameInIcon = cfg.NameInIcon; break;
-            case 109: icon.ShowTime = cfg.IconTime; break;
-            case 110: icon.ShowDate = cfg.IconDate; break;
-            case 112: icon.Localized = cfg.IconLocalized; break;
-            case 113: icon.FillShape = cfg.IconFillShape; break;
-            case 119: icon.Smoothing = cfg.IconSmoothing; break;
-            case 116: icon.DrawBorder = cfg.IconDrawBorder; break;
-            case 117: icon.DrawSecond = cfg.IconDrawSecond; break;
-            case 194: icon.DrawHands = cfg.IconDrawHands; break;
-            case 118: icon.DrawCentre = cfg.IconDrawCentre; break;
-            case 103: icon.BackType = Common.ToBackType(cfg.IconDraw); break;
-            case 114: icon.DrawImage = cfg.IconDrawImage; break;
-            case 249: icon.LineColor = cfg.IconLineColor; break;
-            case 247: SetDigitsInIcon(); break;
-            case 248: icon.TextFont = cfg.IconTFont; break;
-            case 250: icon.TextColor = cfg.IconTColor; break;
-            case 251: icon.HourBrush = cfg.IconHColor; break;
-            case 111:
+            case ClockReason.ImageFile: SetClockBackImage(); break;
+            case ClockReason.SysTrayIcon: ShowSysTrayIcon(); break;
+            case ClockReason.IconBack: icon.BackColor = cfg.IconBack; break;
+            case ClockReason.IconBorder: icon.BorderColor = cfg.IconBorder; break;
+            case ClockReason.IconHour: icon.HourColor = cfg.IconHour; break;
+            case ClockReason.IconMinute: icon.MinuteColor = cfg.IconMinute; break;
+            case ClockReason.IconSecond: icon.SecondColor = cfg.IconSecond; break;
+            case ClockReason.NameInIcon: icon.NameInIcon = cfg.NameInIcon; break;
+            case ClockReason.IconTime: icon.ShowTime = cfg.IconTime; break;
+            case ClockReason.IconDate: icon.ShowDate = cfg.IconDate; break;
+            case ClockReason.IconLocalized: icon.Localized = cfg.IconLocalized; break;
+            case ClockReason.IconFillShape: icon.FillShape = cfg.IconFillShape; break;
+            case ClockReason.IconSmoothing: icon.Smoothing = cfg.IconSmoothing; break;
+            case ClockReason.IconDrawBorder: icon.DrawBorder = cfg.IconDrawBorder; break;
+            case ClockReason.IconDrawSecond: icon.DrawSecond = cfg.IconDrawSecond; break;
+            case ClockReason.IconDrawHands: icon.DrawHands = cfg.IconDrawHands; break;
+            case ClockReason.IconDrawCentre: icon.DrawCentre = cfg.IconDrawCentre; break;
+            case ClockReason.IconDraw: icon.BackType = Common.ToBackType(cfg.IconDraw); break;
+            case ClockReason.IconDrawImage: icon.DrawImage = cfg.IconDrawImage; break;
+            case ClockReason.IconLineColor: icon.LineColor = cfg.IconLineColor; break;
+            case ClockReason.DigitsInIcon: SetDigitsInIcon(); break;
+            case ClockReason.IconTextFont: icon.TextFont = cfg.IconTFont; break;
+            case ClockReason.IconTextColor: icon.TextColor = cfg.IconTColor; break;
+            case ClockReason.IconHourColor: icon.HourBrush = cfg.IconHColor; break;
+            case ClockReason.IconImage:
                 if (!cfg.IconSameImage) SetIconBackImage();
                 break;
-            case 193: SetIconDrawType(); break;
-            case 115: SetIconBackImage(); break;
-            case 180: SetCurrentCulture(); break;
-            case 179: SetSpecificCulture(); break;
-            case 181: clock.WhatCulture = cfg.WhatCulture; break;
-            case 129: clock.DrawName = cfg.DrawName; break;
-            case 143: clock.UseStamps = cfg.UseStamps; break;
-            case 145: clock.TimeStamp = cfg.TimeStamp; break;
-            case 175: clock.DateStamp = cfg.DateStamp; break;
-            case 132: clock.GapForNameX = cfg.GapForNameX; break;
-            case 133: clock.GapForNameY = cfg.GapForNameY; break;
-            case 144: clock.WhatTheName = cfg.WhatTheName; break;
-            case 134: clock.NameFont = cfg.NameFont; break;
-            case 138: clock.NameInTip = cfg.NameInTip; break;
-            case 147: clock.ShadowX = cfg.ShadowX; break;
-            case 148: clock.ShadowY = cfg.ShadowY; break;
-            case 146: clock.DrawShadow = cfg.DrawShadow; break;
-            case 141: clock.NameOnGlass = cfg.NameOnGlass; break;
-            case 130: clock.NameAlignment = cfg.NameAlignment; break;
-            case 135: clock.NameColorFore = cfg.NameColorFore; break;
-            case 136: clock.NameColorBack = cfg.NameColorBack; break;
-            case 131: SetNewAlarms(); break;
-            case 137:
+            case ClockReason.IconDrawType: SetIconDrawType(); break;
+            case ClockReason.IconSameImage: SetIconBackImage(); break;
+            case ClockReason.CurrCulture: SetCurrentCulture(); break;
+            case ClockReason.SpecCulture: SetSpecificCulture(); break;
+            case ClockReason.WhatCulture: clock.WhatCulture = cfg.WhatCulture; break;
+            case ClockReason.DrawName: clock.DrawName = cfg.DrawName; break;
+            case ClockReason.UseStamps: clock.UseStamps = cfg.UseStamps; break;
+            case ClockReason.TimeStamp: clock.TimeStamp = cfg.TimeStamp; break;
+            case ClockReason.DateStamp: clock.DateStamp = cfg.DateStamp; break;
+            case ClockReason.GapForNameX: clock.GapForNameX = cfg.GapForNameX; break;
+            case ClockReason.GapForNameY: clock.GapForNameY = cfg.GapForNameY; break;
+            case ClockReason.WhatTheName: clock.WhatTheName = cfg.WhatTheName; break;
+            case ClockReason.NameFont: clock.NameFont = cfg.NameFont; break;
+            case ClockReason.NameInTip: clock.NameInTip = cfg.NameInTip; break;
+            case ClockReason.ShadowX: clock.ShadowX = cfg.ShadowX; break;
+            case ClockReason.ShadowY: clock.ShadowY = cfg.ShadowY; break;
+            case ClockReason.DrawShadow: clock.DrawShadow = cfg.DrawShadow; break;
+            case ClockReason.NameOnGlass: clock.NameOnGlass = cfg.NameOnGlass; break;
+            case ClockReason.NameAlignment: clock.NameAlignment = cfg.NameAlignment; break;
+            case ClockReason.NameColorFore: clock.NameColorFore = cfg.NameColorFore; break;
+            case ClockReason.NameColorBack: clock.NameColorBack = cfg.NameColorBack; break;
+            case ClockReason.ShiftHour: SetNewAlarms(); break;
+            case ClockReason.ClockName:
                 Common.ClockName = cfg.ClockName;
                 clock.SetToolTip();
                 break;
-            case 203: AlarmInfo.ShiftedAlarms = cfg.ShiftedAlarms; break;
-            case 168: clock.FillDigits = cfg.FillDigits; break;
-            case 169: clock.DigitColor = cfg.DigitColor; break;
-            case 170: clock.ColonColor = cfg.ColonColor; break;
-            case 171: clock.GradColor1 = cfg.GradColor1; break;
-            case 172: clock.GradColor2 = cfg.GradColor2; break;
-            case 176: clock.EdgesColor = cfg.EdgesColor; break;
-            case 178: clock.EdgesAlpha = cfg.EdgesAlpha; break;
-            case 165: clock.DigitsBorder = cfg.DigitsBorder; break;
-            case 173: clock.VerticalGrad = cfg.VerticalGrad; break;
-            case 174: clock.FullSizeGrad = cfg.FullSizeGrad; break;
-            case 166:
+            case ClockReason.ShiftedAlarms: AlarmInfo.ShiftedAlarms = cfg.ShiftedAlarms; break;
+            case ClockReason.FillDigits: clock.FillDigits = cfg.FillDigits; break;
+            case ClockReason.DigitColor: clock.DigitColor = cfg.DigitColor; break;
+            case ClockReason.ColonColor: clock.ColonColor = cfg.ColonColor; break;
+            case ClockReason.GradColor1: clock.GradColor1 = cfg.GradColor1; break;
+            case ClockReason.GradColor2: clock.GradColor2 = cfg.GradColor2; break;
+            case ClockReason.EdgesColor: clock.EdgesColor = cfg.EdgesColor; break;
+            case ClockReason.EdgesAlpha: clock.EdgesAlpha = cfg.EdgesAlpha; break;
+            case ClockReason.DigitsBorder: clock.DigitsBorder = cfg.DigitsBorder; break;
+            case ClockReason.VerticalGrad: clock.VerticalGrad = cfg.VerticalGrad; break;
+            case ClockReason.FullSizeGrad: clock.FullSizeGrad = cfg.FullSizeGrad; break;
+            case ClockReason.DigitalPath:
                 if (cfg.DigitalClock) CreateDigitalRegions(true);
                 break;
-            case 164: SwitchDigital(true); break;
-            case 120: PlacePlayer(); break;
-            case 252: SetMusicVolume(); break;
-            case 121:
+            case ClockReason.DigitalClock: SwitchDigital(true); break;
+            case ClockReason.PlayerPlace: PlacePlayer(); break;
+            case ClockReason.MusicVolume: SetMusicVolume(); break;
+            case ClockReason.PlayerFormat:
                 SetPlayerPreferences(false);
                 player.Invalidate();
                 break;
-            case 241: player.Repeated = cfg.RepeatedList; break;
-            case 123: player.SortList = cfg.SortPlayList; break;
-            case 242: player.Shuffled = cfg.ShuffledList; break;
-            case 124: clock.PlayListInTitle = cfg.ShowPlayList; break;
-            case 125: player.CountInTitle = cfg.TipMaxCount; break;
-            case 126:
+            case ClockReason.RepeatedList: player.Repeated = cfg.RepeatedList; break;
+            case ClockReason.SortPlayList: player.SortList = cfg.SortPlayList; break;
+            case ClockReason.ShuffledList: player.Shuffled = cfg.ShuffledList; break;
+            case ClockReason.ShowPlayList: clock.PlayListInTitle = cfg.ShowPlayList; break;
+            case ClockReason.TipMaxCount: player.CountInTitle = cfg.TipMaxCount; break;
+            case ClockReason.SortSongNames:
                 if (cfg.SortSongNames) SortTheList();
                 break;
-            case 243:
+            case ClockReason.ShuffledNames:
                 if (cfg.ShuffledNames) ShuffleList();
                 break;
-            case 244: SetupSelfDrawnMenu(false); break;
-            case 253: RegisterWatchHotKey(); break;
-            case 254: RegisterCDRomHotKey(); break;
-            case 255: RegisterPauseHotKey(); break;
+            case ClockReason.SelfDrawnMenu: SetupSelfDrawnMenu(false); break;
+            case ClockReason.WatchHotKey: RegisterWatchHotKey(); break;
+            case ClockReason.CDRomHotKey: RegisterCDRomHotKey(); break;
+            case ClockReason.PauseHotKey: RegisterPauseHotKey(); break;
         }
         if (reset) ResetPreferences();
         if (refresh) ExtendedForm.RefreshAll();
@@ -3775,13 +3775,13 @@ class MainForm : LeadingForm
     static CulturesForm specCulture;
     void SpecCultureSelected(object sender, EventArgs ea)
     {
-        PreferencesBase.SetCultureInfo(ref config.SpecCulture, specCulture.CultureInfo, 179);
+        PreferencesBase.SetCultureInfo(ref config.SpecCulture, specCulture.CultureInfo, ClockReason.SpecCulture);
         ResetPreferences();
     }
 
     void CurrCultureSelected(object sender, EventArgs ea)
     {
-        PreferencesBase.SetCultureInfo(ref config.CurrCulture, currCulture.CultureInfo, 180);
+        PreferencesBase.SetCultureInfo(ref config.CurrCulture, currCulture.CultureInfo, ClockReason.CurrCulture);
         ResetPreferences();
     }
 
@@ -3827,7 +3827,7 @@ class MainForm : LeadingForm
         Clock clock = MainForm.clock;
         clock.IsInitiated = false;
         clock.SpecCulture = cfg.SpecCulture;
-        PreferencesBase.SetCulture(ref cfg.WhatCulture, Culture.Некоторый, 181);
+        PreferencesBase.SetCulture(ref cfg.WhatCulture, Culture.Некоторый, ClockReason.WhatCulture);
         specCulture.CultureInfo = cfg.SpecCulture;
         clock.IsInitiated = true;
     }
