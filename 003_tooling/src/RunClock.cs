@@ -13,43 +13,39 @@ class Program
         {
             bool runOnVista = Environment.OSVersion.Version.Major >= 6;
             Directory.SetCurrentDirectory(Application.StartupPath);
-            bool exeXpExists = File.Exists("Watch.exe");
-            bool exeVistaExists = File.Exists("Watch07.exe");
-            bool exeXpXpExists = File.Exists("WatchXP.exe");
-            Version exeXpVersion = new Version("0.0.0.0");
-            bool exeXpIsVista = false;
-            bool exeVistaIsVista;
-            bool exeXpXpIsVista = exeXpIsVista;
-            exeVistaIsVista = exeXpIsVista;
-            bool exeXpIsVista2 = exeXpIsVista;
-            Version exeXpVersion2 = exeXpExists ? GetVersion("Watch.exe", out exeXpIsVista2) : exeXpVersion;
-            Version exeVistaVersion = exeVistaExists ? GetVersion("Watch07.exe", out exeVistaIsVista) : exeXpVersion;
-            Version exeXpXpVersion = exeXpXpExists ? GetVersion("WatchXP.exe", out exeXpXpIsVista) : exeXpVersion;
-            Version latestVersion = exeXpVersion2 > exeVistaVersion ? exeXpVersion2 : exeVistaVersion;
-            if (exeXpXpVersion > latestVersion) latestVersion = exeXpXpVersion;
-            if (exeXpExists && exeXpVersion2 < latestVersion)
+            bool watchExists = File.Exists("Watch.exe");
+            bool watch07Exists = File.Exists("Watch07.exe");
+            bool watchXPExists = File.Exists("WatchXP.exe");
+            Version noVersion = new Version("0.0.0.0");
+            bool watchIsVista = false, watch07IsVista = false, watchXPIsVista = false;
+            Version watchVersion = watchExists ? GetVersion("Watch.exe", out watchIsVista) : noVersion;
+            Version watch07Version = watch07Exists ? GetVersion("Watch07.exe", out watch07IsVista) : noVersion;
+            Version watchXPVersion = watchXPExists ? GetVersion("WatchXP.exe", out watchXPIsVista) : noVersion;
+            Version latestVersion = watchVersion > watch07Version ? watchVersion : watch07Version;
+            if (watchXPVersion > latestVersion) latestVersion = watchXPVersion;
+            if (watchExists && watchVersion < latestVersion)
             {
                 File.Delete("Watch.exe");
-                exeXpExists = false;
-                exeXpIsVista2 = !runOnVista;    // no Watch.exe now: the swap for this system names its newest build Watch.exe
+                watchExists = false;
+                watchIsVista = !runOnVista;    // no Watch.exe now: the swap for this system names its newest build Watch.exe
             }
-            if (exeVistaExists && exeVistaVersion < latestVersion)
+            if (watch07Exists && watch07Version < latestVersion)
             {
                 File.Delete("Watch07.exe");
-                exeVistaExists = exeVistaIsVista = false;
+                watch07Exists = watch07IsVista = false;
             }
-            if (exeXpXpExists && (exeXpXpIsVista || exeXpXpVersion < latestVersion))
+            if (watchXPExists && (watchXPIsVista || watchXPVersion < latestVersion))
             {
                 File.Delete("WatchXP.exe");
-                exeXpXpExists = exeXpXpIsVista = false;
+                watchXPExists = watchXPIsVista = false;
             }
-            if (runOnVista && !exeXpIsVista2)
+            if (runOnVista && !watchIsVista)
             {
-                if (exeVistaExists)
+                if (watch07Exists)
                 {
-                    if (exeXpExists)
+                    if (watchExists)
                     {
-                        if (exeXpXpExists)
+                        if (watchXPExists)
                         {
                             File.Delete("WatchXP.exe");
                             Thread.Sleep(200);
@@ -60,13 +56,13 @@ class Program
                     File.Move("Watch07.exe", "Watch.exe");
                 }
             }
-            if (!runOnVista && exeXpIsVista2)
+            if (!runOnVista && watchIsVista)
             {
-                if (exeXpXpExists)
+                if (watchXPExists)
                 {
-                    if (exeXpExists)
+                    if (watchExists)
                     {
-                        if (exeVistaExists)
+                        if (watch07Exists)
                         {
                             File.Delete("Watch07.exe");
                             Thread.Sleep(200);
@@ -77,7 +73,7 @@ class Program
                     File.Move("WatchXP.exe", "Watch.exe");
                 }
             }
-            if (!File.Exists("Watch.exe") && (exeXpXpExists || exeVistaExists)) File.Move(exeXpXpExists ? "WatchXP.exe" : "Watch07.exe", "Watch.exe");   // no build for this system: the other one
+            if (!File.Exists("Watch.exe") && (watchXPExists || watch07Exists)) File.Move(watchXPExists ? "WatchXP.exe" : "Watch07.exe", "Watch.exe");   // no build for this system: the other one
             Process.Start("Watch.exe");
         }
         catch (Exception e) { MessageBox.Show(e.Message, "RunClock", MessageBoxButtons.OK, MessageBoxIcon.Error); }
