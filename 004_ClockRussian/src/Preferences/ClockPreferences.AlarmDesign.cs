@@ -23,7 +23,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.InfoMsgBack; }
     set
     { SetColor( ref clockConfig.InfoMsgBack,
-        value, true, 217 ); }
+        value, true, ClockReason.InfoMsgBack ); }
   }
 
   [ Category ("6b. Общие. Сообщения"),
@@ -36,7 +36,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.InfoBounds; }
     set
     { SetColor(
-        ref clockConfig.InfoBounds, value, 220 );
+        ref clockConfig.InfoBounds, value, ClockReason.InfoBounds );
     }
   }
 
@@ -49,7 +49,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.InfoDlgBack; }
     set
     { SetColor( ref clockConfig.InfoDlgBack,
-        value, 215 ); }
+        value, ClockReason.InfoDlgBack ); }
   }
 
   [ Category("6b. Общие. Сообщения"),
@@ -59,7 +59,7 @@ partial class ClockPreferences : Preferences
   public Font ШрифтИнформации
   { get { return clockConfig.InfoFont; }
     set { SetFont
-      ( ref clockConfig.InfoFont, value, 221 ); }
+      ( ref clockConfig.InfoFont, value, ClockReason.InfoFont ); }
   }
 
   [ Category("6b. Общие. Сообщения"),
@@ -72,7 +72,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig. InfoButton; }
     set
     { SetButtonStyle( ref clockConfig. InfoButton,
-        value, 219 );
+        value, ClockReason.InfoCommon );
     }
   }
 
@@ -89,7 +89,7 @@ partial class ClockPreferences : Preferences
     get
     { return GetYesNo ( clockConfig.SwapButtons ); }
     set { SetYesNo( ref clockConfig.SwapButtons,
-      value, 240 ); }
+      value, ClockReason.SwapButtons ); }
   }
 
 // 70 SystemColors
@@ -103,7 +103,7 @@ partial class ClockPreferences : Preferences
     { return GetYesNo( clockConfig.CommonAlarm ); }
     set
     { SetYesNo( ref clockConfig.CommonAlarm,
-        value, 204 ); }
+        value, ClockReason.CommonAlarm ); }
   }
 
 // 80. <-> 70.
@@ -116,7 +116,7 @@ partial class ClockPreferences : Preferences
     get
     { return GetYesNo( clockConfig.SystemAlarm ); }
     set { SetYesNo( ref clockConfig.SystemAlarm,
-      value, 205 ); }
+      value, ClockReason.SystemAlarm ); }
   }
 
 // 90 Gradient ...
@@ -130,7 +130,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetYesNo( ref clockConfig.GradientAlarm,
-        value, 206 );
+        value, ClockReason.GradientAlarm );
     }
   }
 
@@ -144,7 +144,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.AlarmBorder; }
     set
     { SetFormBorder( ref clockConfig.AlarmBorder,
-        value, 184 );
+        value, ClockReason.AlarmBorder );
     }
   }
 
@@ -160,7 +160,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.TextBorder; }
     set
     { SetBorderType( ref clockConfig.TextBorder,
-        value, 45 );
+        value, ClockReason.TextBorder );
     }
   }
 
@@ -175,7 +175,7 @@ partial class ClockPreferences : Preferences
     get
     { return clockConfig.AlarmAlpha; }
     set { SetInt32( ref clockConfig.AlarmAlpha,
-      value, 0, 255, 70 ); }
+      value, 0, 255, ClockReason.BorderAlarm ); }
   }
 
 // 300. Opacity
@@ -191,7 +191,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetOpacity( ref clockConfig.AlarmOpacity,
-        value, 195 );
+        value, ClockReason.AlarmOpacity );
     }
   }
 
@@ -205,7 +205,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.AlarmInfoText; }
     set
     { SetColor( ref clockConfig.AlarmInfoText,
-        value, 56 );
+        value, ClockReason.AlarmInfoText );
     }
   }
 
@@ -221,7 +221,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetColor( ref clockConfig.AlarmInfoBack,
-        value, true, 55 );
+        value, true, ClockReason.AlarmInfoBack );
     }
   }
 
@@ -238,7 +238,7 @@ partial class ClockPreferences : Preferences
   { return clockConfig.BackAlarm; }
   set {
     SetColor( ref clockConfig.BackAlarm,
-      value, true, 70 ); }
+      value, true, ClockReason.BackAlarm ); }
   }
 
 // 140 Clock Border
@@ -254,7 +254,7 @@ partial class ClockPreferences : Preferences
   { return clockConfig.BorderAlarm; }
   set {
     SetColor( ref clockConfig.BorderAlarm,
-      value, true, 70 ); }
+      value, true, ClockReason.BorderAlarm ); }
   }
 
 // 150 Text Color
@@ -266,7 +266,7 @@ partial class ClockPreferences : Preferences
   get
   { return clockConfig.AlarmFore; }
   set {
-    SetColor( ref clockConfig.AlarmFore, value, 54 );
+    SetColor( ref clockConfig.AlarmFore, value, ClockReason.AlarmFore );
   }
   }
 
@@ -283,7 +283,7 @@ partial class ClockPreferences : Preferences
   }
   set {
      SetColor( ref clockConfig.AlarmBounds,
-       value, 185 );
+       value, ClockReason.AlarmBounds );
   }
   }
 
@@ -298,7 +298,7 @@ partial class ClockPreferences : Preferences
   { return clockConfig.AlarmBack; }
   set {
     SetColor( ref clockConfig.AlarmBack,
-      value, 53 ); }
+      value, ClockReason.AlarmBack ); }
   }
 
 // 180 Button Style
@@ -314,7 +314,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetButtonStyle( ref clockConfig.AlarmButton,
-        value, 186 );
+        value, ClockReason.AlarmButton );
     }
   }
 
@@ -330,7 +330,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetButtonStyle( ref clockConfig.AlarmCheck,
-        value, 227 );
+        value, ClockReason.AlarmCheck );
     }
   }
 
@@ -346,7 +346,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetColor( ref clockConfig.AlarmMinText, value,
-        189 );
+        ClockReason.AlarmMinText );
     }
   }
 
@@ -361,7 +361,7 @@ partial class ClockPreferences : Preferences
      { return clockConfig.AlarmForText; }
     set
        { SetColor
-         ( ref clockConfig.AlarmForText, value, 188 ); }
+         ( ref clockConfig.AlarmForText, value, ClockReason.AlarmForText ); }
   }
 
 // 220 Now title Color
@@ -375,7 +375,7 @@ partial class ClockPreferences : Preferences
      { return clockConfig.AlarmNowText; }
     set
     { SetColor( ref clockConfig.AlarmNowText,
-        value, 187 ); }
+        value, ClockReason.AlarmNowText ); }
   }
 
 // 230 Base Font  + 300
@@ -390,7 +390,7 @@ partial class ClockPreferences : Preferences
   set
   {
     SetFont( ref clockConfig.AlarmBaseFont,
-      value, 223 );
+      value, ClockReason.AlarmBaseFont );
   } }
 
 // 240 Info Font
@@ -404,7 +404,7 @@ partial class ClockPreferences : Preferences
   { return clockConfig.AlarmInfoFont; }
   set
   { SetFont
-    ( ref clockConfig.AlarmInfoFont, value, 57 ); }
+    ( ref clockConfig.AlarmInfoFont, value, ClockReason.AlarmInfoFont ); }
   }
 
 #endregion  Напоминалки. Дизайн
@@ -475,7 +475,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetInt32 (
-        ref clockConfig.AnimationTime, value, 0, -1, 0 );
+        ref clockConfig.AnimationTime, value, 0, -1, ClockReason.Nothing );
     }
   }
 
@@ -563,7 +563,7 @@ partial class ClockPreferences : Preferences
     {
       SetString
         ( ref clockConfig.BeforeFor, value,
-          "Для:", 48 );
+          "Для:", ClockReason.AlarmText );
     }
   }
 
@@ -582,7 +582,7 @@ partial class ClockPreferences : Preferences
     {
       SetString
         ( ref clockConfig.AlarmTitle, value,
-          "Сообщение", 48 );
+          "Сообщение", ClockReason.AlarmText );
     }
   }
 
@@ -600,7 +600,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetString ( ref clockConfig.ButtonShow, value,
-        "&Сообщения", 48 );
+        "&Сообщения", ClockReason.AlarmText );
     }
   }
 
@@ -618,7 +618,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetString ( ref clockConfig.ButtonExit, value,
-        "&Закрыть", 48 );
+        "&Закрыть", ClockReason.AlarmText );
     }
   }
 
@@ -637,7 +637,7 @@ partial class ClockPreferences : Preferences
     {
       SetString
         ( ref clockConfig.BeforeNow, value,
-          "Сейчас:", 48 );
+          "Сейчас:", ClockReason.AlarmText );
     }
   }
 
@@ -656,7 +656,7 @@ partial class ClockPreferences : Preferences
     {
       SetString
         ( ref clockConfig.DontShow, value,
-        "Не показывать вовремя", 48 );
+        "Не показывать вовремя", ClockReason.AlarmText );
     }
   }
 
@@ -674,7 +674,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetString ( ref clockConfig.PriorPrefix,
-        value, 48 );
+        value, ClockReason.AlarmText );
     }
   }
 
@@ -691,7 +691,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetString ( ref clockConfig.PriorSuffix,
-        value, 48 );
+        value, ClockReason.AlarmText );
     }
   }
 
@@ -710,7 +710,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetString( ref clockConfig.TimeFormat, value,
-        LocalBase.TimeFormat, 233 );
+        LocalBase.TimeFormat, ClockReason.TimeFormat );
     }
   }
 
@@ -725,7 +725,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetFont( ref clockConfig.AlarmsTextFont,
-         value, 231 );
+         value, ClockReason.AlarmsTextFont );
     }
   }
 
@@ -741,7 +741,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetYesNo
-      ( ref clockConfig.OwnTextFont, value, 229 );
+      ( ref clockConfig.OwnTextFont, value, ClockReason.OwnTextFont );
     }
   }
 
@@ -755,7 +755,7 @@ partial class ClockPreferences : Preferences
     get
     { return GetYesNo( clockConfig.SameTextFont ); }
     set { SetYesNo( ref clockConfig.SameTextFont,
-      value, 230 ); }
+      value, ClockReason.SameTextFont ); }
   }
 
 // 530
@@ -768,7 +768,7 @@ partial class ClockPreferences : Preferences
     get
     { return GetYesNo( clockConfig.ThickBorder ); }
     set { SetYesNo( ref clockConfig.ThickBorder,
-      value, 76 ); }
+      value, ClockReason.ThickBorder ); }
   }
 
 // 540
@@ -800,7 +800,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetByte( ref clockConfig.MaxAlarmCount, value,
-        0, 99, 0 );
+        0, 99, ClockReason.Nothing );
     }
   }
 
@@ -816,7 +816,7 @@ partial class ClockPreferences : Preferences
     { return clockConfig.BigAlarmCount; }
     set
     {
-      SetString ( ref clockConfig.BigAlarmCount, value, 0 );
+      SetString ( ref clockConfig.BigAlarmCount, value, ClockReason.Nothing );
     }
   }
 
@@ -831,7 +831,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetYesNo( ref clockConfig.LeadAlarms,
-        value, 160 );
+        value, ClockReason.LeadAlarms );
     }
   }
 
@@ -846,7 +846,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetYesNo( ref clockConfig.Gradiented,
-        value, 202 );
+        value, ClockReason.Gradiented );
     }
   }
 
@@ -862,7 +862,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetYesNo ( ref clockConfig.AnywayCheck,
-        value, 197 );
+        value, ClockReason.AnywayCheck );
     }
   }
 
@@ -878,7 +878,7 @@ partial class ClockPreferences : Preferences
   set
     {
       SetYesNo ( ref clockConfig.ShowSigns,
-        value, 201 );
+        value, ClockReason.ShowSigns );
     }
   }
 
@@ -897,7 +897,7 @@ partial class ClockPreferences : Preferences
   set
   {
     SetString ( ref clockConfig.AnywayText,
-      value, 198 );
+      value, ClockReason.AnywayText );
   } }
 
 
@@ -913,7 +913,7 @@ partial class ClockPreferences : Preferences
         GetYesNo( clockConfig.BeginInText ); }
     set
     { SetYesNo( ref clockConfig.BeginInText,
-      value, 159 ); }
+      value, ClockReason.BeginInText ); }
   }
 
 // 610
@@ -931,7 +931,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetButtonStyle( ref clockConfig.AlarmCheckType,
-         value, 228 );
+         value, ClockReason.AlarmCheckType );
     }
   }
 
@@ -948,7 +948,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetBorderType( ref clockConfig.AlarmBoxType,
-         value, 77 );
+         value, ClockReason.AlarmBoxType );
     }
   }
 
@@ -965,7 +965,7 @@ partial class ClockPreferences : Preferences
     set
     { SetYesNo
         ( ref clockConfig.AlarmOneBounds,
-          value, 191 ); }
+          value, ClockReason.AlarmOneBounds ); }
   }
 
 // 667
@@ -981,7 +981,7 @@ partial class ClockPreferences : Preferences
     set
     { SetYesNo
       ( ref clockConfig.AlarmOneColor,
-        value, 49 ); }
+        value, ClockReason.AlarmOneColor ); }
   }
 
 // 670
@@ -995,7 +995,7 @@ partial class ClockPreferences : Preferences
     { return GetYesNo( clockConfig.DrawAlarms ); }
     set
     { SetYesNo
-      ( ref clockConfig.DrawAlarms, value, 49 );
+      ( ref clockConfig.DrawAlarms, value, ClockReason.AlarmColors );
     }
   }
 
@@ -1011,7 +1011,7 @@ partial class ClockPreferences : Preferences
          GetYesNo( clockConfig.CalendarColor ); }
     set
     { SetYesNo
-      ( ref clockConfig.CalendarColor, value, 50 );
+      ( ref clockConfig.CalendarColor, value, ClockReason.CalendarColor );
     }
   }
 
@@ -1030,7 +1030,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetByte ( ref clockConfig.MaximumAlarms,
-        value, 5, 12, 51 );
+        value, 5, 12, ClockReason.MaximumAlarms );
     }
   }
 
@@ -1047,7 +1047,7 @@ partial class ClockPreferences : Preferences
     set
     {
       SetByte ( ref clockConfig.MinimumAlarms,
-        value, 1, 5, 52 );
+        value, 1, 5, ClockReason.MinimumAlarms );
     }
   }
 
@@ -1063,7 +1063,7 @@ partial class ClockPreferences : Preferences
         GetYesNo( clockConfig.AlarmTips ); }
     set
     { SetYesNo
-      ( ref clockConfig.AlarmTips, value, 47 );
+      ( ref clockConfig.AlarmTips, value, ClockReason.AlarmTips );
     }
   }
 

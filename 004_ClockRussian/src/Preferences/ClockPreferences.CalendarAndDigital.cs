@@ -9,7 +9,7 @@ partial class ClockPreferences: Preferences
     public Color ЛинияГраницы
     {
       get { return clockConfig.MonthBounds; }
-      set { PreferencesBase.SetColor(ref clockConfig.MonthBounds, value, 183); }
+      set { PreferencesBase.SetColor(ref clockConfig.MonthBounds, value, ClockReason.MonthBounds); }
     }
 
     [System.ComponentModel.Category("3a. Календарь")]
@@ -18,7 +18,7 @@ partial class ClockPreferences: Preferences
     public Color Окружающие
     {
       get { return clockConfig.CalTrailFore; }
-      set { PreferencesBase.SetColor(ref clockConfig.CalTrailFore, value, 33); }
+      set { PreferencesBase.SetColor(ref clockConfig.CalTrailFore, value, ClockReason.CalTrailFore); }
     }
 
     [System.ComponentModel.Description("Изначально: MintCream")]
@@ -27,7 +27,7 @@ partial class ClockPreferences: Preferences
     public Color ОбщийТекст
     {
       get { return clockConfig.CalForeColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.CalForeColor, value, 29); }
+      set { PreferencesBase.SetColor(ref clockConfig.CalForeColor, value, ClockReason.CalForeColor); }
     }
 
     [System.ComponentModel.Description("Изначально: SteelBlue")]
@@ -36,7 +36,7 @@ partial class ClockPreferences: Preferences
     public Color ОбщийФон
     {
       get { return clockConfig.CalBackColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.CalBackColor, value, 30); }
+      set { PreferencesBase.SetColor(ref clockConfig.CalBackColor, value, ClockReason.CalBackColor); }
     }
 
     [System.ComponentModel.Description("Также и для выбранного дня.\nИзначально: DarkBlue")]
@@ -45,7 +45,7 @@ partial class ClockPreferences: Preferences
     public Color ТекстЗаголовка
     {
       get { return clockConfig.CalTitleFore; }
-      set { PreferencesBase.SetColor(ref clockConfig.CalTitleFore, value, 32); }
+      set { PreferencesBase.SetColor(ref clockConfig.CalTitleFore, value, ClockReason.CalTitleFore); }
     }
 
     [System.ComponentModel.Description("Также и для фона выбранного дня и окружающего текста. Изначально: AliceBlue")]
@@ -54,7 +54,7 @@ partial class ClockPreferences: Preferences
     public Color ФонЗаголовка
     {
       get { return clockConfig.CalTitleBack; }
-      set { PreferencesBase.SetColor(ref clockConfig.CalTitleBack, value, 31); }
+      set { PreferencesBase.SetColor(ref clockConfig.CalTitleBack, value, ClockReason.CalTitleBack); }
     }
 
     [System.ComponentModel.Description("Показывать номера недель")]
@@ -63,7 +63,7 @@ partial class ClockPreferences: Preferences
     public YesNo НомераНедель
     {
       get { return Preferences.GetYesNo(clockConfig.CalLeftWeeks); }
-      set { Preferences.SetYesNo(ref clockConfig.CalLeftWeeks, value, 34); }
+      set { Preferences.SetYesNo(ref clockConfig.CalLeftWeeks, value, ClockReason.CalLeftWeeks); }
     }
 
     [System.ComponentModel.Description("Вести захваченный календарь")]
@@ -72,7 +72,7 @@ partial class ClockPreferences: Preferences
     public YesNo ВестиКалендарь
     {
       get { return Preferences.GetYesNo(clockConfig.LeadCalendar); }
-      set { Preferences.SetYesNo(ref clockConfig.LeadCalendar, value, 161); }
+      set { Preferences.SetYesNo(ref clockConfig.LeadCalendar, value, ClockReason.LeadCalendar); }
     }
 
     [System.ComponentModel.Description("Показать календарь на старте программы")]
@@ -90,7 +90,7 @@ partial class ClockPreferences: Preferences
     public YesNo КнопкаЗакрытия
     {
       get { return Preferences.GetYesNo(clockConfig.PCloseButton); }
-      set { Preferences.SetYesNo(ref clockConfig.PCloseButton, value, 93); }
+      set { Preferences.SetYesNo(ref clockConfig.PCloseButton, value, ClockReason.PCloseButton); }
     }
 
     [System.ComponentModel.Description("Выравнивать календарь по краям и формам")]
@@ -99,7 +99,7 @@ partial class ClockPreferences: Preferences
     public YesNo Выравнивать
     {
       get { return Preferences.GetYesNo(clockConfig.AlignCalendar); }
-      set { Preferences.SetYesNo(ref clockConfig.AlignCalendar, value, 162); }
+      set { Preferences.SetYesNo(ref clockConfig.AlignCalendar, value, ClockReason.AlignCalendar); }
     }
 
     [System.ComponentModel.Description("Цвет для 3, 6, 9, 12 часов.\nИзначально: WhiteSmoke")]
@@ -108,7 +108,7 @@ partial class ClockPreferences: Preferences
     public Color БольшихТочек
     {
       get { return clockConfig.BigsColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.BigsColor, value, 18); }
+      set { PreferencesBase.SetColor(ref clockConfig.BigsColor, value, ClockReason.BigsColor); }
     }
 
     [System.ComponentModel.Description("Цвет для 5-ти минуток.\nИзначально: Aqua")]
@@ -117,7 +117,7 @@ partial class ClockPreferences: Preferences
     public Color МаленькихТочек
     {
       get { return clockConfig.DotsColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.DotsColor, value, 19); }
+      set { PreferencesBase.SetColor(ref clockConfig.DotsColor, value, ClockReason.DotsColor); }
     }
 
     [System.ComponentModel.Description("Изначально: Aquamarine")]
@@ -126,7 +126,7 @@ partial class ClockPreferences: Preferences
     public Color МинутнойСтрелки
     {
       get { return clockConfig.MinuteColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.MinuteColor, value, 21); }
+      set { PreferencesBase.SetColor(ref clockConfig.MinuteColor, value, ClockReason.MinuteColor); }
     }
 
     [System.ComponentModel.Description("Изначально: Red")]
@@ -135,7 +135,7 @@ partial class ClockPreferences: Preferences
     public Color СекунднойСтрелки
     {
       get { return clockConfig.SecondColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.SecondColor, value, 22); }
+      set { PreferencesBase.SetColor(ref clockConfig.SecondColor, value, ClockReason.SecondColor); }
     }
 
     [System.ComponentModel.Description("Цвет тонкой рамки.\nИзначально: SkyBlue")]
@@ -144,7 +144,7 @@ partial class ClockPreferences: Preferences
     public Color ТонкойРамкиЧасов
     {
       get { return clockConfig.BorderColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.BorderColor, value, 23); }
+      set { PreferencesBase.SetColor(ref clockConfig.BorderColor, value, ClockReason.BorderColor); }
     }
 
     [System.ComponentModel.Description("Цвет видимого фона. Для полной прозрачности см.\nЦвет Прозрачности. Изначально: DarkGray")]
@@ -153,7 +153,7 @@ partial class ClockPreferences: Preferences
     public Color БезКартинки
     {
       get { return clockConfig.BackColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.BackColor, value, 24); }
+      set { PreferencesBase.SetColor(ref clockConfig.BackColor, value, ClockReason.BackColor); }
     }
 
     [System.ComponentModel.Description("Цвет фона полной прозрачности.\nTransparent - не устанавливать. Изначально: Transparent")]
@@ -162,7 +162,7 @@ partial class ClockPreferences: Preferences
     public Color ЦветПрозрачности
     {
       get { return clockConfig.Transparent; }
-      set { PreferencesBase.SetColor(ref clockConfig.Transparent, value, true, 245); }
+      set { PreferencesBase.SetColor(ref clockConfig.Transparent, value, true, ClockReason.Transparent); }
     }
 
     [System.ComponentModel.Description("Caps Lock. Цвет тонкой рамки. См: Показывать - Прозрачно\nTransparent - не устанавливать. Изначально: Aqua")]
@@ -171,7 +171,7 @@ partial class ClockPreferences: Preferences
     public Color CapsLock
     {
       get { return clockConfig.CapsLock; }
-      set { PreferencesBase.SetColor(ref clockConfig.CapsLock, value, true, 102); }
+      set { PreferencesBase.SetColor(ref clockConfig.CapsLock, value, true, ClockReason.CapsLock); }
     }
 
     [System.ComponentModel.Description("Изначально: Yellow")]
@@ -180,7 +180,7 @@ partial class ClockPreferences: Preferences
     public Color ЧасовойСтрелки
     {
       get { return clockConfig.HourColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.HourColor, value, 20); }
+      set { PreferencesBase.SetColor(ref clockConfig.HourColor, value, ClockReason.HourColor); }
     }
 
     [System.ComponentModel.Description("Показывать цифровые часы")]
@@ -189,7 +189,7 @@ partial class ClockPreferences: Preferences
     public YesNo Дигитальные
     {
       get { return Preferences.GetYesNo(clockConfig.DigitalClock); }
-      set { Preferences.SetYesNo(ref clockConfig.DigitalClock, value, 164); }
+      set { Preferences.SetYesNo(ref clockConfig.DigitalClock, value, ClockReason.DigitalClock); }
     }
 
     [System.ComponentModel.Description("Автоматически увеличивать размер")]
@@ -198,7 +198,7 @@ partial class ClockPreferences: Preferences
     public YesNo АвтоРазмер
     {
       get { return Preferences.GetYesNo(clockConfig.AdjustSize); }
-      set { Preferences.SetYesNo(ref clockConfig.AdjustSize, value, 166); }
+      set { Preferences.SetYesNo(ref clockConfig.AdjustSize, value, ClockReason.AdjustSize); }
     }
 
     [System.ComponentModel.Description("Рисовать границу цифр")]
@@ -207,7 +207,7 @@ partial class ClockPreferences: Preferences
     public YesNo ОкантовкаЦифр
     {
       get { return Preferences.GetYesNo(clockConfig.DigitsBorder); }
-      set { Preferences.SetYesNo(ref clockConfig.DigitsBorder, value, 165); }
+      set { Preferences.SetYesNo(ref clockConfig.DigitsBorder, value, ClockReason.DigitsBorder); }
     }
 
     [System.ComponentModel.Description("Tик-так двоеточие")]
@@ -216,7 +216,7 @@ partial class ClockPreferences: Preferences
     public YesNo Тикающие
     {
       get { return Preferences.GetYesNo(clockConfig.TickingColon); }
-      set { Preferences.SetYesNo(ref clockConfig.TickingColon, value, 166); }
+      set { Preferences.SetYesNo(ref clockConfig.TickingColon, value, ClockReason.TickingColon); }
     }
 
     [System.ComponentModel.Description("Шрифт для цифр.\nИзначально: 'Impact; 24'")]
@@ -225,7 +225,7 @@ partial class ClockPreferences: Preferences
     public Font  ШрифтЦифр
     {
       get { return clockConfig.DigitsFont; }
-      set { PreferencesBase.SetFont(ref clockConfig.DigitsFont, value, 166); }
+      set { PreferencesBase.SetFont(ref clockConfig.DigitsFont, value, ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Внутреннее: 9:05, 21:45")]
@@ -234,7 +234,7 @@ partial class ClockPreferences: Preferences
     public DigitalMode Представление
     {
       get { return clockConfig.DigitalMode; }
-      set { PreferencesBase.SetDigitalMode(ref clockConfig.DigitalMode, value, 166); }
+      set { PreferencesBase.SetDigitalMode(ref clockConfig.DigitalMode, value, ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Для настраиваемого. Показывать am-pm")]
@@ -243,7 +243,7 @@ partial class ClockPreferences: Preferences
     public YesNo ПоказыватьAmPm
     {
       get { return Preferences.GetYesNo(clockConfig.ShowAmPm); }
-      set { Preferences.SetYesNo(ref clockConfig.ShowAmPm, value, 166); }
+      set { Preferences.SetYesNo(ref clockConfig.ShowAmPm, value, ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' mm'")]
@@ -252,7 +252,7 @@ partial class ClockPreferences: Preferences
     public string ФорматМинут
     {
       get { return clockConfig.MinuteFormat; }
-      set { PreferencesBase.SetString(ref clockConfig.MinuteFormat, value, " mm", 166); }
+      set { PreferencesBase.SetString(ref clockConfig.MinuteFormat, value, " mm", ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: 'H '")]
@@ -261,7 +261,7 @@ partial class ClockPreferences: Preferences
     public string ФорматЧаса
     {
       get { return clockConfig.HourFormat; }
-      set { PreferencesBase.SetString(ref clockConfig.HourFormat, value, "H ", 166); }
+      set { PreferencesBase.SetString(ref clockConfig.HourFormat, value, "H ", ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' :'")]
@@ -270,7 +270,7 @@ partial class ClockPreferences: Preferences
     public string Разделитель
     {
       get { return clockConfig.ColonFormat; }
-      set { PreferencesBase.SetString(ref clockConfig.ColonFormat, value, " :", 166); }
+      set { PreferencesBase.SetString(ref clockConfig.ColonFormat, value, " :", ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' AM'")]
@@ -279,7 +279,7 @@ partial class ClockPreferences: Preferences
     public string ФорматДляAM
     {
       get { return clockConfig.AMFormat; }
-      set { PreferencesBase.SetString(ref clockConfig.AMFormat, value, " AM", 166); }
+      set { PreferencesBase.SetString(ref clockConfig.AMFormat, value, " AM", ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' PM'")]
@@ -288,7 +288,7 @@ partial class ClockPreferences: Preferences
     public string ФорматДляPM
     {
       get { return clockConfig.PMFormat; }
-      set { PreferencesBase.SetString(ref clockConfig.PMFormat, value, " PM", 166); }
+      set { PreferencesBase.SetString(ref clockConfig.PMFormat, value, " PM", ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Общий размер часов в пикселях.\nИзначально: 124; 106")]
@@ -306,7 +306,7 @@ partial class ClockPreferences: Preferences
     public int РазмерX
     {
       get { return clockConfig.DigitalSizeX; }
-      set { PreferencesBase.SetInt32(ref clockConfig.DigitalSizeX, value, 24, 480, 0); }
+      set { PreferencesBase.SetInt32(ref clockConfig.DigitalSizeX, value, 24, 480, ClockReason.Nothing); }
     }
 
     [System.ComponentModel.Description("Высота часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 106")]
@@ -315,7 +315,7 @@ partial class ClockPreferences: Preferences
     public int РазмерY
     {
       get { return clockConfig.DigitalSizeY; }
-      set { PreferencesBase.SetInt32(ref clockConfig.DigitalSizeY, value, 24, 480, 0); }
+      set { PreferencesBase.SetInt32(ref clockConfig.DigitalSizeY, value, 24, 480, ClockReason.Nothing); }
     }
 
     [System.ComponentModel.Description("Сдвиг центра по X (право-лево)")]
@@ -324,7 +324,7 @@ partial class ClockPreferences: Preferences
     public int СдвигПоX
     {
       get { return clockConfig.CenterX; }
-      set { PreferencesBase.SetInt32(ref clockConfig.CenterX, value, 166); }
+      set { PreferencesBase.SetInt32(ref clockConfig.CenterX, value, ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Сдвиг центра по Y (верх-низ)")]
@@ -333,7 +333,7 @@ partial class ClockPreferences: Preferences
     public int СдвигПоY
     {
       get { return clockConfig.CenterY; }
-      set { PreferencesBase.SetInt32(ref clockConfig.CenterY, value, 166); }
+      set { PreferencesBase.SetInt32(ref clockConfig.CenterY, value, ClockReason.DigitalPath); }
     }
 
     [System.ComponentModel.Description("Как закрасить")]
@@ -342,7 +342,7 @@ partial class ClockPreferences: Preferences
     public FillDigits Заполнение
     {
       get { return clockConfig.FillDigits; }
-      set { PreferencesBase.SetFillDigits(ref clockConfig.FillDigits, value, 168); }
+      set { PreferencesBase.SetFillDigits(ref clockConfig.FillDigits, value, ClockReason.FillDigits); }
     }
 
     [System.ComponentModel.Description("Прозрачность границы цифр.\n255 - не прозрачно. 0 - прозрачно. Изначально: 100")]
@@ -351,7 +351,7 @@ partial class ClockPreferences: Preferences
     public int Прозрачность
     {
       get { return clockConfig.EdgesAlpha; }
-      set { PreferencesBase.SetInt32(ref clockConfig.EdgesAlpha, value, 0, 255, 178); }
+      set { PreferencesBase.SetInt32(ref clockConfig.EdgesAlpha, value, 0, 255, ClockReason.EdgesAlpha); }
     }
 
     [System.ComponentModel.Description("Толщина окантовки")]
@@ -360,7 +360,7 @@ partial class ClockPreferences: Preferences
     public int ТолщинаКрая
     {
       get { return clockConfig.EdgesWidth; }
-      set { PreferencesBase.SetInt32(ref clockConfig.EdgesWidth, value, 0, 4, 177); }
+      set { PreferencesBase.SetInt32(ref clockConfig.EdgesWidth, value, 0, 4, ClockReason.EdgesWidth); }
     }
 
     [System.ComponentModel.Description("Изначально: RoyalBlue")]
@@ -369,7 +369,7 @@ partial class ClockPreferences: Preferences
     public Color ЦветРазделителя
     {
       get { return clockConfig.ColonColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.ColonColor, value, 170); }
+      set { PreferencesBase.SetColor(ref clockConfig.ColonColor, value, ClockReason.ColonColor); }
     }
 
     [System.ComponentModel.Description("Изначально: DodgerBlue")]
@@ -378,7 +378,7 @@ partial class ClockPreferences: Preferences
     public Color ЦветДляЦифири
     {
       get { return clockConfig.DigitColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.DigitColor, value, 169); }
+      set { PreferencesBase.SetColor(ref clockConfig.DigitColor, value, ClockReason.DigitColor); }
     }
 
     [System.ComponentModel.Description("Изначально: DarkTurquoise")]
@@ -387,7 +387,7 @@ partial class ClockPreferences: Preferences
     public Color ЦветОкантовки
     {
       get { return clockConfig.EdgesColor; }
-      set { PreferencesBase.SetColor(ref clockConfig.EdgesColor, value, 176); }
+      set { PreferencesBase.SetColor(ref clockConfig.EdgesColor, value, ClockReason.EdgesColor); }
     }
 
     [System.ComponentModel.Description("Или левый. Изначально: SlateBlue")]
@@ -396,7 +396,7 @@ partial class ClockPreferences: Preferences
     public Color ЦветВерхний
     {
       get { return clockConfig.GradColor1; }
-      set { PreferencesBase.SetColor(ref clockConfig.GradColor1, value, 171); }
+      set { PreferencesBase.SetColor(ref clockConfig.GradColor1, value, ClockReason.GradColor1); }
     }
 
     [System.ComponentModel.Description("Изначально: DeepSkyBlue")]
@@ -405,7 +405,7 @@ partial class ClockPreferences: Preferences
     public Color ЦветГрадиента
     {
       get { return clockConfig.GradColor2; }
-      set { PreferencesBase.SetColor(ref clockConfig.GradColor2, value, 172); }
+      set { PreferencesBase.SetColor(ref clockConfig.GradColor2, value, ClockReason.GradColor2); }
     }
 
     [System.ComponentModel.Description("Или слево направо")]
@@ -414,7 +414,7 @@ partial class ClockPreferences: Preferences
     public YesNo ЦветСверхуВниз
     {
       get { return Preferences.GetYesNo(clockConfig.VerticalGrad); }
-      set { Preferences.SetYesNo(ref clockConfig.VerticalGrad, value, 173); }
+      set { Preferences.SetYesNo(ref clockConfig.VerticalGrad, value, ClockReason.VerticalGrad); }
     }
 
     [System.ComponentModel.Description("Или со вторым цветом посередине")]
@@ -423,7 +423,7 @@ partial class ClockPreferences: Preferences
     public YesNo ПолныйГрадиент
     {
       get { return Preferences.GetYesNo(clockConfig.FullSizeGrad); }
-      set { Preferences.SetYesNo(ref clockConfig.FullSizeGrad, value, 174); }
+      set { Preferences.SetYesNo(ref clockConfig.FullSizeGrad, value, ClockReason.FullSizeGrad); }
     }
 
     [System.ComponentModel.Description("Любое имя для данных часов (имя города - для часового пояса)")]
@@ -431,7 +431,7 @@ partial class ClockPreferences: Preferences
     public string  АЧтоНаписать
     {
       get { return clockConfig.ClockName; }
-      set { PreferencesBase.SetString(ref clockConfig.ClockName, value, 137); }
+      set { PreferencesBase.SetString(ref clockConfig.ClockName, value, ClockReason.ClockName); }
     }
 
     [System.ComponentModel.Description("Показывать время и дату на основе заданных шаблонов")]
@@ -440,7 +440,7 @@ partial class ClockPreferences: Preferences
     public YesNo ВСвоёмФормате
     {
       get { return Preferences.GetYesNo(clockConfig.UseStamps); }
-      set { Preferences.SetYesNo(ref clockConfig.UseStamps, value, 143); }
+      set { Preferences.SetYesNo(ref clockConfig.UseStamps, value, ClockReason.UseStamps); }
     }
 
     [System.ComponentModel.Description("Напоминалки для данных часов - с часовым сдвигом")]
@@ -449,7 +449,7 @@ partial class ClockPreferences: Preferences
     public YesNo Напоминалкам
     {
       get { return Preferences.GetYesNo(clockConfig.ShiftedAlarms); }
-      set { Preferences.SetYesNo(ref clockConfig.ShiftedAlarms, value, 203); }
+      set { Preferences.SetYesNo(ref clockConfig.ShiftedAlarms, value, ClockReason.ShiftedAlarms); }
     }
 
     [System.ComponentModel.Description("Показывать: дата - время - день недели - заданное имя")]
@@ -458,7 +458,7 @@ partial class ClockPreferences: Preferences
     public WhatTheName КакоеСодержание
     {
       get { return clockConfig.WhatTheName; }
-      set { PreferencesBase.SetWhatTheName(ref clockConfig.WhatTheName, value, 144); }
+      set { PreferencesBase.SetWhatTheName(ref clockConfig.WhatTheName, value, ClockReason.WhatTheName); }
     }
 
     [System.ComponentModel.Description("Где расположена надпись")]
@@ -467,7 +467,7 @@ partial class ClockPreferences: Preferences
     public Alignment КрайРасположения
     {
       get { return clockConfig.NameAlignment; }
-      set { PreferencesBase.SetAlignment(ref clockConfig.NameAlignment, value, 130); }
+      set { PreferencesBase.SetAlignment(ref clockConfig.NameAlignment, value, ClockReason.NameAlignment); }
     }
 
     [System.ComponentModel.Description("H:mm <-> h:mm tt (H -> 1 - 24, h -> 1 - 12, tt - для am/pm)")]
@@ -476,7 +476,7 @@ partial class ClockPreferences: Preferences
     public string  ФорматВремени
     {
       get { return clockConfig.TimeStamp; }
-      set { PreferencesBase.SetString(ref clockConfig.TimeStamp, value, LocalBase.TimeFormat, 145); }
+      set { PreferencesBase.SetString(ref clockConfig.TimeStamp, value, LocalBase.TimeFormat, ClockReason.TimeStamp); }
     }
 
     [System.ComponentModel.Description("dd.MM.yy (MMMM - месяц, yyyy - год)")]
@@ -485,7 +485,7 @@ partial class ClockPreferences: Preferences
     public string ШаблонДаты
     {
       get { return clockConfig.DateStamp; }
-      set { PreferencesBase.SetString(ref clockConfig.DateStamp, value, LocalBase.DateFormat, 175); }
+      set { PreferencesBase.SetString(ref clockConfig.DateStamp, value, LocalBase.DateFormat, ClockReason.DateStamp); }
     }
 
     [System.ComponentModel.Description("Показывать напоминалки для данных часов")]
@@ -503,7 +503,7 @@ partial class ClockPreferences: Preferences
     public System.Globalization.CultureInfo НекоторыйЯзык
     {
       get { return clockConfig.SpecCulture; }
-      set { PreferencesBase.SetCultureInfo(ref clockConfig.SpecCulture, value, 179); }
+      set { PreferencesBase.SetCultureInfo(ref clockConfig.SpecCulture, value, ClockReason.SpecCulture); }
     }
 
     [System.ComponentModel.Description("Обший язык для надписей.\nИспользуйте 'Обший Язык' для выбора из списка.")]
@@ -512,7 +512,7 @@ partial class ClockPreferences: Preferences
     public System.Globalization.CultureInfo ОбщийЯзыкЧасов
     {
       get { return clockConfig.CurrCulture; }
-      set { PreferencesBase.SetCultureInfo(ref clockConfig.CurrCulture, value, 180); }
+      set { PreferencesBase.SetCultureInfo(ref clockConfig.CurrCulture, value, ClockReason.CurrCulture); }
     }
 
     [System.ComponentModel.Description("Язык для месяцев и дней недели")]
@@ -521,7 +521,7 @@ partial class ClockPreferences: Preferences
     public Culture ЯзыкНадписи
     {
       get { return clockConfig.WhatCulture; }
-      set { PreferencesBase.SetCulture(ref clockConfig.WhatCulture, value, 181); }
+      set { PreferencesBase.SetCulture(ref clockConfig.WhatCulture, value, ClockReason.WhatCulture); }
     }
 
     [System.ComponentModel.Description("Часы с надписью")]
@@ -530,7 +530,7 @@ partial class ClockPreferences: Preferences
     public YesNo НадписьНаЧасах
     {
       get { return Preferences.GetYesNo(clockConfig.DrawName); }
-      set { Preferences.SetYesNo(ref clockConfig.DrawName, value, 129); }
+      set { Preferences.SetYesNo(ref clockConfig.DrawName, value, ClockReason.DrawName); }
     }
 
     [System.ComponentModel.Description("Надпись с тенью")]
@@ -539,7 +539,7 @@ partial class ClockPreferences: Preferences
     public YesNo НадписьСТенью
     {
       get { return Preferences.GetYesNo(clockConfig.DrawShadow); }
-      set { Preferences.SetYesNo(ref clockConfig.DrawShadow, value, 146); }
+      set { Preferences.SetYesNo(ref clockConfig.DrawShadow, value, ClockReason.DrawShadow); }
     }
 
     [System.ComponentModel.Description("Надпись на стекле - поверх всего")]
@@ -548,7 +548,7 @@ partial class ClockPreferences: Preferences
     public YesNo НадписьНаСтекле
     {
       get { return Preferences.GetYesNo(clockConfig.NameOnGlass); }
-      set { Preferences.SetYesNo(ref clockConfig.NameOnGlass, value, 141); }
+      set { Preferences.SetYesNo(ref clockConfig.NameOnGlass, value, ClockReason.NameOnGlass); }
     }
 
     [System.ComponentModel.Description("Отступ и сдвиг от левого и правого края")]
@@ -557,7 +557,7 @@ partial class ClockPreferences: Preferences
     public int ОтступНадписиX
     {
       get { return clockConfig.GapForNameX; }
-      set { PreferencesBase.SetInt32(ref clockConfig.GapForNameX, value, 132); }
+      set { PreferencesBase.SetInt32(ref clockConfig.GapForNameX, value, ClockReason.GapForNameX); }
     }
 
     [System.ComponentModel.Description("Отступ и сдвиг от верхнего и нижнего края")]
@@ -566,7 +566,7 @@ partial class ClockPreferences: Preferences
     public int ОтступНадписиY
     {
       get { return clockConfig.GapForNameY; }
-      set { PreferencesBase.SetInt32(ref clockConfig.GapForNameY, value, 133); }
+      set { PreferencesBase.SetInt32(ref clockConfig.GapForNameY, value, ClockReason.GapForNameY); }
     }
 
     [System.ComponentModel.Description("Сглаживать надпись")]
@@ -575,7 +575,7 @@ partial class ClockPreferences: Preferences
     public YesNo СгладитьКрая
     {
       get { return Preferences.GetYesNo(clockConfig.SmoothName); }
-      set { Preferences.SetYesNo(ref clockConfig.SmoothName, value, 142); }
+      set { Preferences.SetYesNo(ref clockConfig.SmoothName, value, ClockReason.SmoothName); }
     }
 
     [System.ComponentModel.Description("Добавить надпись (имя) в подсказку иконки")]
@@ -584,7 +584,7 @@ partial class ClockPreferences: Preferences
     public YesNo НадписьДляИконки
     {
       get { return Preferences.GetYesNo(clockConfig.NameInIcon); }
-      set { Preferences.SetYesNo(ref clockConfig.NameInIcon, value, 139); }
+      set { Preferences.SetYesNo(ref clockConfig.NameInIcon, value, ClockReason.NameInIcon); }
     }
 
     [System.ComponentModel.Description("Добавить надпись (имя) в подсказку часов")]
@@ -593,7 +593,7 @@ partial class ClockPreferences: Preferences
     public YesNo ТакжеПодсказке
     {
       get { return Preferences.GetYesNo(clockConfig.NameInTip); }
-      set { Preferences.SetYesNo(ref clockConfig.NameInTip, value, 138); }
+      set { Preferences.SetYesNo(ref clockConfig.NameInTip, value, ClockReason.NameInTip); }
     }
 
     [System.ComponentModel.Description("Добавить надпись (имя) в заголовок сообщения")]
@@ -602,7 +602,7 @@ partial class ClockPreferences: Preferences
     public YesNo ТакжеСообщению
     {
       get { return Preferences.GetYesNo(clockConfig.NameInAlarm); }
-      set { Preferences.SetYesNo(ref clockConfig.NameInAlarm, value, 140); }
+      set { Preferences.SetYesNo(ref clockConfig.NameInAlarm, value, ClockReason.NameInAlarm); }
     }
 
     [System.ComponentModel.Description("Сдвиг Тени по X (право-лево)")]
@@ -611,7 +611,7 @@ partial class ClockPreferences: Preferences
     public int СдвигТениX
     {
       get { return clockConfig.ShadowX; }
-      set { PreferencesBase.SetInt32(ref clockConfig.ShadowX, value, -12, 12, 147); }
+      set { PreferencesBase.SetInt32(ref clockConfig.ShadowX, value, -12, 12, ClockReason.ShadowX); }
     }
 
     [System.ComponentModel.Description("Сдвиг Тени по Y (верх-низ)")]
@@ -620,6 +620,6 @@ partial class ClockPreferences: Preferences
     public int СдвигТениY
     {
       get { return clockConfig.ShadowY; }
-      set { PreferencesBase.SetInt32(ref clockConfig.ShadowY, value, -12, 12, 148); }
+      set { PreferencesBase.SetInt32(ref clockConfig.ShadowY, value, -12, 12, ClockReason.ShadowY); }
     }
 }

@@ -13,7 +13,7 @@ using System.Windows.Forms;
       DefaultValue(32)]
       public int ПромежутокЗахвата
       {
-         get { return clockConfig.DeltaCapture; } set { SetInt32(ref clockConfig.DeltaCapture, value, 4,64, 39); }
+         get { return clockConfig.DeltaCapture; } set { SetInt32(ref clockConfig.DeltaCapture, value, 4,64, ClockReason.DeltaCapture); }
       }
 
       // Выравнивать формы по формам
@@ -21,7 +21,7 @@ using System.Windows.Forms;
       DefaultValue(YesNo.Да)]
       public YesNo ФормаЛипнетКФорме
       {
-         get { return GetYesNo(clockConfig.AlignByForms); } set { SetYesNo(ref clockConfig.AlignByForms, value, 0x9a); }
+         get { return GetYesNo(clockConfig.AlignByForms); } set { SetYesNo(ref clockConfig.AlignByForms, value, ClockReason.AlignByForms); }
       }
 
       // Выравнивать формы по часам
@@ -30,7 +30,7 @@ using System.Windows.Forms;
       [Category("6c. Общие. Прилипание")]
       public YesNo ФормаЛипнетКЧасам
       {
-         get { return GetYesNo(clockConfig.AlignByClock); } set { SetYesNo(ref clockConfig.AlignByClock, value, 0xF6); }
+         get { return GetYesNo(clockConfig.AlignByClock); } set { SetYesNo(ref clockConfig.AlignByClock, value, ClockReason.AlignByClock); }
       }
       /// <summary>
       /// Часы выравниваются по линиям
@@ -39,7 +39,7 @@ using System.Windows.Forms;
       DefaultValue(YesNo.Нет)]
       public YesNo ЧасыРешёткой
       {
-         get { return GetYesNo(clockConfig.ClockToLines); } set { SetYesNo(ref clockConfig.ClockToLines, value, 211 - 1); }
+         get { return GetYesNo(clockConfig.ClockToLines); } set { SetYesNo(ref clockConfig.ClockToLines, value, ClockReason.ClockToLines); }
       }
 
       /// <summary>
@@ -49,7 +49,7 @@ using System.Windows.Forms;
       DefaultValue(YesNo.Да)]
       public YesNo ЧасыЭкраном
       {
-         get { return GetYesNo(clockConfig.ClockToScreen); } set { SetYesNo(ref clockConfig.ClockToScreen, value, 211); }
+         get { return GetYesNo(clockConfig.ClockToScreen); } set { SetYesNo(ref clockConfig.ClockToScreen, value, ClockReason.ClockToScreen); }
       }
 
       /// <summary>
@@ -59,7 +59,7 @@ using System.Windows.Forms;
       Category("6c. Общие. Прилипание"), DefaultValue(64)]
       public int ШагРешётки
       {
-         get { return clockConfig.DeltaGrid; } set { SetInt32(ref clockConfig.DeltaGrid, value, 8,256, 208); }
+         get { return clockConfig.DeltaGrid; } set { SetInt32(ref clockConfig.DeltaGrid, value, 8,256, ClockReason.DeltaGrid); }
       }
 
 

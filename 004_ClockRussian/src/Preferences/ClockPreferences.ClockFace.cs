@@ -19,7 +19,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("+-: для ассоциации часов с некоторым часовым поясом (городом)")]
 	public int СдвигЧасовой {
 		get { return clockConfig.ShiftHour; }
-		set { SetInt32(ref clockConfig.ShiftHour, value, -24, 24, 131); }
+		set { SetInt32(ref clockConfig.ShiftHour, value, -24, 24, ClockReason.ShiftHour); }
 	}
 
 	/// <summary>
@@ -30,7 +30,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Изначально: Azure")]
 	public Color ЦветНадписи {
 		get { return clockConfig.NameColorFore; }
-		set { SetColor(ref clockConfig.NameColorFore, value, 135); }
+		set { SetColor(ref clockConfig.NameColorFore, value, ClockReason.NameColorFore); }
 	}
 
 	/// <summary>
@@ -41,7 +41,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Изначально: Black")]
 	public Color ЦветТени {
 		get { return clockConfig.NameColorBack; }
-		set { SetColor(ref clockConfig.NameColorBack, value, 136); }
+		set { SetColor(ref clockConfig.NameColorBack, value, ClockReason.NameColorBack); }
 	}
 
 	/// <summary>
@@ -52,7 +52,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Шрифт для надписи.\nИзначально: 'Arial; 10'")]
 	public Font ШрифтНадписи {
 		get { return clockConfig.NameFont; }
-		set { SetFont(ref clockConfig.NameFont, value, 134); }
+		set { SetFont(ref clockConfig.NameFont, value, ClockReason.NameFont); }
 	}
 
 	//--- Image
@@ -65,7 +65,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать рисунок ?")]
 	public YesNo Изображение {
 		get { return GetYesNo(clockConfig.DrawImage); }
-		set { SetYesNo(ref clockConfig.DrawImage, value, 100); }
+		set { SetYesNo(ref clockConfig.DrawImage, value, ClockReason.DrawImage); }
 	}
 
 	/// <summary>
@@ -77,7 +77,7 @@ internal partial class ClockPreferences: Preferences {
 		"(на старте программы или меняющиеся)")]
 	public YesNo ОбоиСтола {
 		get { return GetYesNo(clockConfig.FollowDesktop); }
-		set { SetYesNo(ref clockConfig.FollowDesktop, value, 101); }
+		set { SetYesNo(ref clockConfig.FollowDesktop, value, ClockReason.ImageFile); }
 	}
 
 	/// <summary>
@@ -89,7 +89,7 @@ internal partial class ClockPreferences: Preferences {
 		"(если обои - меняющиеся)\nCtrl[-Shift]-W - установить на текущие обои")]
 	public YesNo Меняющиеся {
 		get { return GetYesNo(clockConfig.WallSlideShow); }
-		set { SetYesNo(ref clockConfig.WallSlideShow, value, 101); }
+		set { SetYesNo(ref clockConfig.WallSlideShow, value, ClockReason.ImageFile); }
 	}
 
 	/// <summary>
@@ -101,7 +101,7 @@ internal partial class ClockPreferences: Preferences {
 		"Понедельник - Воскресенье -> Имя1 - Имя7.")]
 	public YesNo ЧередоватьРисунок {
 		get { return GetYesNo(clockConfig.RotateImage); }
-		set { SetYesNo(ref clockConfig.RotateImage, value, 101); }
+		set { SetYesNo(ref clockConfig.RotateImage, value, ClockReason.ImageFile); }
 	}
 
 	/// <summary>
@@ -116,7 +116,7 @@ internal partial class ClockPreferences: Preferences {
 		"Stretched - растянуть рисунок.")]
 	public DrawType ТипРисования {
 		get { return clockConfig.DrawType; }
-		set { SetDrawType(ref clockConfig.DrawType, value, 099); }
+		set { SetDrawType(ref clockConfig.DrawType, value, ClockReason.DrawType); }
 	}
 
 	/// <summary>Clock Top</summary>
@@ -126,7 +126,7 @@ internal partial class ClockPreferences: Preferences {
 	"(может быть < 0)")]
 	public int Сверху {
 		get { return clockConfig.ClipTop; }
-		set { SetInt32(ref clockConfig.ClipTop, value, 094); }
+		set { SetInt32(ref clockConfig.ClipTop, value, ClockReason.ClipTop); }
 	}
 
 	/// <summary>Clock Left</summary>
@@ -136,7 +136,7 @@ internal partial class ClockPreferences: Preferences {
 	"(может быть < 0)")]
 	public int Слева {
 		get { return clockConfig.ClipLeft; }
-		set { SetInt32(ref clockConfig.ClipLeft, value, 095); }
+		set { SetInt32(ref clockConfig.ClipLeft, value, ClockReason.ClipLeft); }
 	}
 
 	/// <summary>Clock Bottom</summary>
@@ -146,7 +146,7 @@ internal partial class ClockPreferences: Preferences {
 	"(может быть < 0)")]
 	public int Снизу {
 		get { return clockConfig.ClipBottom; }
-		set { SetInt32(ref clockConfig.ClipBottom, value, 097); }
+		set { SetInt32(ref clockConfig.ClipBottom, value, ClockReason.ClipBottom); }
 	}
 
 	/// <summary>Clock Right</summary>
@@ -156,7 +156,7 @@ internal partial class ClockPreferences: Preferences {
 	"(может быть < 0)")]
 	public int Справа {
 		get { return clockConfig.ClipRight; }
-		set { SetInt32(ref clockConfig.ClipRight, value, 096); }
+		set { SetInt32(ref clockConfig.ClipRight, value, ClockReason.ClipRight); }
 	}
 
 	/// <summary>Clock Sides</summary>
@@ -165,7 +165,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сдвиг края рисунка от края часов (может быть < 0, Изначально: -10)")]
 	public int ОтСторон {
 		get { return clockConfig.ClipSides; }
-		set { SetInt32(ref clockConfig.ClipSides, value, 098); }
+		set { SetInt32(ref clockConfig.ClipSides, value, ClockReason.ClipSides); }
 	}
 
 	/// <summary>
@@ -177,7 +177,7 @@ internal partial class ClockPreferences: Preferences {
 	Editor(typeof(OpenFileEditor), typeof(UITypeEditor))]
 	public string ФайлИзображения {
 		get { return clockConfig.ImageFile; }
-		set { SetClockImageFile(value, 101); }
+		set { SetClockImageFile(value, ClockReason.ImageFile); }
 	}
 
 	// --- Size
@@ -201,7 +201,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сохранять равными высоту и ширину")]
 	public YesNo ШиринаРавнаВысоте {
 		get { return GetYesNo(clockConfig.KeepSquare); }
-		set { SetYesNo(ref clockConfig.KeepSquare, value, 16); }
+		set { SetYesNo(ref clockConfig.KeepSquare, value, ClockReason.KeepSquare); }
 	}
 
 	/// <summary>
@@ -212,7 +212,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сохранять высоту и ширину в постоянной пропорции")]
 	public YesNo ТажеФорма {
 		get { return GetYesNo(clockConfig.KeepRatio); }
-		set { SetYesNo(ref clockConfig.KeepRatio, value, 232); }
+		set { SetYesNo(ref clockConfig.KeepRatio, value, ClockReason.KeepRatio); }
 	}
 
 	// --- Behave
@@ -225,7 +225,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Запускать часы при старте компьютера")]
 	public YesNo Автоматически {
 		get { return GetYesNo(clockConfig.OnStartUp); }
-		set { SetYesNo(ref clockConfig.OnStartUp, value, 151); }
+		set { SetYesNo(ref clockConfig.OnStartUp, value, ClockReason.OnStartUp); }
 	}
 
 	/// <summary>
@@ -291,7 +291,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Показывать часы на экране вообще")]
 	public YesNo ЧасыНаЭкране {
 		get { return GetYesNo(clockConfig.ShowClock); }
-		set { SetYesNo(ref clockConfig.ShowClock, value, 046); }
+		set { SetYesNo(ref clockConfig.ShowClock, value, ClockReason.ShowClock); }
 	}
 
 	/// <summary>
@@ -302,7 +302,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Шаг перемещения и изменения размера часов. Alt, Shift: x 4. Изначально: 2")]
 	public int ШагИзменения {
 		get { return clockConfig.PlusStep; }
-		set { SetInt32(ref clockConfig.PlusStep, value, 0, 8, 000); }
+		set { SetInt32(ref clockConfig.PlusStep, value, 0, 8, ClockReason.Nothing); }
 	}
 
 	// --- Show
@@ -316,7 +316,7 @@ internal partial class ClockPreferences: Preferences {
 	TypeConverter(typeof(OpacityConverter))]
 	public Double ВидимостьАктив {
 		get { return clockConfig.Opacity; }
-		set { SetOpacity(ref clockConfig.Opacity, value, 025); }
+		set { SetOpacity(ref clockConfig.Opacity, value, ClockReason.Opacity); }
 	}
 
 	/// <summary>
@@ -328,7 +328,7 @@ internal partial class ClockPreferences: Preferences {
 	TypeConverter(typeof(OpacityConverter))]
 	public Double ВидимостьПассив {
 		get { return clockConfig.OpacityNA; }
-		set { SetOpacity(ref clockConfig.OpacityNA, value, 026); }
+		set { SetOpacity(ref clockConfig.OpacityNA, value, ClockReason.OpacityNA); }
 	}
 
 	/// <summary>
@@ -339,7 +339,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сглаживать линии края")]
 	public YesNo СглаживатьКрай {
 		get { return GetYesNo(clockConfig.SmoothEdge); }
-		set { SetYesNo(ref clockConfig.SmoothEdge, value, 213); }
+		set { SetYesNo(ref clockConfig.SmoothEdge, value, ClockReason.SmoothEdge); }
 	}
 
 	/// <summary>
@@ -350,7 +350,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сглаживать точки минут и часов")]
 	public YesNo СглаживатьТочки {
 		get { return GetYesNo(clockConfig.SmoothDots); }
-		set { SetYesNo(ref clockConfig.SmoothDots, value, 212); }
+		set { SetYesNo(ref clockConfig.SmoothDots, value, ClockReason.SmoothDots); }
 	}
 
 	/// <summary>
@@ -361,7 +361,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать 15-ти минутные точки")]
 	public YesNo БольшиеТочки {
 		get { return GetYesNo(clockConfig.DrawBigs); }
-		set { SetYesNo(ref clockConfig.DrawBigs, value, 28); }
+		set { SetYesNo(ref clockConfig.DrawBigs, value, ClockReason.DrawBigs); }
 	}
 
 	/// <summary>
@@ -372,7 +372,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать 5-ти минутные точки")]
 	public YesNo МаленькиеТочки {
 		get { return GetYesNo(clockConfig.DrawSmalls); }
-		set { SetYesNo(ref clockConfig.DrawSmalls, value, 014); }
+		set { SetYesNo(ref clockConfig.DrawSmalls, value, ClockReason.DrawSmalls); }
 	}
 
 	/// <summary>
@@ -383,7 +383,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Показывать дату в подсказке на языке пользователя (общем языке, или на английском)")]
 	public YesNo НаЯзыкеЮзера {
 		get { return GetYesNo(clockConfig.Localized); }
-		set { SetYesNo(ref clockConfig.Localized, value, 13); }
+		set { SetYesNo(ref clockConfig.Localized, value, ClockReason.Localized); }
 	}
 
 	/// <summary>
@@ -405,7 +405,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Ширина часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 124")]
 	public int РазмерПоX {
 		get { return clockConfig.AnalogSizeX; }
-		set { SetInt32(ref clockConfig.AnalogSizeX, value, 024, 480, 0000); }
+		set { SetInt32(ref clockConfig.AnalogSizeX, value, 024, 480, ClockReason.Nothing); }
 	}
 
 	/// <summary>
@@ -416,7 +416,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Высота часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 106")]
 	public int РазмерПоY {
 		get { return clockConfig.AnalogSizeY; }
-		set { SetInt32(ref clockConfig.AnalogSizeY, value, 024, 480, 0000); }
+		set { SetInt32(ref clockConfig.AnalogSizeY, value, 024, 480, ClockReason.Nothing); }
 	}
 
 	/// <summary>
@@ -427,7 +427,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Показывать текущую дату в подсказке")]
 	public YesNo ТекущаяДата {
 		get { return GetYesNo(clockConfig.ShowDate); }
-		set { SetYesNo(ref clockConfig.ShowDate, value, 011); }
+		set { SetYesNo(ref clockConfig.ShowDate, value, ClockReason.ShowDate); }
 	}
 
 	/// <summary>
@@ -438,7 +438,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Показывать текущее время в подсказке")]
 	public YesNo ТекущееВремя {
 		get { return GetYesNo(clockConfig.ShowTime); }
-		set { SetYesNo(ref clockConfig.ShowTime, value, 012); }
+		set { SetYesNo(ref clockConfig.ShowTime, value, ClockReason.ShowTime); }
 	}
 
 	/// <summary>
@@ -449,7 +449,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Показывать подсказки для щелчков мыщью")]
 	public YesNo Подсказки {
 		get { return GetYesNo(clockConfig.ShowTips); }
-		set { SetYesNo(ref clockConfig.ShowTips, value, 010); }
+		set { SetYesNo(ref clockConfig.ShowTips, value, ClockReason.ShowTips); }
 	}
 
 	/// <summary>
@@ -460,7 +460,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сохранять равными высоту и ширину")]
 	public YesNo ФормаКвадрата {
 		get { return GetYesNo(clockConfig.KeepSquare); }
-		set { SetYesNo(ref clockConfig.KeepSquare, value, 16); }
+		set { SetYesNo(ref clockConfig.KeepSquare, value, ClockReason.KeepSquare); }
 	}
 
 	/// <summary>
@@ -471,7 +471,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сохранять высоту и ширину в постоянной пропорции")]
 	public YesNo ТажеПропорция {
 		get { return GetYesNo(clockConfig.KeepRatio); }
-		set { SetYesNo(ref clockConfig.KeepRatio, value, 232); }
+		set { SetYesNo(ref clockConfig.KeepRatio, value, ClockReason.KeepRatio); }
 	}
 
 	/// <summary>
@@ -482,7 +482,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сдвиг точек от краёв")]
 	public int ТочкиОтКрая {
 		get { return clockConfig.ShiftDots; }
-		set { SetInt32(ref clockConfig.ShiftDots, value, 214); }
+		set { SetInt32(ref clockConfig.ShiftDots, value, ClockReason.ShiftDots); }
 	}
 
 	/// <summary>
@@ -493,7 +493,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Тонкая рамка для оформления")]
 	public YesNo ТонкаяРамка {
 		get { return GetYesNo(clockConfig.DrawBorder); }
-		set { SetYesNo(ref clockConfig.DrawBorder, value, 15); }
+		set { SetYesNo(ref clockConfig.DrawBorder, value, ClockReason.DrawBorder); }
 	}
 
 	/// <summary>
@@ -504,7 +504,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Толщина тонкой рамки")]
 	public int ТолщинаРамки {
 		get { return clockConfig.BorderWidth; }
-		set { SetInt32(ref clockConfig.BorderWidth, value, 0, 4, 042); }
+		set { SetInt32(ref clockConfig.BorderWidth, value, 0, 4, ClockReason.BorderWidth); }
 	}
 
 	/// <summary>
@@ -515,7 +515,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Прозрачность тонкой рамки.\n255 - не прозрачно. 0 - прозрачно. Изначально: 100")]
 	public int Прозрачна {
 		get { return clockConfig.BorderAlpha; }
-		set { SetInt32(ref clockConfig.BorderAlpha, value, 0, 255, 167); }
+		set { SetInt32(ref clockConfig.BorderAlpha, value, 0, 255, ClockReason.BorderAlpha); }
 	}
 
 	/// <summary>
@@ -527,7 +527,7 @@ internal partial class ClockPreferences: Preferences {
 		"255 - не прозрачно. 0 - прозрачно. Изначально: 160")]
 	public int Прозрачно {
 		get { return clockConfig.CapsAlpha; }
-		set { SetInt32(ref clockConfig.CapsAlpha, value, 0, 255, 102); }
+		set { SetInt32(ref clockConfig.CapsAlpha, value, 0, 255, ClockReason.CapsLock); }
 	}
 
 	/// <summary>
@@ -538,7 +538,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать точки на одинаковом расстоянии от центра")]
 	public YesNo ТочкиПоКругу {
 		get { return GetYesNo(clockConfig.DotsOnRound); }
-		set { SetYesNo(ref clockConfig.DotsOnRound, value, 41); }
+		set { SetYesNo(ref clockConfig.DotsOnRound, value, ClockReason.DotsOnRound); }
 	}
 
 	/// <summary>
@@ -549,7 +549,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать округлённые или обрубленные углы")]
 	public YesNo Округлённые {
 		get { return GetYesNo(clockConfig.RoundEdge); }
-		set { SetYesNo(ref clockConfig.RoundEdge, value, 153); }
+		set { SetYesNo(ref clockConfig.RoundEdge, value, ClockReason.RoundEdge); }
 	}
 
 	/// <summary>
@@ -561,7 +561,7 @@ internal partial class ClockPreferences: Preferences {
 		"Отрицательный - обрубленность углов (в процентах)")]
 	public int Округлённость {
 		get { return clockConfig.RoundSize; }
-		set { SetInt32(ref clockConfig.RoundSize, value, 153); }
+		set { SetInt32(ref clockConfig.RoundSize, value, ClockReason.RoundSize); }
 	}
 
 	// --- Hands
@@ -574,7 +574,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сдвиг центра по Y (верх-низ)")]
 	public int Вверх {
 		get { return clockConfig.ShiftByY; }
-		set { SetInt32(ref clockConfig.ShiftByY, value, 044); }
+		set { SetInt32(ref clockConfig.ShiftByY, value, ClockReason.ShiftByY); }
 	}
 
 	/// <summary>
@@ -585,7 +585,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сдвиг центра по X (право-лево)")]
 	public int Вправо {
 		get { return clockConfig.ShiftByX; }
-		set { SetInt32(ref clockConfig.ShiftByX, value, 043); }
+		set { SetInt32(ref clockConfig.ShiftByX, value, ClockReason.ShiftByX); }
 	}
 
 
@@ -597,7 +597,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Размер стрелок: -20 … +20")]
 	public int СтрелкиПлюс {
 		get { return clockConfig.DeltaHands; }
-		set { SetInt32(ref clockConfig.DeltaHands, value, -20, 20, 226); }
+		set { SetInt32(ref clockConfig.DeltaHands, value, -20, 20, ClockReason.DeltaHands); }
 	}
 
 	/// <summary>
@@ -608,7 +608,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать секундную стрелку")]
 	public YesNo Секундная {
 		get { return GetYesNo(clockConfig.DrawSecHand); }
-		set { SetYesNo(ref clockConfig.DrawSecHand, value, 092); }
+		set { SetYesNo(ref clockConfig.DrawSecHand, value, ClockReason.DrawSecHand); }
 	}
 
 	/// <summary>
@@ -619,7 +619,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Рисовать стрелки")]
 	public YesNo СтрелкиЧасов {
 		get { return GetYesNo(clockConfig.DrawHands); }
-		set { SetYesNo(ref clockConfig.DrawHands, value, 163); }
+		set { SetYesNo(ref clockConfig.DrawHands, value, ClockReason.DrawHands); }
 	}
 
 	/// <summary>
@@ -630,7 +630,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 10")]
 	public int ЗадВсех {
 		get { return clockConfig.AllBack; }
-		set { SetInt32(ref clockConfig.AllBack, value, -75, 75, 235); }
+		set { SetInt32(ref clockConfig.AllBack, value, -75, 75, ClockReason.AllBack); }
 	}
 
 	/// <summary>
@@ -641,7 +641,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 10")]
 	public int ЗадЧасовой {
 		get { return clockConfig.HourBack; }
-		set { SetInt32(ref clockConfig.HourBack, value, -75, 75, 236); }
+		set { SetInt32(ref clockConfig.HourBack, value, -75, 75, ClockReason.HourBack); }
 	}
 
 	/// <summary>
@@ -652,7 +652,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 15")]
 	public int ЗадМинут {
 		get { return clockConfig.MinuteBack; }
-		set { SetInt32(ref clockConfig.MinuteBack, value, -75, 75, 238); }
+		set { SetInt32(ref clockConfig.MinuteBack, value, -75, 75, ClockReason.MinuteBack); }
 	}
 
 	/// <summary>
@@ -663,7 +663,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 20")]
 	public int ЗадСекунд {
 		get { return clockConfig.SecondBack; }
-		set { SetInt32(ref clockConfig.SecondBack, value, -75, 75, 237); }
+		set { SetInt32(ref clockConfig.SecondBack, value, -75, 75, ClockReason.SecondBack); }
 	}
 
 	/// <summary>
@@ -674,7 +674,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Внутренний кружок - маленький")]
 	public YesNo МалыйКруг {
 		get { return GetYesNo(clockConfig.SmallCircle); }
-		set { SetYesNo(ref clockConfig.SmallCircle, value, 239); }
+		set { SetYesNo(ref clockConfig.SmallCircle, value, ClockReason.SmallCircle); }
 	}
 
 	/// <summary>
@@ -685,7 +685,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Сглаживать линии стрелок")]
 	public YesNo Сглаживать {
 		get { return GetYesNo(clockConfig.SmoothHand); }
-		set { SetYesNo(ref clockConfig.SmoothHand, value, 152); }
+		set { SetYesNo(ref clockConfig.SmoothHand, value, ClockReason.SmoothHand); }
 	}
 
 	/// <summary>
@@ -696,7 +696,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Задняя часть стрелок  - одна пропорция")]
 	public YesNo ОднаЧасть {
 		get { return GetYesNo(clockConfig.OneBack); }
-		set { SetYesNo(ref clockConfig.OneBack, value, 234); }
+		set { SetYesNo(ref clockConfig.OneBack, value, ClockReason.OneBack); }
 	}
 
 	// --- CommonInfo
@@ -709,7 +709,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Градиентная форма")]
 	public YesNo Градиент {
 		get { return GetYesNo(clockConfig.InfoGradient); }
-		set { SetYesNo(ref clockConfig.InfoGradient, value, 222); }
+		set { SetYesNo(ref clockConfig.InfoGradient, value, ClockReason.InfoGradient); }
 	}
 
 	/// <summary>
@@ -720,7 +720,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Форма использует общую раскраску")]
 	public YesNo ОбщиеЦвета {
 		get { return GetYesNo(clockConfig.CommonInfo); }
-		set { SetYesNo(ref clockConfig.CommonInfo, value, 127); }
+		set { SetYesNo(ref clockConfig.CommonInfo, value, ClockReason.CommonInfo); }
 	}
 
 	/// <summary>
@@ -731,7 +731,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Форма использует общую системную раскраску")]
 	public YesNo ОдетаВСтиле {
 		get { return GetYesNo(clockConfig.SystemInfo); }
-		set { SetYesNo(ref clockConfig.SystemInfo, value, 128); }
+		set { SetYesNo(ref clockConfig.SystemInfo, value, ClockReason.SystemInfo); }
 	}
 
 	/// <summary>
@@ -742,7 +742,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Тип границы окна")]
 	public FormBorder Обрамление {
 		get { return clockConfig.InfoBorder; }
-		set { SetFormBorder(ref clockConfig.InfoBorder, value, 219); }
+		set { SetFormBorder(ref clockConfig.InfoBorder, value, ClockReason.InfoCommon); }
 	}
 
 	/// <summary>
@@ -753,7 +753,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Тип границы текста сообщения")]
 	public BorderType Граница {
 		get { return clockConfig.MessageEdge; }
-		set { SetBorderType(ref clockConfig.MessageEdge, value, 219); }
+		set { SetBorderType(ref clockConfig.MessageEdge, value, ClockReason.InfoCommon); }
 	}
 
 	/// <summary>
@@ -765,7 +765,7 @@ internal partial class ClockPreferences: Preferences {
 	TypeConverter(typeof(OpacityConverter))]
 	public Double Проявленная {
 		get { return clockConfig.InfoOpacity; }
-		set { SetOpacity(ref clockConfig.InfoOpacity, value, 219); }
+		set { SetOpacity(ref clockConfig.InfoOpacity, value, ClockReason.InfoCommon); }
 	}
 
 	/// <summary>
@@ -776,7 +776,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Цвет сообщения. Изначально: Black")]
 	public Color ТекстИнфы {
 		get { return clockConfig.InfoMsgText; }
-		set { SetColor(ref clockConfig.InfoMsgText, value, 218); }
+		set { SetColor(ref clockConfig.InfoMsgText, value, ClockReason.InfoMsgText); }
 	}
 
 	/// <summary>
@@ -787,7 +787,7 @@ internal partial class ClockPreferences: Preferences {
 	Description("Цвет остального. Изначально: Black")]
 	public Color ТекстВсего {
 		get { return clockConfig.InfoDlgText; }
-		set { SetColor(ref clockConfig.InfoDlgText, value, 216); }
+		set { SetColor(ref clockConfig.InfoDlgText, value, ClockReason.InfoDlgText); }
 	}
 
 }

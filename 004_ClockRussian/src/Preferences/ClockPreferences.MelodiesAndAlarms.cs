@@ -13,7 +13,7 @@ using System.Drawing;
         public YesNo ЗахватФорм
         {
             get { return Preferences.GetYesNo(clockConfig.CaptureForms); }
-            set { Preferences.SetYesNo(ref clockConfig.CaptureForms, value, 38); }
+            set { Preferences.SetYesNo(ref clockConfig.CaptureForms, value, ClockReason.CaptureForms); }
         }
 
         [Category("6c. Общие. Прилипание")]
@@ -22,7 +22,7 @@ using System.Drawing;
         public YesNo ВестиВсеФормы
         {
             get { return Preferences.GetYesNo(clockConfig.LeadAllForms); }
-            set { Preferences.SetYesNo(ref clockConfig.LeadAllForms, value, 37); }
+            set { Preferences.SetYesNo(ref clockConfig.LeadAllForms, value, ClockReason.LeadAllForms); }
         }
 
         [Category("6c. Общие. Прилипание")]
@@ -31,7 +31,7 @@ using System.Drawing;
         public YesNo ЗахватЧасов
         {
             get { return Preferences.GetYesNo(clockConfig.CaptureClock); }
-            set { Preferences.SetYesNo(ref clockConfig.CaptureClock, value, 40); }
+            set { Preferences.SetYesNo(ref clockConfig.CaptureClock, value, ClockReason.CaptureClock); }
         }
 
         [Category("6c. Общие. Прилипание")]
@@ -40,7 +40,7 @@ using System.Drawing;
         public YesNo ВестиФормы
         {
             get { return Preferences.GetYesNo(clockConfig.LeadCaptured); }
-            set { Preferences.SetYesNo(ref clockConfig.LeadCaptured, value, 36); }
+            set { Preferences.SetYesNo(ref clockConfig.LeadCaptured, value, ClockReason.LeadCaptured); }
         }
 
 
@@ -50,7 +50,7 @@ using System.Drawing;
         public YesNo ЗахватЭкраном
         {
             get { return Preferences.GetYesNo(clockConfig.AlignByScreen); }
-            set { Preferences.SetYesNo(ref clockConfig.AlignByScreen, value, 155); }
+            set { Preferences.SetYesNo(ref clockConfig.AlignByScreen, value, ClockReason.AlignByScreen); }
         }
 
         [Category("6c. Общие. Прилипание")]
@@ -59,7 +59,7 @@ using System.Drawing;
         public YesNo ПоЛиниямРешётки
         {
             get { return Preferences.GetYesNo(clockConfig.AlignByGrid); }
-            set { Preferences.SetYesNo(ref clockConfig.AlignByGrid, value, 209); }
+            set { Preferences.SetYesNo(ref clockConfig.AlignByGrid, value, ClockReason.AlignByGrid); }
         }
 
 
@@ -74,7 +74,7 @@ using System.Drawing;
         [DefaultValue(7)]
         public int СохранятьСтарые
         {
-            set { PreferencesBase.SetInt32(ref clockConfig.KeepAlarms, value, 1, 90, 150); }
+            set { PreferencesBase.SetInt32(ref clockConfig.KeepAlarms, value, 1, 90, ClockReason.KeepAlarms); }
             get { return clockConfig.KeepAlarms; }
         }
 
@@ -84,7 +84,7 @@ using System.Drawing;
         [DefaultValue(ClearPast.ЧерезНесколькоДней)]
         public ClearPast СтиратьСтарые
         {
-            set { PreferencesBase.SetClearPast(ref clockConfig.ClearPast, value, 149); }
+            set { PreferencesBase.SetClearPast(ref clockConfig.ClearPast, value, ClockReason.ClearPast); }
             get { return clockConfig.ClearPast; }
         }
 
@@ -94,7 +94,7 @@ using System.Drawing;
         [DefaultValue(AlarmDays.Сегодня)]
         public AlarmDays НапоминалкиAlt
         {
-            set { PreferencesBase.SetAlarmDays(ref clockConfig.AltAlarms, value, 27); }
+            set { PreferencesBase.SetAlarmDays(ref clockConfig.AltAlarms, value, ClockReason.CommonTips); }
             get { return clockConfig.AltAlarms; }
         }
 
@@ -104,7 +104,7 @@ using System.Drawing;
         [DefaultValue(AlarmDays.НекоторыеДни)]
         public AlarmDays НапоминалкиShift
         {
-            set { PreferencesBase.SetAlarmDays(ref clockConfig.ShiftAlarms, value, 27); }
+            set { PreferencesBase.SetAlarmDays(ref clockConfig.ShiftAlarms, value, ClockReason.CommonTips); }
             get { return clockConfig.ShiftAlarms; }
         }
 
@@ -114,7 +114,7 @@ using System.Drawing;
         [DefaultValue(AlarmDays.Завтра)]
         public AlarmDays НапоминалкиPlus
         {
-            set { PreferencesBase.SetAlarmDays(ref clockConfig.CtrlAltAlarms, value, 27); }
+            set { PreferencesBase.SetAlarmDays(ref clockConfig.CtrlAltAlarms, value, ClockReason.CommonTips); }
             get { return clockConfig.CtrlAltAlarms; }
         }
 
@@ -124,7 +124,7 @@ using System.Drawing;
         [DefaultValue((byte)5)]
         public byte Предварительное
         {
-            set { PreferencesBase.SetByte(ref clockConfig.PriorTime, value, 0, 30, 86); }
+            set { PreferencesBase.SetByte(ref clockConfig.PriorTime, value, 0, 30, ClockReason.PriorTime); }
             get { return clockConfig.PriorTime; }
         }
 
@@ -134,7 +134,7 @@ using System.Drawing;
         [DefaultValue((byte)10)]
         public byte ДобавитьМинут
         {
-            set { PreferencesBase.SetByte(ref clockConfig.TimePlusA, value, 1, 60, 87); }
+            set { PreferencesBase.SetByte(ref clockConfig.TimePlusA, value, 1, 60, ClockReason.TimePlusA); }
             get { return clockConfig.TimePlusA; }
         }
 
@@ -144,7 +144,7 @@ using System.Drawing;
         [DefaultValue((byte)20)]
         public byte ПлюсCtrl
         {
-            set { PreferencesBase.SetByte(ref clockConfig.TimePlusB, value, 1, 120, 88); }
+            set { PreferencesBase.SetByte(ref clockConfig.TimePlusB, value, 1, 120, ClockReason.TimePlusB); }
             get { return clockConfig.TimePlusB; }
         }
 
@@ -154,7 +154,7 @@ using System.Drawing;
         [DefaultValue((byte)30)]
         public byte ПлюсShift
         {
-            set { PreferencesBase.SetByte(ref clockConfig.TimePlusC, value, 1, 180, 89); }
+            set { PreferencesBase.SetByte(ref clockConfig.TimePlusC, value, 1, 180, ClockReason.TimePlusC); }
             get { return clockConfig.TimePlusC; }
         }
 
@@ -164,7 +164,7 @@ using System.Drawing;
         [DefaultValue((byte)60)]
         public byte ПлюсShiftCtrl
         {
-            set { PreferencesBase.SetByte(ref clockConfig.TimePlusD, value, 1, 240, 90); }
+            set { PreferencesBase.SetByte(ref clockConfig.TimePlusD, value, 1, 240, ClockReason.TimePlusD); }
             get { return clockConfig.TimePlusD; }
         }
 
@@ -174,7 +174,7 @@ using System.Drawing;
         [DefaultValue((byte)5)]
         public byte ПлюсОкруглить
         {
-            set { PreferencesBase.SetByte(ref clockConfig.RoundTime, value, 5, 30, 192); }
+            set { PreferencesBase.SetByte(ref clockConfig.RoundTime, value, 5, 30, ClockReason.RoundTime); }
             get { return clockConfig.RoundTime; }
         }
 
@@ -184,7 +184,7 @@ using System.Drawing;
         [DefaultValue(0)]
         public int ДлительностьПоказа
         {
-            set { PreferencesBase.SetInt32(ref clockConfig.AlarmTimeOver, value, 0, 1800, 190); }
+            set { PreferencesBase.SetInt32(ref clockConfig.AlarmTimeOver, value, 0, 1800, ClockReason.AlarmTimeOver); }
             get { return clockConfig.AlarmTimeOver; }
         }
 
@@ -203,7 +203,7 @@ using System.Drawing;
         [DefaultValue(5)]
         public int ПовторМелодий
         {
-            set { PreferencesBase.SetInt32(ref clockConfig.ReplayCount, value, -1, 44, 0); }
+            set { PreferencesBase.SetInt32(ref clockConfig.ReplayCount, value, -1, 44, ClockReason.Nothing); }
             get { return clockConfig.ReplayCount; }
         }
 
@@ -212,7 +212,7 @@ using System.Drawing;
         [DefaultValue(5)]
         public int ПовторОжидает
         {
-            set { PreferencesBase.SetInt32(ref clockConfig.ReplayPause, value, 0, 600, 0); }
+            set { PreferencesBase.SetInt32(ref clockConfig.ReplayPause, value, 0, 600, ClockReason.Nothing); }
             get { return clockConfig.ReplayPause; }
         }
 
@@ -250,7 +250,7 @@ using System.Drawing;
         public YesNo ЦветныеФормы
         {
             get { return Preferences.GetYesNo(clockConfig.DrawAlarms); }
-            set { Preferences.SetYesNo(ref clockConfig.DrawAlarms, value, 49); }
+            set { Preferences.SetYesNo(ref clockConfig.DrawAlarms, value, ClockReason.AlarmColors); }
         }
 
         [Category("5f.  Напоминалки. Цвета")]
@@ -259,7 +259,7 @@ using System.Drawing;
         public YesNo ФонОдин
         {
             get { return Preferences.GetYesNo(clockConfig.AlarmOneColor); }
-            set { Preferences.SetYesNo(ref clockConfig.AlarmOneColor, value, 49); }
+            set { Preferences.SetYesNo(ref clockConfig.AlarmOneColor, value, ClockReason.AlarmOneColor); }
         }
 
         [Category("5f.  Напоминалки. Цвета")]
@@ -268,7 +268,7 @@ using System.Drawing;
         public YesNo ФонОбщий
         {
             get { return Preferences.GetYesNo(clockConfig.CommonDays); }
-            set { Preferences.SetYesNo(ref clockConfig.CommonDays, value, 224); }
+            set { Preferences.SetYesNo(ref clockConfig.CommonDays, value, ClockReason.CommonDays); }
         }
 
         [Category("5f.  Напоминалки. Цвета")]
@@ -277,7 +277,7 @@ using System.Drawing;
         public YesNo ФонСистемы
         {
             get { return Preferences.GetYesNo(clockConfig.SystemDays); }
-            set { Preferences.SetYesNo(ref clockConfig.SystemDays, value, 225); }
+            set { Preferences.SetYesNo(ref clockConfig.SystemDays, value, ClockReason.SystemDays); }
         }
 
         [Category("5f.  Напоминалки. Цвета")]
@@ -286,7 +286,7 @@ using System.Drawing;
         public YesNo ФонГрадиентом
         {
             get { return Preferences.GetYesNo(clockConfig.Gradiented); }
-            set { Preferences.SetYesNo(ref clockConfig.Gradiented, value, 202); }
+            set { Preferences.SetYesNo(ref clockConfig.Gradiented, value, ClockReason.Gradiented); }
         }
 
         [Category("5f.  Напоминалки. Цвета")]
@@ -294,7 +294,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Linen")]
         public Color КаждыйДень
         {
-            set { PreferencesBase.SetColor(ref clockConfig.EveryDayBack, value, 60); }
+            set { PreferencesBase.SetColor(ref clockConfig.EveryDayBack, value, ClockReason.EveryDayBack); }
             get { return clockConfig.EveryDayBack; }
         }
 
@@ -303,7 +303,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Bisque")]
         public Color ПрошедшиеДни
         {
-            set { PreferencesBase.SetColor(ref clockConfig.PastDaysBack, value, 61); }
+            set { PreferencesBase.SetColor(ref clockConfig.PastDaysBack, value, ClockReason.PastDaysBack); }
             get { return clockConfig.PastDaysBack; }
         }
 
@@ -312,7 +312,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "OldLace")]
         public Color НекоторыеДни
         {
-            set { PreferencesBase.SetColor(ref clockConfig.SomeDaysBack, value, 62); }
+            set { PreferencesBase.SetColor(ref clockConfig.SomeDaysBack, value, ClockReason.SomeDaysBack); }
             get { return clockConfig.SomeDaysBack; }
         }
 
@@ -321,7 +321,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "PapayaWhip")]
         public Color Сегодня
         {
-            set { PreferencesBase.SetColor(ref clockConfig.ThisDaysBack, value, 58); }
+            set { PreferencesBase.SetColor(ref clockConfig.ThisDaysBack, value, ClockReason.ThisDaysBack); }
             get { return clockConfig.ThisDaysBack; }
         }
 
@@ -330,7 +330,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "NavajoWhite")]
         public Color Завтра
         {
-            set { PreferencesBase.SetColor(ref clockConfig.TomorrowBack, value, 59); }
+            set { PreferencesBase.SetColor(ref clockConfig.TomorrowBack, value, ClockReason.TomorrowBack); }
             get { return clockConfig.TomorrowBack; }
         }
 
@@ -339,7 +339,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "AntiqueWhite")]
         public Color ВыходныеДни
         {
-            set { PreferencesBase.SetColor(ref clockConfig.HoliDaysBack, value, 63); }
+            set { PreferencesBase.SetColor(ref clockConfig.HoliDaysBack, value, ClockReason.HoliDaysBack); }
             get { return clockConfig.HoliDaysBack; }
         }
 
@@ -348,7 +348,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "BlanchedAlmond")]
         public Color РабочиеДни
         {
-            set { PreferencesBase.SetColor(ref clockConfig.WorkDaysBack, value, 64); }
+            set { PreferencesBase.SetColor(ref clockConfig.WorkDaysBack, value, ClockReason.WorkDaysBack); }
             get { return clockConfig.WorkDaysBack; }
         }
 
@@ -358,7 +358,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "White")]
         public Color ФонаСообщения
         {
-            set { PreferencesBase.SetColor(ref clockConfig.MessagesBack, value, 65); }
+            set { PreferencesBase.SetColor(ref clockConfig.MessagesBack, value, ClockReason.MessagesBack); }
             get { return clockConfig.MessagesBack; }
         }
 
@@ -368,7 +368,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Black")]
         public Color ТекстаСообщения
         {
-            set { PreferencesBase.SetColor(ref clockConfig.MessagesText, value, 66); }
+            set { PreferencesBase.SetColor(ref clockConfig.MessagesText, value, ClockReason.MessagesText); }
             get { return clockConfig.MessagesText; }
         }
 
@@ -377,7 +377,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Black")]
         public Color ТекстаДляВсех
         {
-            set { PreferencesBase.SetColor(ref clockConfig.AlarmAllText, value, 49); }
+            set { PreferencesBase.SetColor(ref clockConfig.AlarmAllText, value, ClockReason.AlarmAllText); }
             get { return clockConfig.AlarmAllText; }
         }
 
@@ -387,7 +387,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Black")]
         public Color ТекстаДляМинут
         {
-            set { PreferencesBase.SetColor(ref clockConfig.PriorMinText, value, 67); }
+            set { PreferencesBase.SetColor(ref clockConfig.PriorMinText, value, ClockReason.PriorMinText); }
             get { return clockConfig.PriorMinText; }
         }
 
@@ -397,7 +397,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Bisque")]
         public Color ЦветОбщегоФона
         {
-            set { PreferencesBase.SetColor(ref clockConfig.AlarmAllBack, value, 49); }
+            set { PreferencesBase.SetColor(ref clockConfig.AlarmAllBack, value, ClockReason.AlarmAllBack); }
             get { return clockConfig.AlarmAllBack; }
         }
 
@@ -406,7 +406,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Aqua")]
         public Color ВЛюбомСлучае
         {
-            set { PreferencesBase.SetColor(ref clockConfig.AnywaySign, value, true, 200); }
+            set { PreferencesBase.SetColor(ref clockConfig.AnywaySign, value, true, ClockReason.AnywaySign); }
             get { return clockConfig.AnywaySign; }
         }
 
@@ -415,7 +415,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Lime")]
         public Color ВыборМелодия
         {
-            set { PreferencesBase.SetColor(ref clockConfig.SoundSign, value, true, 199); }
+            set { PreferencesBase.SetColor(ref clockConfig.SoundSign, value, true, ClockReason.SoundSign); }
             get { return clockConfig.SoundSign; }
         }
 
@@ -424,7 +424,7 @@ using System.Drawing;
         [DefaultValue(typeof(Color), "Gold")]
         public Color ВыборОткрыть
         {
-            set { PreferencesBase.SetColor(ref clockConfig.OpenSign, value, true, 91); }
+            set { PreferencesBase.SetColor(ref clockConfig.OpenSign, value, true, ClockReason.OpenSign); }
             get { return clockConfig.OpenSign; }
         }
 
@@ -435,7 +435,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string ЗвукДляЧаса
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.SysNewHour, value, "Chimes", clockConfig.SysSoundsDir, 84); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.SysNewHour, value, "Chimes", clockConfig.SysSoundsDir, ClockReason.SysNewHour); }
             get { return clockConfig.SysNewHour; }
         }
 
@@ -445,7 +445,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string МелодияДляЧаса
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.UsrNewHour, value, "NewHour", clockConfig.SoundsFolder, 80); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.UsrNewHour, value, "NewHour", clockConfig.SoundsFolder, ClockReason.UsrNewHour); }
             get { return clockConfig.UsrNewHour; }
         }
 
@@ -455,7 +455,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string ЗвукПолучаса
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.SysNewHalf, value, "Recycle", clockConfig.SysSoundsDir, 83); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.SysNewHalf, value, "Recycle", clockConfig.SysSoundsDir, ClockReason.SysNewHalf); }
             get { return clockConfig.SysNewHalf; }
         }
 
@@ -465,7 +465,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string МелодияПолучаса
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.UsrNewHalf, value, "NewHalf", clockConfig.SoundsFolder, 79); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.UsrNewHalf, value, "NewHalf", clockConfig.SoundsFolder, ClockReason.UsrNewHalf); }
             get { return clockConfig.UsrNewHalf; }
         }
 
@@ -475,7 +475,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string ЗвукСообщения
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.SysAlarm, value, "Notify", clockConfig.SysSoundsDir, 82); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.SysAlarm, value, "Notify", clockConfig.SysSoundsDir, ClockReason.SysAlarm); }
             get { return clockConfig.SysAlarm; }
         }
 
@@ -485,7 +485,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string МелодияСообщения
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.UsrAlarm, value, "Alarm", clockConfig.SoundsFolder, 78); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.UsrAlarm, value, "Alarm", clockConfig.SoundsFolder, ClockReason.UsrAlarm); }
             get { return clockConfig.UsrAlarm; }
         }
 
@@ -495,7 +495,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string ЗвукЧетверти
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.SysQuarter, value, "Start", clockConfig.SysSoundsDir, 85); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.SysQuarter, value, "Start", clockConfig.SysSoundsDir, ClockReason.SysQuarter); }
             get { return clockConfig.SysQuarter; }
         }
 
@@ -505,7 +505,7 @@ using System.Drawing;
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
         public string МелодияЧетверти
         {
-            set { PreferencesBase.SetSoundName(ref clockConfig.UsrQuarter, value, "Quarter", clockConfig.SoundsFolder, 81); }
+            set { PreferencesBase.SetSoundName(ref clockConfig.UsrQuarter, value, "Quarter", clockConfig.SoundsFolder, ClockReason.UsrQuarter); }
             get { return clockConfig.UsrQuarter; }
         }
 
@@ -532,7 +532,7 @@ using System.Drawing;
         [DefaultValue(typeof(TimeSpan), "00:00")]
         public TimeSpan ВремяСпатьС
         {
-            set { PreferencesBase.SetTimeSpan(ref clockConfig.SleepFrom, value, 0); }
+            set { PreferencesBase.SetTimeSpan(ref clockConfig.SleepFrom, value, ClockReason.Nothing); }
             get { return clockConfig.SleepFrom; }
         }
 
@@ -541,7 +541,7 @@ using System.Drawing;
         [DefaultValue(typeof(TimeSpan), "06:00")]
         public TimeSpan ВремяСпатьДо
         {
-            set { PreferencesBase.SetTimeSpan(ref clockConfig.SleepWake, value, 0); }
+            set { PreferencesBase.SetTimeSpan(ref clockConfig.SleepWake, value, ClockReason.Nothing); }
             get { return clockConfig.SleepWake; }
         }
 
@@ -598,7 +598,7 @@ using System.Drawing;
         [DefaultValue(YesNo.Да)]
         public YesNo ПробитьПолчаса
         {
-            set { Preferences.SetYesNo(ref clockConfig.PlayNewHalf, value, 72); }
+            set { Preferences.SetYesNo(ref clockConfig.PlayNewHalf, value, ClockReason.PlayNewHalf); }
             get { return Preferences.GetYesNo(clockConfig.PlayNewHalf); }
         }
 
@@ -607,7 +607,7 @@ using System.Drawing;
         [DefaultValue(YesNo.Да)]
         public YesNo ПробитьЧас
         {
-            set { Preferences.SetYesNo(ref clockConfig.PlayNewHour, value, 73); }
+            set { Preferences.SetYesNo(ref clockConfig.PlayNewHour, value, ClockReason.PlayNewHour); }
             get { return Preferences.GetYesNo(clockConfig.PlayNewHour); }
         }
 
@@ -616,7 +616,7 @@ using System.Drawing;
         [DefaultValue(YesNo.Да)]
         public YesNo ПробитьЧетверть
         {
-            set { Preferences.SetYesNo(ref clockConfig.PlayQuarter, value, 74); }
+            set { Preferences.SetYesNo(ref clockConfig.PlayQuarter, value, ClockReason.PlayQuarter); }
             get { return Preferences.GetYesNo(clockConfig.PlayQuarter); }
         }
 
@@ -625,7 +625,7 @@ using System.Drawing;
         [DefaultValue(YesNo.Да)]
         public YesNo ПроигратьСообщение
         {
-            set { Preferences.SetYesNo(ref clockConfig.PlayAlarm, value, 71); }
+            set { Preferences.SetYesNo(ref clockConfig.PlayAlarm, value, ClockReason.PlayAlarm); }
             get { return Preferences.GetYesNo(clockConfig.PlayAlarm); }
         }
 

@@ -11,82 +11,82 @@ partial class ClockPreferences: Preferences {
 	[CDV(typeof(YesNo), "Нет"), Description("Рисовать секундную стрелку"), Category("6g. Общие. Иконка на панели")]
 	public YesNo СекунднаяСтрелка {
 		get { return GetYesNo(clockConfig.IconDrawSecond); }
-		set { SetYesNo(ref clockConfig.IconDrawSecond, value, 117); }
+		set { SetYesNo(ref clockConfig.IconDrawSecond, value, ClockReason.IconDrawSecond); }
 	}
 	[CDV(typeof(YesNo), "Нет"), Description("Рисовать центральный кружок секундной стрелки"), Category("6g. Общие. Иконка на панели")]
 	public YesNo СекундныйКружок {
 		get { return GetYesNo(clockConfig.IconDrawCentre); }
-		set { SetYesNo(ref clockConfig.IconDrawCentre, value, 118); }
+		set { SetYesNo(ref clockConfig.IconDrawCentre, value, ClockReason.IconDrawCentre); }
 	}
 	[CDV(typeof(Color), "Aqua"), Description("Цвет минутной стрелки.\nИзначально: Aqua"), Category("6g. Общие. Иконка на панели")]
 	public Color СтрелкаМинутная {
 		get { return clockConfig.IconMinute; }
-		set { SetColor(ref clockConfig.IconMinute, value, 106); }
+		set { SetColor(ref clockConfig.IconMinute, value, ClockReason.IconMinute); }
 	}
 	[CDV(typeof(Color), "Red"), Description("Цвет секундной стрелки.\nИзначально: Red"), Category("6g. Общие. Иконка на панели")]
 	public Color СтрелкаСекундная {
 		get { return clockConfig.IconSecond; }
-		set { SetColor(ref clockConfig.IconSecond, value, 107); }
+		set { SetColor(ref clockConfig.IconSecond, value, ClockReason.IconSecond); }
 	}
 	[CDV(typeof(Color), "Yellow"), Description("Цвет часовой стрелки.\nИзначально: Yellow"), Category("6g. Общие. Иконка на панели")]
 	public Color СтрелкаЧасовая {
 		get { return clockConfig.IconHour; }
-		set { SetColor(ref clockConfig.IconHour, value, 105); }
+		set { SetColor(ref clockConfig.IconHour, value, ClockReason.IconHour); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Показывать время в подсказке иконки"), Category("6g. Общие. Иконка на панели")]
 	public YesNo ПоказыватьВремя {
 		get { return GetYesNo(clockConfig.IconTime); }
-		set { SetYesNo(ref clockConfig.IconTime, value, 109); }
+		set { SetYesNo(ref clockConfig.IconTime, value, ClockReason.IconTime); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Показывать дату в подсказке иконки"), Category("6g. Общие. Иконка на панели")]
 	public YesNo ПоказыватьДату {
 		get { return GetYesNo(clockConfig.IconDate); }
-		set { SetYesNo(ref clockConfig.IconDate, value, 110); }
+		set { SetYesNo(ref clockConfig.IconDate, value, ClockReason.IconDate); }
 	}
 	[CDV(typeof(IconDraw), "Квадрат")]
 	[Description("Форма фона - заливки и границы"), Category("6g. Общие. Иконка на панели")]
 	public IconDraw ФормаИконки {
 		get { return clockConfig.IconDraw; }
-		set { SetIconDraw(ref clockConfig.IconDraw, value, 103); }
+		set { SetIconDraw(ref clockConfig.IconDraw, value, ClockReason.IconDraw); }
 	}
 	[CDV(typeof(Color), "Teal")]
 	[Description("Изначально: Teal"), Category("6g. Общие. Иконка на панели")]
 	public Color ЦветГраницы {
 		get { return clockConfig.IconBorder; }
-		set { SetColor(ref clockConfig.IconBorder, value, 108); }
+		set { SetColor(ref clockConfig.IconBorder, value, ClockReason.IconBorder); }
 	}
 	[CDV(typeof(Color), "Silver")]
 	[Description("Изначально: Silver"), Category("6g. Общие. Иконка на панели")]
 	public Color ЦветЗакраски {
 		get { return clockConfig.IconBack; }
-		set { SetColor(ref clockConfig.IconBack, value, 104); }
+		set { SetColor(ref clockConfig.IconBack, value, ClockReason.IconBack); }
 	}
 	[CDV("Icon"), CEED(typeof(OpenFileEditor), typeof(UITypeEditor))]
 	[Description("Файл рисунка, .png - предпочтительный тип"), Category("6g. Общие. Иконка на панели")]
 	public string РисунокИконки {
 		get { return clockConfig.IconImage; }
-		set { SetIconImageFile(value, 111); }
+		set { SetIconImageFile(value, ClockReason.IconImage); }
 	}
 	[CDV(typeof(IconDrawType), "ProportionalPlus")]
 	[Description("Как размещать рисунок. Proportional - массштабировать, Clock - как для часов,"+
 			" Centre - по центру, Stretched - растянуть."), Category("6g. Общие. Иконка на панели")]
 	public IconDrawType ТипЗаполнения {
 		get { return clockConfig.IconDrawType; }
-		set { SetIconDrawType(ref clockConfig.IconDrawType, value, 193); }
+		set { SetIconDrawType(ref clockConfig.IconDrawType, value, ClockReason.IconDrawType); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Рисовать ту же картинку что и в часах"), Category("6g. Общие. Иконка на панели")]
 	public YesNo КартинкаОтЧасов {
 		get { return GetYesNo(clockConfig.IconSameImage); }
-		set { SetYesNo(ref clockConfig.IconSameImage, value, 115); }
+		set { SetYesNo(ref clockConfig.IconSameImage, value, ClockReason.IconSameImage); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Свой рисунок на каждый день недели.\nПонедельник - Воскресенье -> Имя1 - Имя7."), Category("6g. Общие. Иконка на панели")]
 	public YesNo ЧередоватьИконку {
 		get { return GetYesNo(clockConfig.IconRotateImage); }
-		set { SetYesNo(ref clockConfig.IconRotateImage, value, 111); }
+		set { SetYesNo(ref clockConfig.IconRotateImage, value, ClockReason.IconRotateImage); }
 	}
 
 	// Громкость проигрывания музыки
@@ -106,7 +106,7 @@ partial class ClockPreferences: Preferences {
 	[Description("Громкость звучания для проигрывания музыкальных файлов.\nИзначально: 10"), Category("6e. Громкость проигрывания")]
 	public int ГромкостьМузыки {
 		get { return clockConfig.MusicVolume; }
-		set { SetInt32(ref clockConfig.MusicVolume, value, 1, 100, 252); }
+		set { SetInt32(ref clockConfig.MusicVolume, value, 1, 100, ClockReason.MusicVolume); }
 	}
 	[CDV(5)]
 	[Description("Громкость звучания для проигрывания мелодий сообщений.\nИзначально: 5"), Category("6e. Громкость проигрывания")]
@@ -149,7 +149,7 @@ partial class ClockPreferences: Preferences {
 	[Description("Устанавливать громкость звучания при проигрывании музыкальных файлов"), Category("6e. Громкость проигрывания")]
 	public YesNo УстанавливатьДляМузыки {
 		get { return GetYesNo(clockConfig.SetMusicVolume); }
-		set { SetYesNo(ref clockConfig.SetMusicVolume, value, 252); }
+		set { SetYesNo(ref clockConfig.SetMusicVolume, value, ClockReason.MusicVolume); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Устанавливать громкость звучания при проигрывании мелодий сообщений"), Category("6e. Громкость проигрывания")]
@@ -193,13 +193,13 @@ partial class ClockPreferences: Preferences {
 	[Description("Перемешивать списки проигрывания при их загрузке (если не сортировать)"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПеремешиватьСписки {
 		get { return GetYesNo(clockConfig.ShuffledList); }
-		set { SetYesNo(ref clockConfig.ShuffledList, value, 242); }
+		set { SetYesNo(ref clockConfig.ShuffledList, value, ClockReason.ShuffledList); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Перемешивать список имён песен при добавлении файлов (если не сортировать)"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПеремешиватьИмена {
 		get { return GetYesNo(clockConfig.ShuffledNames); }
-		set { SetYesNo(ref clockConfig.ShuffledNames, value, 243); }
+		set { SetYesNo(ref clockConfig.ShuffledNames, value, ClockReason.ShuffledNames); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Начать проигрывание при загрузке списка (если не играло до)"), Category("6d. Общие. Проигрыватель")]
@@ -211,172 +211,172 @@ partial class ClockPreferences: Preferences {
 	[Description("Сортировать список имён песен при добавлении файлов"), Category("6d. Общие. Проигрыватель")]
 	public YesNo СортироватьИменаПесен {
 		get { return GetYesNo(clockConfig.SortSongNames); }
-		set { SetYesNo(ref clockConfig.SortSongNames, value, 126); }
+		set { SetYesNo(ref clockConfig.SortSongNames, value, ClockReason.SortSongNames); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Сортировать список проигрывания при загрузки файла"), Category("6d. Общие. Проигрыватель")]
 	public YesNo СортироватьСписок {
 		get { return GetYesNo(clockConfig.SortPlayList); }
-		set { SetYesNo(ref clockConfig.SortPlayList, value, 123); }
+		set { SetYesNo(ref clockConfig.SortPlayList, value, ClockReason.SortPlayList); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Повторять список проигрывания при достижении конца списка"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПовторятьПроигрывание {
 		get { return GetYesNo(clockConfig.RepeatedList); }
-		set { SetYesNo(ref clockConfig.RepeatedList, value, 241); }
+		set { SetYesNo(ref clockConfig.RepeatedList, value, ClockReason.RepeatedList); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Показывать список проигрывания в подсказке (или текущую мелодию)"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПодсказкаПроигрывания {
 		get { return GetYesNo(clockConfig.ShowPlayList); }
-		set { SetYesNo(ref clockConfig.ShowPlayList, value, 124); }
+		set { SetYesNo(ref clockConfig.ShowPlayList, value, ClockReason.ShowPlayList); }
 	}
 	[CDV(typeof(Alignment), "Центр")]
 	[Description("Где расположить плеер"), Category("6d. Общие. Проигрыватель")]
 	public Alignment Расположение {
 		get { return clockConfig.PlayerPlace; }
-		set { SetAlignment(ref clockConfig.PlayerPlace, value, 120); }
+		set { SetAlignment(ref clockConfig.PlayerPlace, value, ClockReason.PlayerPlace); }
 	}
 	[CDV(typeof(Size), "70,18")]
 	[Description("Размер плеера.\nИзначально: 70; 18"), Category("6d. Общие. Проигрыватель")]
 	public Size РазмерПлеера {
 		get { return clockConfig.PlayerSize; }
-		set { SetSize(ref clockConfig.PlayerSize, value, 120); }
+		set { SetSize(ref clockConfig.PlayerSize, value, ClockReason.PlayerPlace); }
 	}
 	[CDV(12)]
 	[Description("Расположение плеера, сдвиг вверх - вниз"), Category("6d. Общие. Проигрыватель")]
 	public int СдвигВверхВнизПоY {
 		get { return clockConfig.PlayerShiftY; }
-		set { SetInt32(ref clockConfig.PlayerShiftY, value, (byte)120); }
+		set { SetInt32(ref clockConfig.PlayerShiftY, value, ClockReason.PlayerPlace); }
 	}
 	[CDV(0)]
 	[Description("Расположение плеера, сдвиг влево - вправо"), Category("6d. Общие. Проигрыватель")]
 	public int СдвигВлевоВправоПоХ {
 		get { return clockConfig.PlayerShiftX; }
-		set { SetInt32(ref clockConfig.PlayerShiftX, value, (byte)120); }
+		set { SetInt32(ref clockConfig.PlayerShiftX, value, ClockReason.PlayerPlace); }
 	}
 	[CDV(12)]
 	[Description("Максимальное количество элементов из списка в подсказке"), Category("6d. Общие. Проигрыватель")]
 	public int КоличествоПесен {
 		get { return clockConfig.TipMaxCount; }
-		set { SetInt32(ref clockConfig.TipMaxCount, value, 3, 33, 125); }
+		set { SetInt32(ref clockConfig.TipMaxCount, value, 3, 33, ClockReason.TipMaxCount); }
 	}
 	[CDV("Т: {1}"), Description("Формат для индекса. Изначально: Т: {1}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматИндекса {
 		get { return clockConfig.FormatIndex; }
-		set { SetString(ref clockConfig.FormatIndex, value, "Т: {1}", 121); }
+		set { SetString(ref clockConfig.FormatIndex, value, "Т: {1}", ClockReason.PlayerFormat); }
 	}
 	[CDV("К: {0}"), Description("Формат для количества. Изначально: К: {0}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматКоличества {
 		get { return clockConfig.FormatCount; }
-		set { SetString(ref clockConfig.FormatCount, value, "К: {0}", 121); }
+		set { SetString(ref clockConfig.FormatCount, value, "К: {0}", ClockReason.PlayerFormat); }
 	}
 	[CDV("{4}"), Description("Формат для проигрывания вне списка. Изначально: {4}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматОдинокойПесни {
 		get { return clockConfig.FormatSingle; }
-		set { SetString(ref clockConfig.FormatSingle, value, "{4}", 121); }
+		set { SetString(ref clockConfig.FormatSingle, value, "{4}", ClockReason.PlayerFormat); }
 	}
 	[CDV("{4}"), Description("Формат для оставшегося времени. Изначально: {4}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматОстаткаВремени {
 		get { return clockConfig.FormatPosRem; }
-		set { SetString(ref clockConfig.FormatPosRem, value, "{4}", 121); }
+		set { SetString(ref clockConfig.FormatPosRem, value, "{4}", ClockReason.PlayerFormat); }
 	}
 	[CDV("{3}"), Description("Формат для проигрываемой позиции. Изначально: {3}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматТекущейПозиции {
 		get { return clockConfig.FormatPosPld; }
-		set { SetString(ref clockConfig.FormatPosPld, value, "{3}", 121); }
+		set { SetString(ref clockConfig.FormatPosPld, value, "{3}", ClockReason.PlayerFormat); }
 	}
 	[CDV("П: {2}"), Description("Формат для продолжительности. Изначально: П: {2}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматПродолжительности {
 		get { return clockConfig.FormatLength; }
-		set { SetString(ref clockConfig.FormatLength, value, "П: {2}", 121); }
+		set { SetString(ref clockConfig.FormatLength, value, "П: {2}", ClockReason.PlayerFormat); }
 	}
 	[CDV("{3} : {2}"), Description("Формат для позиции и продолжительности. Изначально: {3} : {2}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматТекущееИзПолного {
 		get { return clockConfig.FormatPosLength; }
-		set { SetString(ref clockConfig.FormatPosLength, value, "{3} : {2}", 121); }
+		set { SetString(ref clockConfig.FormatPosLength, value, "{3} : {2}", ClockReason.PlayerFormat); }
 	}
 	[CDV("{1} : {0}"), Description("Формат для индекса и количества. Изначально: {1} : {0}\n0 - Кол-во, 1 - Индекс, 2 - Длина, 3 - Проиграно, 4 - Осталось"), Category("6d. Общие. Проигрыватель")]
 	public string ФорматКотораяИзВсех {
 		get { return clockConfig.FormatIndexCount; }
-		set { SetString(ref clockConfig.FormatIndexCount, value, "{1} : {0}", 121); }
+		set { SetString(ref clockConfig.FormatIndexCount, value, "{1} : {0}", ClockReason.PlayerFormat); }
 	}
 	[CDV("пауза"), Description("Строка для 'пауза'. Изначально: пауза"), Category("6d. Общие. Проигрыватель")]
 	public string ТекстПаузы {
 		get { return clockConfig.Paused; }
-		set { SetString(ref clockConfig.Paused, value, "пауза", 121); }
+		set { SetString(ref clockConfig.Paused, value, "пауза", ClockReason.PlayerFormat); }
 	}
 	[CDV("..."), Description("Строка для 'загрузка'. Изначально: '...'"), Category("6d. Общие. Проигрыватель")]
 	public string ТекстЧтения {
 		get { return clockConfig.TimeOut; }
-		set { SetString(ref clockConfig.TimeOut, value, "...", 121); }
+		set { SetString(ref clockConfig.TimeOut, value, "...", ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Показывать осталось времени (или проиграно)"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПоказыватьОстаток {
 		get { return GetYesNo(clockConfig.Remained); }
-		set { SetYesNo(ref clockConfig.Remained, value, 121); }
+		set { SetYesNo(ref clockConfig.Remained, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Показывать количество если не играет"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПоказыватьКоличество {
 		get { return GetYesNo(clockConfig.ShowCount); }
-		set { SetYesNo(ref clockConfig.ShowCount, value, 121); }
+		set { SetYesNo(ref clockConfig.ShowCount, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Показывать 'пауза' в паузе"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПоказыватьПаузу {
 		get { return GetYesNo(clockConfig.ShowPaused); }
-		set { SetYesNo(ref clockConfig.ShowPaused, value, 121); }
+		set { SetYesNo(ref clockConfig.ShowPaused, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Рисовать со сглаживанием"), Category("6d. Общие. Проигрыватель")]
 	public YesNo СглаживатьШрифт {
 		get { return GetYesNo(clockConfig.SmoothFont); }
-		set { SetYesNo(ref clockConfig.SmoothFont, value, 121); }
+		set { SetYesNo(ref clockConfig.SmoothFont, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(YesNo), "Да")]
 	[Description("Скрывать границу, если нечего показывать"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ПрятатьГраницу {
 		get { return GetYesNo(clockConfig.HideBounds); }
-		set { SetYesNo(ref clockConfig.HideBounds, value, 121); }
+		set { SetYesNo(ref clockConfig.HideBounds, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Рисовать границу"), Category("6d. Общие. Проигрыватель")]
 	public YesNo ГраницаПлеера {
 		get { return GetYesNo(clockConfig.DrawBounds); }
-		set { SetYesNo(ref clockConfig.DrawBounds, value, 121); }
+		set { SetYesNo(ref clockConfig.DrawBounds, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(Color), "SteelBlue")]
 	[Description("Цвет границы\nИзначально: SteelBlue"), Category("6d. Общие. Проигрыватель")]
 	public Color ЦветГраницыПлеера {
 		get { return clockConfig.ColorBounds; }
-		set { SetColor(ref clockConfig.ColorBounds, value, 121); }
+		set { SetColor(ref clockConfig.ColorBounds, value, ClockReason.PlayerFormat); }
 	}
 	[CDV(typeof(Color), "LightBlue")]
 	[Description("Цвет текста\nИзначально: LightBlue"), Category("6d. Общие. Проигрыватель")]
 	public Color ЦветИнформации { get { return clockConfig.ColorCommon; }
-		set { SetColor(ref clockConfig.ColorCommon, value, 121); } }
+		set { SetColor(ref clockConfig.ColorCommon, value, ClockReason.PlayerFormat); } }
 	[CDV(typeof(Font), "Tahoma, 8")]
 	[Description("Шрифт текста\nИзначально: 'Tahoma; 8'"), Category("6d. Общие. Проигрыватель")]
 	public Font ШрифтТекста { get { return clockConfig.PlayerFont; }
-		set { SetFont(ref clockConfig.PlayerFont, value, 121); } }
+		set { SetFont(ref clockConfig.PlayerFont, value, ClockReason.PlayerFormat); } }
 
 	[CDV(1.0), Category("3a. Календарь"), TypeConverter(typeof(System.Windows.Forms.OpacityConverter))]
 	[Description("100% - не прозрачно. Изначально: 100%")]
 	public double Проявленность {
 		get { return clockConfig.MonthOpacity; }
-		set { SetOpacity(ref clockConfig.MonthOpacity, value, 196); }
+		set { SetOpacity(ref clockConfig.MonthOpacity, value, ClockReason.MonthOpacity); }
 	}
 	[CDV(typeof(YesNo), "Нет")]
 	[Description("Выделять дни установленные в напоминалках"), Category("3a. Календарь")]
 	public YesNo ВыделятьДни {
 		get { return GetYesNo(clockConfig.BoldNextDays); }
-		set { SetYesNo(ref clockConfig.BoldNextDays, value, 35); }
+		set { SetYesNo(ref clockConfig.BoldNextDays, value, ClockReason.BoldNextDays); }
 	}
 	[CDV(typeof(FormBorder), "Нет"), Description("Тип границы окна"), Category("3a. Календарь")]
 	public FormBorder ГраницаФормы {
 		get { return clockConfig.MonthBorder; }
-		set { SetFormBorder(ref clockConfig.MonthBorder, value, 182); }
+		set { SetFormBorder(ref clockConfig.MonthBorder, value, ClockReason.MonthBorder); }
 	}
 }

@@ -58,7 +58,7 @@ using Microsoft.Win32;
     public Color АльтернативныйЦвет
     {
       get { return clockConfig.CommonColor; }
-      set { SetColor(ref clockConfig.CommonColor, value, 75); }
+      set { SetColor(ref clockConfig.CommonColor, value, ClockReason.BackColors); }
     }
 
     [Category(strCommon)]
@@ -67,7 +67,7 @@ using Microsoft.Win32;
     public int ВторойЦветГрадиента
     {
       get { return clockConfig.CornerColor; }
-      set { SetInt32(ref clockConfig.CornerColor, value, 10, 100, 75); }
+      set { SetInt32(ref clockConfig.CornerColor, value, 10, 100, ClockReason.BackColors); }
     }
 
     [Category(strCommon)]
@@ -85,7 +85,7 @@ using Microsoft.Win32;
     public YesNo ИспользоватьГрадиент
     {
       get { return GetYesNo(clockConfig.UseGradient); }
-      set { SetYesNo(ref clockConfig.UseGradient, value, 75); }
+      set { SetYesNo(ref clockConfig.UseGradient, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Поменять цвета местами")]
@@ -93,7 +93,7 @@ using Microsoft.Win32;
     public YesNo ОбратныйГрадиент
     {
       get { return GetYesNo(clockConfig.BackGradient); }
-      set { SetYesNo(ref clockConfig.BackGradient, value, 75); }
+      set { SetYesNo(ref clockConfig.BackGradient, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Использовать общую раскраску (заданную или системную)")]
@@ -101,7 +101,7 @@ using Microsoft.Win32;
     public YesNo ОдинаковыйЦвет
     {
       get { return GetYesNo(clockConfig.ColorScheme); }
-      set { SetYesNo(ref clockConfig.ColorScheme, value, 75); }
+      set { SetYesNo(ref clockConfig.ColorScheme, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Внутренняя граница форм (для 8-и)")]
@@ -109,7 +109,7 @@ using Microsoft.Win32;
     public YesNo ВнутренняяГраница
     {
       get { return GetYesNo(clockConfig.AnyFormLines); }
-      set { SetYesNo(ref clockConfig.AnyFormLines, value, 75); }
+      set { SetYesNo(ref clockConfig.AnyFormLines, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Внутренняя верхняя диния форм (для 10-и)")]
@@ -117,7 +117,7 @@ using Microsoft.Win32;
     public YesNo ВнутренняяВерхняя
     {
       get { return GetYesNo(clockConfig.DrawTopLine); }
-      set { SetYesNo(ref clockConfig.DrawTopLine, value, 75); }
+      set { SetYesNo(ref clockConfig.DrawTopLine, value, ClockReason.BackColors); }
     }
 
     [Category(strCommon)]
@@ -136,7 +136,7 @@ using Microsoft.Win32;
     public YesNo СистемныйЦвет
     {
       get { return GetYesNo(clockConfig.SystemColor); }
-      set { SetYesNo(ref clockConfig.SystemColor, value, 75); }
+      set { SetYesNo(ref clockConfig.SystemColor, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Использовать активный системный цвет")]
@@ -144,7 +144,7 @@ using Microsoft.Win32;
     public YesNo СистемныйОкна
     {
       get { return GetYesNo(clockConfig.ActiveColor); }
-      set { SetYesNo(ref clockConfig.ActiveColor, value, 75); }
+      set { SetYesNo(ref clockConfig.ActiveColor, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Выбрать светлую системную раскраску")]
@@ -152,7 +152,7 @@ using Microsoft.Win32;
     public YesNo СистемныйСвет
     {
       get { return GetYesNo(clockConfig.LightColors); }
-      set { SetYesNo(ref clockConfig.LightColors, value, 75); }
+      set { SetYesNo(ref clockConfig.LightColors, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Выбрать тёмную системную раскраску (если не светлая)")]
@@ -160,7 +160,7 @@ using Microsoft.Win32;
     public YesNo СистемнаяТьма
     {
       get { return GetYesNo(clockConfig.BlackColors); }
-      set { SetYesNo(ref clockConfig.BlackColors, value, 75); }
+      set { SetYesNo(ref clockConfig.BlackColors, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Рисовать градиент как…\nИзначально: Диагональ")]
@@ -168,7 +168,7 @@ using Microsoft.Win32;
     public GradientMode ПереходЯркости
     {
       get { return clockConfig.GradientMode; }
-      set { SetGradientMode(ref clockConfig.GradientMode, value, 75); }
+      set { SetGradientMode(ref clockConfig.GradientMode, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Установить цвет текста чёрным, если не выбран тёмный режим")]
@@ -176,7 +176,7 @@ using Microsoft.Win32;
     public YesNo УстановитьЧёрным
     {
       get { return GetYesNo(clockConfig.TextInBlack); }
-      set { SetYesNo(ref clockConfig.TextInBlack, value, 75); }
+      set { SetYesNo(ref clockConfig.TextInBlack, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Установить цвет текста белым, если не выбран светлый режим")]
@@ -184,7 +184,7 @@ using Microsoft.Win32;
     public YesNo УстановитьБелым
     {
       get { return GetYesNo(clockConfig.TextInWhite); }
-      set { SetYesNo(ref clockConfig.TextInWhite, value, 75); }
+      set { SetYesNo(ref clockConfig.TextInWhite, value, ClockReason.BackColors); }
     }
     [Category(strCommon)]
     [Description("Рассматривать базовый цвет меню как светлый с яркости … ('0 … 240'). Изначально: 120")]
@@ -192,7 +192,7 @@ using Microsoft.Win32;
     public int ЯркостьСветлого
     {
       get { return clockConfig.LightTextFrom; }
-      set { SetInt32(ref clockConfig.LightTextFrom, value, 0, 240, 75); }
+      set { SetInt32(ref clockConfig.LightTextFrom, value, 0, 240, ClockReason.BackColors); }
     }
 
     #region Горячие клавиши
@@ -211,7 +211,7 @@ using Microsoft.Win32;
     public Keys КлавишаЛотка
     {
       get { return clockConfig.CDRomHotKey; }
-      set { SetUsedKeyCode(ref clockConfig.CDRomHotKey, value, 254); }
+      set { SetUsedKeyCode(ref clockConfig.CDRomHotKey, value, ClockReason.CDRomHotKey); }
     }
     [Category(strHotKeys)]
     [Description("Клавиша Ctrl-Alt- … - Проигрывание / Пауза\nCaps Lock - Остановка после. Изначально: B")]
@@ -219,7 +219,7 @@ using Microsoft.Win32;
     public Keys КлавишаПаузы
     {
       get { return clockConfig.PauseHotKey; }
-      set { SetUsedKeyCode(ref clockConfig.PauseHotKey, value, 255); }
+      set { SetUsedKeyCode(ref clockConfig.PauseHotKey, value, ClockReason.PauseHotKey); }
     }
     [Category(strHotKeys)]
     [Description("Клавиша Ctrl-Alt- … - Активировать часы\nCaps Lock - Дигитальные. Изначально: Oem5 (|)")]
@@ -227,7 +227,7 @@ using Microsoft.Win32;
     public Keys КлавишаЧасов
     {
       get { return clockConfig.WatchHotKey; }
-      set { SetUsedKeyCode(ref clockConfig.WatchHotKey, value, 253); }
+      set { SetUsedKeyCode(ref clockConfig.WatchHotKey, value, ClockReason.WatchHotKey); }
     }
 
     [Category(strHotKeys)]
@@ -236,7 +236,7 @@ using Microsoft.Win32;
     public YesNo КлавишуЛотка
     {
       get { return GetYesNo(clockConfig.CDRomUseKey); }
-      set { SetYesNo(ref clockConfig.CDRomUseKey, value, 254); }
+      set { SetYesNo(ref clockConfig.CDRomUseKey, value, ClockReason.CDRomHotKey); }
     }
     [Category(strHotKeys)]
     [Description("Использовать горячую клавишу плеера - Проигрывание / Пауза")]
@@ -244,7 +244,7 @@ using Microsoft.Win32;
     public YesNo КлавишуПаузы
     {
       get { return GetYesNo(clockConfig.PauseUseKey); }
-      set { SetYesNo(ref clockConfig.PauseUseKey, value, 255); }
+      set { SetYesNo(ref clockConfig.PauseUseKey, value, ClockReason.PauseHotKey); }
     }
     [Category(strHotKeys)]
     [Description("Использовать горячую клавишу часов - Активировать часы")]
@@ -252,7 +252,7 @@ using Microsoft.Win32;
     public YesNo КлавишуЧасов
     {
       get { return GetYesNo(clockConfig.WatchUseKey); }
-      set { SetYesNo(ref clockConfig.WatchUseKey, value, 253); }
+      set { SetYesNo(ref clockConfig.WatchUseKey, value, ClockReason.WatchHotKey); }
     }
 
     #endregion
@@ -263,7 +263,7 @@ using Microsoft.Win32;
     public Color БазовыйЦвет
     {
       get { return clockConfig.MenuBaseColor; }
-      set { SetColor(ref clockConfig.MenuBaseColor, value, 244 ); }
+      set { SetColor(ref clockConfig.MenuBaseColor, value, ClockReason.SelfDrawnMenu ); }
     }
     [Category(strMenuSystem)]
     [Description("Рисовать меню (или как в системе, требуется рестарт)")]
@@ -279,7 +279,7 @@ using Microsoft.Win32;
     public YesNo ОбщийЦветМеню
     {
       get { return GetYesNo(clockConfig.CommonMenu); }
-      set { SetYesNo(ref clockConfig.CommonMenu, value, 244 ); }
+      set { SetYesNo(ref clockConfig.CommonMenu, value, ClockReason.SelfDrawnMenu ); }
     }
     [Category(strMenuSystem)]
     [Description("Использовать общий системный цвет для меню")]
@@ -287,7 +287,7 @@ using Microsoft.Win32;
     public YesNo СистемногоЦвета
     {
       get { return GetYesNo(clockConfig.SystemMenu); }
-      set { SetYesNo(ref clockConfig.SystemMenu, value, 244); }
+      set { SetYesNo(ref clockConfig.SystemMenu, value, ClockReason.SelfDrawnMenu); }
     }
     [Category(strMenuSystem)]
     [Description("Рисовать меню с системный шрифтом (требуется рестарт)")]
@@ -311,7 +311,7 @@ using Microsoft.Win32;
     public int ГрадиентСветлого
     {
       get { return clockConfig.MenuLightGrad; }
-      set { SetInt32(ref clockConfig.MenuLightGrad, value, -95, 95, 244); }
+      set { SetInt32(ref clockConfig.MenuLightGrad, value, -95, 95, ClockReason.SelfDrawnMenu); }
     }
     [Category(strMenuSystem)]
     [Description("Рисовать градиентным текущий элемент")]
@@ -319,7 +319,7 @@ using Microsoft.Win32;
     public YesNo ГрадиентЭлемента
     {
       get { return GetYesNo(clockConfig.MenuIsGrad); }
-      set { SetYesNo(ref clockConfig.MenuIsGrad, value, 244); }
+      set { SetYesNo(ref clockConfig.MenuIsGrad, value, ClockReason.SelfDrawnMenu); }
     }
     [Category(strMenuSystem)]
     [Description("Градиент тёмного цвета ('-95 … +95'). Изначально: -60")]
@@ -327,7 +327,7 @@ using Microsoft.Win32;
     public int ДаГрадиентТёмного
     {
       get { return clockConfig.MenuBlackGrad; }
-      set { SetInt32(ref clockConfig.MenuBlackGrad, value, -95, 95, 244); }
+      set { SetInt32(ref clockConfig.MenuBlackGrad, value, -95, 95, ClockReason.SelfDrawnMenu); }
     }
     [Category(strMenuSystem)]
     [Description("Коррекция cветлого цвета ('-95 … +95'). Изначально: +0")]
@@ -335,7 +335,7 @@ using Microsoft.Win32;
     public int КоррекцияСветлого
     {
       get { return clockConfig.MenuLightPlus; }
-      set { SetInt32(ref clockConfig.MenuLightPlus, value, -95, 95, 244); }
+      set { SetInt32(ref clockConfig.MenuLightPlus, value, -95, 95, ClockReason.SelfDrawnMenu); }
     }
     [Category(strMenuSystem)]
     [Description("Коррекция тёмного цвета ('-95 … +95'). Изначально: +40")]
@@ -343,7 +343,7 @@ using Microsoft.Win32;
     public int КоррекцияТёмного
     {
       get { return clockConfig.MenuBlackPlus; }
-      set { SetInt32(ref clockConfig.MenuBlackPlus, value, -95, 95, 244); }
+      set { SetInt32(ref clockConfig.MenuBlackPlus, value, -95, 95, ClockReason.SelfDrawnMenu); }
     }
     [Category(strMenuSystem)]
     [Description("Рисовать текст меню данным шрифтом (требуется рестарт)")]
@@ -369,7 +369,7 @@ using Microsoft.Win32;
     public string ЗагрузитьСхему
     {
       get { return schemesConfig.LoadScheme; }
-      set { SetFileName(ref schemesConfig.LoadScheme, value, "Default", schemesConfig.SchemesFolder, "cfg", true, 156 ); }
+      set { SetFileName(ref schemesConfig.LoadScheme, value, "Default", schemesConfig.SchemesFolder, "cfg", true, ClockReason.LoadScheme ); }
     }
     [Category(strSchemes)]
     [DefaultValue("Clock")]
@@ -378,7 +378,7 @@ using Microsoft.Win32;
     public string СохранитьСхему
     {
       get { return schemesConfig.SaveScheme; }
-      set { SetFileName(ref schemesConfig.SaveScheme, value, "Clock", schemesConfig.SchemesFolder, "cfg", false, 157 ); }
+      set { SetFileName(ref schemesConfig.SaveScheme, value, "Clock", schemesConfig.SchemesFolder, "cfg", false, ClockReason.SaveScheme ); }
     }
     [Category(strSchemes)]
     [DefaultValue("Week")]
@@ -387,7 +387,7 @@ using Microsoft.Win32;
     public string ЧередоватьИмя
     {
       get { return schemesConfig.RotateName; }
-      set { SetFileName(ref schemesConfig.RotateName, value, "Week", schemesConfig.SchemesFolder, "cfg", true, 158 ); }
+      set { SetFileName(ref schemesConfig.RotateName, value, "Week", schemesConfig.SchemesFolder, "cfg", true, ClockReason.RotateName ); }
     }
     [Category(strSchemes)]
     [Description("Для каталога схем - общий или пользовательский.")]
@@ -403,7 +403,7 @@ using Microsoft.Win32;
     public YesNo ЧередоватьСхемы
     {
       get { return GetYesNo(schemesConfig.RotateSchemes); }
-      set { SetYesNo(ref schemesConfig.RotateSchemes, value, 158); }
+      set { SetYesNo(ref schemesConfig.RotateSchemes, value, ClockReason.RotateSchemes); }
     }
 
     [Category(strOnTrayIcon)]
@@ -412,7 +412,7 @@ using Microsoft.Win32;
     public YesNo ТекущиеМинуты
     {
       get { return GetYesNo(clockConfig.IconDigits); }
-      set { SetYesNo(ref clockConfig.IconDigits, value, 247); }
+      set { SetYesNo(ref clockConfig.IconDigits, value, ClockReason.DigitsInIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("Текущие минуты. Показывать текущий час (вместо минут: Ctrl-Shift + I)")]
@@ -420,7 +420,7 @@ using Microsoft.Win32;
     public YesNo ТекущееДляЧаса
     {
       get { return GetYesNo(clockConfig.HourDigits); }
-      set { SetYesNo(ref clockConfig.HourDigits, value, 247); }
+      set { SetYesNo(ref clockConfig.HourDigits, value, ClockReason.DigitsInIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("Текущие минуты. Для текущего часа.\nИзначально: 'HH' (24 - 12 : HH - hh; 01 - 1 : HH - H)")]
@@ -428,7 +428,7 @@ using Microsoft.Win32;
     public string ФорматЧасa
     {
       get { return clockConfig.IconFormat; }
-      set { SetString(ref clockConfig.IconFormat, value, "HH", 247); }
+      set { SetString(ref clockConfig.IconFormat, value, "HH", ClockReason.DigitsInIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("Текущие минуты. Шрифт цифр. Изначально: 'Arial; 10'")]
@@ -436,7 +436,7 @@ using Microsoft.Win32;
     public Font ШрифтТекстаЦифр
     {
       get { return clockConfig.IconTFont; }
-      set { SetFont(ref clockConfig.IconTFont, value, 248); }
+      set { SetFont(ref clockConfig.IconTFont, value, ClockReason.IconTextFont); }
     }
     [Category(strOnTrayIcon)]
     [Description("Текущие минуты. Цвет цифр.\nИзначально: WhiteSmoke")]
@@ -444,7 +444,7 @@ using Microsoft.Win32;
     public Color ЦветТекстаЦифр
     {
       get { return clockConfig.IconTColor; }
-      set { SetColor(ref clockConfig.IconTColor, value, 250); }
+      set { SetColor(ref clockConfig.IconTColor, value, ClockReason.IconTextColor); }
     }
     [Category(strOnTrayIcon)]
     [Description("Текущие минуты. Цвет цифр для часа (BlanchedAlmond, PaleTurquoise…).\nИзначально: PaleTurquoise")]
@@ -452,7 +452,7 @@ using Microsoft.Win32;
     public Color ЦветТекстаЧасов
     {
       get { return clockConfig.IconHColor; }
-      set { SetColor(ref clockConfig.IconHColor, value, 251); }
+      set { SetColor(ref clockConfig.IconHColor, value, ClockReason.IconHourColor); }
     }
     [Category(strOnTrayIcon)]
     [Description("[Текущие минуты]. Цвет линии [не-]чётного часа (внизу).\nИзначально: DarkGray")]
@@ -460,7 +460,7 @@ using Microsoft.Win32;
     public Color ЦветЛинииЧаса
     {
       get { return clockConfig.IconLineColor; }
-      set { SetColor(ref clockConfig.IconLineColor, value, 249); }
+      set { SetColor(ref clockConfig.IconLineColor, value, ClockReason.IconLineColor); }
     }
     [Category(strOnTrayIcon)]
     [Description("[Текущие минуты]. Рисовать линию для [не-]чётного часа (внизу, Ctrl-Shift + U)")]
@@ -468,7 +468,7 @@ using Microsoft.Win32;
     public YesNo ЛинияПодЧасами
     {
       get { return GetYesNo(clockConfig.IconMarkLine); }
-      set { SetYesNo(ref clockConfig.IconMarkLine, value, 247); }
+      set { SetYesNo(ref clockConfig.IconMarkLine, value, ClockReason.DigitsInIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("[Текущие минуты]. Рисовать линию для чётного часа (Ctrl-Shift + E)")]
@@ -476,7 +476,7 @@ using Microsoft.Win32;
     public YesNo ЛинияДляЧётного
     {
       get { return GetYesNo(clockConfig.IconMarkEven); }
-      set { SetYesNo(ref clockConfig.IconMarkEven, value, 247); }
+      set { SetYesNo(ref clockConfig.IconMarkEven, value, ClockReason.DigitsInIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("Сглаживать линии стрелок")]
@@ -484,7 +484,7 @@ using Microsoft.Win32;
     public YesNo СглаживатьЛинии
     {
       get { return GetYesNo(clockConfig.IconSmoothing); }
-      set { SetYesNo(ref clockConfig.IconSmoothing, value, 119); }
+      set { SetYesNo(ref clockConfig.IconSmoothing, value, ClockReason.IconSmoothing); }
     }
     [Category(strOnTrayIcon)]
     [Description("Показывать иконку всегда, или если часы не поверх окон")]
@@ -492,7 +492,7 @@ using Microsoft.Win32;
     public YesNo Всегда
     {
       get { return GetYesNo(clockConfig.IconAlways); }
-      set { SetYesNo(ref clockConfig.IconAlways, value, 17); }
+      set { SetYesNo(ref clockConfig.IconAlways, value, ClockReason.SysTrayIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("Показывать иконку на системной панели")]
@@ -500,7 +500,7 @@ using Microsoft.Win32;
     public YesNo ИконкуНаПанель
     {
       get { return GetYesNo(clockConfig.SysTrayIcon); }
-      set { SetYesNo(ref clockConfig.SysTrayIcon, value, 17); }
+      set { SetYesNo(ref clockConfig.SysTrayIcon, value, ClockReason.SysTrayIcon); }
     }
     [Category(strOnTrayIcon)]
     [Description("Показывать дату в подсказке на языке пользователя (общем языке, или на английском)")]
@@ -508,7 +508,7 @@ using Microsoft.Win32;
     public YesNo ДатаЮзера
     {
       get { return GetYesNo(clockConfig.IconLocalized); }
-      set { SetYesNo(ref clockConfig.IconLocalized, value, 112); }
+      set { SetYesNo(ref clockConfig.IconLocalized, value, ClockReason.IconLocalized); }
     }
     [Category(strOnTrayIcon)]
     [Description("Закрашивать фон (квадрат, окружность)")]
@@ -516,7 +516,7 @@ using Microsoft.Win32;
     public YesNo ЗакраситьФон
     {
       get { return GetYesNo(clockConfig.IconFillShape); }
-      set { SetYesNo(ref clockConfig.IconFillShape, value, 113); }
+      set { SetYesNo(ref clockConfig.IconFillShape, value, ClockReason.IconFillShape); }
     }
     [Category(strOnTrayIcon)]
     [Description("Рисовать границу (квадрат, окружность)")]
@@ -524,7 +524,7 @@ using Microsoft.Win32;
     public YesNo РисоватьГраницу
     {
       get { return GetYesNo(clockConfig.IconDrawBorder); }
-      set { SetYesNo(ref clockConfig.IconDrawBorder, value, 116); }
+      set { SetYesNo(ref clockConfig.IconDrawBorder, value, ClockReason.IconDrawBorder); }
     }
     [Category(strOnTrayIcon)]
     [Description("Рисовать картинку в иконке")]
@@ -532,7 +532,7 @@ using Microsoft.Win32;
     public YesNo РисоватьКартинку
     {
       get { return GetYesNo(clockConfig.IconDrawImage); }
-      set { SetYesNo(ref clockConfig.IconDrawImage, value, 114); }
+      set { SetYesNo(ref clockConfig.IconDrawImage, value, ClockReason.IconDrawImage); }
     }
     [Category(strOnTrayIcon)]
     [Description("Рисовать стрелки")]
@@ -540,7 +540,7 @@ using Microsoft.Win32;
     public YesNo РисоватьСтрелки
     {
       get { return GetYesNo(clockConfig.IconDrawHands); }
-      set { SetYesNo(ref clockConfig.IconDrawHands, value, 194); }
+      set { SetYesNo(ref clockConfig.IconDrawHands, value, ClockReason.IconDrawHands); }
     }
   }
 

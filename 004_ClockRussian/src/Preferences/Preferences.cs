@@ -14,7 +14,7 @@ class Preferences : PreferencesBase
     public Color ТекстВнизу
     {
         get { return config.helpTextColor; }
-        set { SetColor(ref config.helpTextColor, value, 2); }
+        set { SetColor(ref config.helpTextColor, value, Reason.HelpTextColor); }
     }
 
     [Category(strPrefDesign), Description("Эта подсказка.\nИзначально: BlanchedAlmond"),
@@ -22,7 +22,7 @@ class Preferences : PreferencesBase
     public Color ФонВнизу
     {
         get { return config.helpBackColor; }
-        set { SetColor(ref config.helpBackColor, value, 1); }
+        set { SetColor(ref config.helpBackColor, value, Reason.HelpBackColor); }
     }
 
     [Category(strPrefDesign), Description("Общая область.\nИзначально: White"),
@@ -30,7 +30,7 @@ class Preferences : PreferencesBase
     public Color ФонОкна
     {
         get { return config.viewBackColor; }
-        set { SetColor(ref config.viewBackColor, value, 3); }
+        set { SetColor(ref config.viewBackColor, value, Reason.ViewBackColor); }
     }
 
     [Category(strPrefDesign), Description("Общая область.\nИзначально: Black"),
@@ -38,7 +38,7 @@ class Preferences : PreferencesBase
     public Color ТекстОкна
     {
         get { return config.viewTextColor; }
-        set { SetColor(ref config.viewTextColor, value, 4); }
+        set { SetColor(ref config.viewTextColor, value, Reason.ViewTextColor); }
     }
 
     [Category(strPrefDesign), Description("Для линий и групп.\nИзначально: AntiqueWhite"),
@@ -46,7 +46,7 @@ class Preferences : PreferencesBase
     public Color ФонЛиний
     {
         get { return config.lineBackColor; }
-        set { SetColor(ref config.lineBackColor, value, 5); }
+        set { SetColor(ref config.lineBackColor, value, Reason.LineBackColor); }
     }
 
     [Category(strPrefDesign), Description("Только для .NET 2.0" + "\nИзначально: SaddleBrown"),
@@ -54,7 +54,7 @@ class Preferences : PreferencesBase
     public Color ТекстГрупп
     {
         get { return config.lineTextColor; }
-        set { SetColor(ref config.lineTextColor, value, 6); }
+        set { SetColor(ref config.lineTextColor, value, Reason.LineTextColor); }
     }
 
     [Category(strPrefDesign), Description("Изменять шрифт, см: Общий шрифт"),
@@ -62,7 +62,7 @@ class Preferences : PreferencesBase
     public YesNo СвойШрифт
     {
         get { return GetYesNo(config.setPrefFont); }
-        set { SetYesNo(ref config.setPrefFont, value, 7); }
+        set { SetYesNo(ref config.setPrefFont, value, Reason.PrefViewFont); }
     }
 
     [Category(strPrefDesign), Description("Общий шрифт, см: Свой шрифт.\nИзначально: 'Tahoma; 9'"),
@@ -70,7 +70,7 @@ class Preferences : PreferencesBase
     public Font ОбщийШрифт
     {
         get { return config.prefViewFont; }
-        set { SetFont(ref config.prefViewFont, value, 7); }
+        set { SetFont(ref config.prefViewFont, value, Reason.PrefViewFont); }
     }
 
     /// <summary>
@@ -89,7 +89,7 @@ class Preferences : PreferencesBase
     public YesNo ПоказыватьПодсказки
     {
         get { return GetYesNo(config.showHelpPane); }
-        set { SetYesNo(ref config.showHelpPane, value, 8); }
+        set { SetYesNo(ref config.showHelpPane, value, Reason.ShowHelpPane); }
     }
 
     [Category(strPrefIsTo), Description("Начинать с закрытыми группами"),
@@ -105,7 +105,7 @@ class Preferences : PreferencesBase
     public YesNo ПрятатьПредпочтения
     {
         get { return GetYesNo(config.hideOnClose); }
-        set { SetYesNo(ref config.hideOnClose, value, 9); }
+        set { SetYesNo(ref config.hideOnClose, value, Reason.HideOnClose); }
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ class Preferences : PreferencesBase
     /// </summary>
     protected static void SetYesNo(ref bool target, YesNo source)
     {
-        SetYesNo(ref target, source, 0);
+        SetYesNo(ref target, source, Reason.Nothing);
     }
 
     /// <summary>

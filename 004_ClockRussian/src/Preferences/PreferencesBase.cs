@@ -32,7 +32,7 @@ internal class PreferencesBase
 	}
 	public static void SetInt32(ref int target, int value, int min, int max)
 	{
-		SetInt32(ref target, value, min, max, 0);
+		SetInt32(ref target, value, min, max, Reason.Nothing);
 	}
 	public static void SetInt32(ref int target, int value, byte reason)
 	{
@@ -73,7 +73,7 @@ internal class PreferencesBase
 	}
 	public static void SetFont(ref Font target, Font value)
 	{
-		SetFont(ref target, value, 0);
+		SetFont(ref target, value, Reason.Nothing);
 	}
 	public static void SetString(ref string target, string value, string defaultValue, byte reason)
 	{
