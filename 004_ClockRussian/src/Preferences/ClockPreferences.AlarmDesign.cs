@@ -13,7 +13,7 @@ partial class ClockPreferences : Preferences
   #region Общие настройки
 
 // 6b.
-  [ Category("6b. Общие. Сообщения"),
+  [ Category(strMessages),
     DefaultValue( typeof( Color ), "Linen" ),
     Description(
       "Может быть Transparent. Изначально: Linen" ) ]
@@ -26,7 +26,7 @@ partial class ClockPreferences : Preferences
         value, true, ClockReason.InfoMsgBack ); }
   }
 
-  [ Category ("6b. Общие. Сообщения"),
+  [ Category (strMessages),
     DefaultValue( typeof( Color ), "Chocolate" ),
     Description(
       "Цвет границы, если eё нет.\nИзначально: Chocolate" ) ]
@@ -40,7 +40,7 @@ partial class ClockPreferences : Preferences
     }
   }
 
-  [ Category("6b. Общие. Сообщения"),
+  [ Category(strMessages),
     DefaultValue( typeof( Color ), "Bisque" ),
     Description( "Изначально: Bisque" ) ]
   public Color ФонДиалога
@@ -52,7 +52,7 @@ partial class ClockPreferences : Preferences
         value, ClockReason.InfoDlgBack ); }
   }
 
-  [ Category("6b. Общие. Сообщения"),
+  [ Category(strMessages),
     DefaultValue( typeof( Font ), "Comic Sans MS, 10" ),
     Description(
       "Изначально: 'Comic Sans MS; 10'" ) ]
@@ -62,7 +62,7 @@ partial class ClockPreferences : Preferences
       ( ref clockConfig.InfoFont, value, ClockReason.InfoFont ); }
   }
 
-  [ Category("6b. Общие. Сообщения"),
+  [ Category(strMessages),
     DefaultValue( typeof( ButtonStyle ),
       "Системная" ),
     Description( "Дизайн кнопок - тип" ) ]
@@ -81,7 +81,7 @@ partial class ClockPreferences : Preferences
 #region Напоминалки. Дизайн
 
 // 40. Bord X
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description( "Позиция кнопки [ Выйти ]" ) ]
   public YesNo ВыйтиСлева
@@ -93,7 +93,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 70 SystemColors
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Форма использует общую раскраску" ) ]
@@ -107,7 +107,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 80. <-> 70.
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Форма использует общую системную раскраску" ) ]
@@ -120,7 +120,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 90 Gradient ...
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description( "Градиентная форма" ) ]
   public YesNo Градиентная
@@ -135,7 +135,7 @@ partial class ClockPreferences : Preferences
   }
 
   // 100 Border ...
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( FormBorder), "Нет" ),
     Description( "Тип границы окна" ) ]
   public FormBorder ГраницаОкна
@@ -149,7 +149,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 110 BoxType ...
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( BorderType),
       "Простая" ),
     Description(
@@ -165,7 +165,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 380. Alpha
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( 200 ),
     Description( "Прозрачность тонкой рамки часов.\n"
                + "255 - не прозрачно. 0 - прозрачно. "
@@ -179,7 +179,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 300. Opacity
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( 1.0 ),
     Description( "Проявленность формы. 100% - не прозрачно.\n"
                + "Изначально: 100%" ),
@@ -196,7 +196,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 120 Message Text
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description( "Изначально: Black" ) ]
   public Color ТекстСообщения
@@ -210,7 +210,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 130 Message Background
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "SeaShell" ),
     Description(
       "Может быть Transparent. Изначально: SeaShell" ) ]
@@ -226,7 +226,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 140 Clock Background
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "LightGray" ),
     Description(
       "Цвет фона часов \"в сообщении\".\n"
@@ -242,7 +242,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 140 Clock Border
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Orange" ),
     Description(
       "Цвет границы часов \"в сообщении\".\n"
@@ -258,7 +258,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 150 Text Color
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description( "Изначально: Black" ) ]
   public Color ЦветТекста
@@ -271,7 +271,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 160 Border Color
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Chocolate" ),
     Description(
       "Цвет границы, если eё нет.\nИзначально: Chocolate" ) ]
@@ -288,7 +288,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 170 Back Color
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Bisque" ),
     Description(
      "Цвет Фона формы, если не системный.\nИзначально: Bisque" ) ]
@@ -302,7 +302,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 180 Button Style
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( ButtonStyle ),
       "Подъёмная" ),
     Description(
@@ -319,7 +319,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 190 Check Style
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( ButtonStyle ),
       "Плоская" ),
     Description( "Дизайн галочек - тип" ) ]
@@ -335,7 +335,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 200 Постоянный текст ...
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color), "Black" ),
     Description(
       "Цвет для минут.\nИзначально: Black" ) ]
@@ -351,7 +351,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 210 For Title Color
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description("Цвет для назначенного времени.\n"
     + "Изначально: Black" ) ]
@@ -365,7 +365,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 220 Now title Color
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description(
       "Цвет для сейчас.\nИзначально: Black" ) ]
@@ -379,7 +379,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 230 Base Font  + 300
-  [ Category("5a. Напоминалка. Дизайн"),
+  [ Category(strAlarmDesign),
     DefaultValue( typeof( Font ), "Arial, 9" ),
     Description(
       "Общий шрифт окна. Изначально: 'Arial; 9'" ) ]
@@ -394,7 +394,7 @@ partial class ClockPreferences : Preferences
   } }
 
 // 240 Info Font
-  [ Category ("5a. Напоминалка. Дизайн"),
+  [ Category (strAlarmDesign),
     DefaultValue( typeof( Font ), "Courier New, 9" ),
     Description(
      "Шрифт окошка сообщения. Изначально: 'Courier New; 9'" ) ]
@@ -411,7 +411,7 @@ partial class ClockPreferences : Preferences
 
 #region Напоминалка. Анимация
 
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof (YesNo), "Да" ),
     Description( "Анимировать показ сообщения" ) ]
   public YesNo Анимировать
@@ -424,7 +424,7 @@ partial class ClockPreferences : Preferences
         ( ref clockConfig.AlarmAnimate, value ); }
   }
 
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof (YesNo), "Да" ),
     Description( "Анимировать скрытие сообщения" ) ]
   public YesNo СкрытиеТоже
@@ -437,7 +437,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 260.  Show +
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description( "Эффект зависит от типа анимации" ) ]
   public YesNo Скольжение
@@ -450,7 +450,7 @@ partial class ClockPreferences : Preferences
   }
 
 //270 Кр. Начала
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue(typeof (Alignment), "Центр"),
     Description(
       "Откуда начинать анимацию (край напоминалки)"
@@ -464,7 +464,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 280 Animation Time + ..
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( 250 ),
     Description(
       "Общее время анимации (мсек).\nИзначально: 250" ) ]
@@ -480,7 +480,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 330 Not Appear Togo ...
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof (YesNo), "Да" ),
     Description(
       "Скрывать в сторону откуда появилось\n"
@@ -496,7 +496,7 @@ partial class ClockPreferences : Preferences
       }
 
 // 560 Centred + ...
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof (YesNo), "Да" ),
     Description(
       "Показывать центрировано по экрану."
@@ -513,7 +513,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 350 FromSide
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "Показывать у краёв."
@@ -530,7 +530,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 360 Direction +
-  [ Category ("5c. Напоминалка. Анимация"),
+  [ Category (strAlarmAnimate),
     DefaultValue( typeof (Alignment), "Центр" ),
     Description(
       "Откуда начинать показ (край экрана)."
@@ -548,7 +548,7 @@ partial class ClockPreferences : Preferences
 
 #region Напоминалка. Надписи
     // 430
-    [ Category ("5b. Напоминалка. Надписи"),
+    [ Category (strAlarmLegend),
     DefaultValue ("Для:"),
     Description(
       "Надписи не изменяются 'сразу' - только в сообщении."
@@ -568,7 +568,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 430
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("Сообщение"),
     Description(
       "Заголовок формы. Изначально: Сообщение" ) ]
@@ -587,7 +587,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 440
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("&Сообщения"),
     Description(
       "Текст на кнопке. Изначально: &Сообщения" ) ]
@@ -605,7 +605,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 450
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("&Закрыть"),
     Description(
       "Текст на кнопке. Изначально: &Закрыть" ) ]
@@ -623,7 +623,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 460
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("Сейчас:"),
     Description(
       "Изначально: Сейчас:" ) ]
@@ -642,7 +642,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 780
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("Не показывать вовремя"),
     Description(
       "Изначально: Не показывать вовремя" ) ]
@@ -661,7 +661,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 480
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("Предварительное за"),
     Description(
       "Изначально: Предварительное за" ) ]
@@ -679,7 +679,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 490
-  [ Category ("5b. Напоминалка. Надписи"),
+  [ Category (strAlarmLegend),
     DefaultValue ("минут"),
     Description( "Изначально: минут" ) ]
   public String Минут
@@ -699,7 +699,7 @@ partial class ClockPreferences : Preferences
 
 #region Напоминалки. Поведение
 
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue ("H:mm"),
     Description(
       "H:mm <-> h:mm tt (H -> 1 - 24, h -> 1 - 12, tt - для am/pm)" ) ]
@@ -715,7 +715,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 500
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue( typeof( Font ), "Tahoma, 9" ),
     Description( "Изначально: 'Tahoma; 9'" ) ]
   public Font ШрифтДляИнфо
@@ -730,7 +730,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 510
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "Свой шрифт для инфо" ), ]
@@ -746,7 +746,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 520
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "Тотже шрифт что и в самом сообщении" ), ]
@@ -759,7 +759,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 530
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "С иконкой и толстой рамкой" ) ]
@@ -772,7 +772,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 540
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "Показывать количество напоминаний в меню" ) ]
@@ -788,7 +788,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 550
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( (byte) 9 ),
     Description(
      "Максимальные числа в меню, между 0 и 99."
@@ -805,7 +805,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 560; 5000
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue ("_"),
     Description(
      "Текст для числа напоминаний в меню > 9."
@@ -820,7 +820,7 @@ partial class ClockPreferences : Preferences
     }
   }
 
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo), "Да" ),
     Description(
       "Вести захваченные напоминалки часами" ) ]
@@ -836,7 +836,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 560
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description( "Градиентные напоминалки" ) ]
   public YesNo Градиентные
@@ -851,7 +851,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 570
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "Переключатель установки 'в любом случае'" ) ]
@@ -867,7 +867,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 580
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
       DefaultValue( typeof( YesNo), "Да" ),
     Description(
      "Цветные квадратики для 'в любом случае' и 'выбранной мелодии'" ) ]
@@ -883,7 +883,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 590
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( "!" ),
     Description(
      "Текст для 'показать в любом случае'."
@@ -902,7 +902,7 @@ partial class ClockPreferences : Preferences
 
 
 // 600
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
       "Начинать с ввода текста (или времени)" ) ]
@@ -917,7 +917,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 610
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof (ButtonStyle),
       "Стандартная" ),
     Description(
@@ -936,7 +936,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 630
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue( typeof( BorderType),
       "Утопленная" ),
     Description(
@@ -953,7 +953,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 665
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Использовать одно и тоже расположение" ) ]
@@ -969,7 +969,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 667
-  [ Category("5d. Напоминалки. Поведение"),
+  [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Использовать выбранный цвет для фона всех форм (если не общий)" ) ]
@@ -985,7 +985,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 670
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Использовать свою расцветку фона (или предоставить системе)" )]
@@ -1000,7 +1000,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 670
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Использовать свои цвета для внутреннего календарика напоминалок" ) ]
@@ -1018,7 +1018,7 @@ partial class ClockPreferences : Preferences
 
 
 // 640. From ...
-  [ Category( "5d. Напоминалки. Поведение"),
+  [ Category( strAlarmsShow),
     DefaultValue( (byte) 7 ),
     Description(
       "Максимальное кол-во установок, между 5 и 12."
@@ -1035,7 +1035,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 650. To ...
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( (byte) 2 ),
     Description(
       "Минимальное кол-во установок, между 1 и 5."
@@ -1052,7 +1052,7 @@ partial class ClockPreferences : Preferences
   }
 
 // 780
-  [ Category ("5d. Напоминалки. Поведение"),
+  [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
       "Подсказки для элементов" ), ]

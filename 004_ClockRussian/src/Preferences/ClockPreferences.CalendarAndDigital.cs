@@ -4,7 +4,7 @@ using System.Windows.Forms;
 partial class ClockPreferences: Preferences
 {
     [System.ComponentModel.Description("Цвет границы, если eё нет.\nИзначально: RoyalBlue")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(Color), "RoyalBlue")]
     public Color ЛинияГраницы
     {
@@ -12,7 +12,7 @@ partial class ClockPreferences: Preferences
       set { PreferencesBase.SetColor(ref clockConfig.MonthBounds, value, ClockReason.MonthBounds); }
     }
 
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.Description("Дни до и после текущего месяца.\nИзначально: LightSteelBlue")]
     [System.ComponentModel.DefaultValue(typeof(Color), "LightSteelBlue")]
     public Color Окружающие
@@ -22,7 +22,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: MintCream")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(Color), "MintCream")]
     public Color ОбщийТекст
     {
@@ -31,7 +31,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: SteelBlue")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(Color), "SteelBlue")]
     public Color ОбщийФон
     {
@@ -40,7 +40,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Также и для выбранного дня.\nИзначально: DarkBlue")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(Color), "DarkBlue")]
     public Color ТекстЗаголовка
     {
@@ -49,7 +49,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Также и для фона выбранного дня и окружающего текста. Изначально: AliceBlue")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(Color), "AliceBlue")]
     public Color ФонЗаголовка
     {
@@ -58,7 +58,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показывать номера недель")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo НомераНедель
     {
@@ -67,7 +67,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Вести захваченный календарь")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ВестиКалендарь
     {
@@ -76,7 +76,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показать календарь на старте программы")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ПоказатьСразу
     {
@@ -85,7 +85,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показывать кнопку закрывания если без границы")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo КнопкаЗакрытия
     {
@@ -94,7 +94,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Выравнивать календарь по краям и формам")]
-    [System.ComponentModel.Category("3a. Календарь")]
+    [System.ComponentModel.Category(strCalendar)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo Выравнивать
     {
@@ -103,7 +103,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Цвет для 3, 6, 9, 12 часов.\nИзначально: WhiteSmoke")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "WhiteSmoke")]
     public Color БольшихТочек
     {
@@ -112,7 +112,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Цвет для 5-ти минуток.\nИзначально: Aqua")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "Aqua")]
     public Color МаленькихТочек
     {
@@ -121,7 +121,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: Aquamarine")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "Aquamarine")]
     public Color МинутнойСтрелки
     {
@@ -130,7 +130,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: Red")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "Red")]
     public Color СекунднойСтрелки
     {
@@ -139,7 +139,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Цвет тонкой рамки.\nИзначально: SkyBlue")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "SkyBlue")]
     public Color ТонкойРамкиЧасов
     {
@@ -148,7 +148,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Цвет видимого фона. Для полной прозрачности см.\nЦвет Прозрачности. Изначально: DarkGray")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "DarkGray")]
     public Color БезКартинки
     {
@@ -157,7 +157,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Цвет фона полной прозрачности.\nTransparent - не устанавливать. Изначально: Transparent")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "Transparent")]
     public Color ЦветПрозрачности
     {
@@ -166,7 +166,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Caps Lock. Цвет тонкой рамки. См: Показывать - Прозрачно\nTransparent - не устанавливать. Изначально: Aqua")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "Aqua")]
     public Color CapsLock
     {
@@ -175,7 +175,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: Yellow")]
-    [System.ComponentModel.Category("4a. Часы. Цвета")]
+    [System.ComponentModel.Category(strClockColors)]
     [System.ComponentModel.DefaultValue(typeof(Color), "Yellow")]
     public Color ЧасовойСтрелки
     {
@@ -184,7 +184,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показывать цифровые часы")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo Дигитальные
     {
@@ -193,7 +193,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Автоматически увеличивать размер")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo АвтоРазмер
     {
@@ -202,7 +202,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Рисовать границу цифр")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ОкантовкаЦифр
     {
@@ -211,7 +211,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Tик-так двоеточие")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo Тикающие
     {
@@ -220,7 +220,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Шрифт для цифр.\nИзначально: 'Impact; 24'")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Font), "Impact, 24")]
     public Font  ШрифтЦифр
     {
@@ -230,7 +230,7 @@ partial class ClockPreferences: Preferences
 
     [System.ComponentModel.Description("Внутреннее: 9:05, 21:45")]
     [System.ComponentModel.DefaultValue(typeof(DigitalMode), "Текущее")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     public DigitalMode Представление
     {
       get { return clockConfig.DigitalMode; }
@@ -238,7 +238,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Для настраиваемого. Показывать am-pm")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ПоказыватьAmPm
     {
@@ -247,7 +247,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' mm'")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(" mm")]
     public string ФорматМинут
     {
@@ -256,7 +256,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: 'H '")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue("H ")]
     public string ФорматЧаса
     {
@@ -265,7 +265,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' :'")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(" :")]
     public string Разделитель
     {
@@ -274,7 +274,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' AM'")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(" AM")]
     public string ФорматДляAM
     {
@@ -283,7 +283,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Для настраиваемого.\nИзначально: ' PM'")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(" PM")]
     public string ФорматДляPM
     {
@@ -292,7 +292,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Общий размер часов в пикселях.\nИзначально: 124; 106")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Size), "124,106")]
     public Size Размеры
     {
@@ -301,7 +301,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Ширина часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 124")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(124)]
     public int РазмерX
     {
@@ -310,7 +310,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Высота часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 106")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(106)]
     public int РазмерY
     {
@@ -319,7 +319,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Сдвиг центра по X (право-лево)")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(0)]
     public int СдвигПоX
     {
@@ -328,7 +328,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Сдвиг центра по Y (верх-низ)")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(0)]
     public int СдвигПоY
     {
@@ -337,7 +337,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Как закрасить")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(FillDigits), "Градиент")]
     public FillDigits Заполнение
     {
@@ -346,7 +346,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Прозрачность границы цифр.\n255 - не прозрачно. 0 - прозрачно. Изначально: 100")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(100)]
     public int Прозрачность
     {
@@ -355,7 +355,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Толщина окантовки")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(1)]
     public int ТолщинаКрая
     {
@@ -364,7 +364,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: RoyalBlue")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Color), "RoyalBlue")]
     public Color ЦветРазделителя
     {
@@ -373,7 +373,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: DodgerBlue")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Color), "DodgerBlue")]
     public Color ЦветДляЦифири
     {
@@ -382,7 +382,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: DarkTurquoise")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Color), "DarkTurquoise")]
     public Color ЦветОкантовки
     {
@@ -391,7 +391,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Или левый. Изначально: SlateBlue")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Color), "SlateBlue")]
     public Color ЦветВерхний
     {
@@ -400,7 +400,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Изначально: DeepSkyBlue")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(Color), "DeepSkyBlue")]
     public Color ЦветГрадиента
     {
@@ -409,7 +409,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Или слево направо")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo ЦветСверхуВниз
     {
@@ -418,7 +418,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Или со вторым цветом посередине")]
-    [System.ComponentModel.Category("4g. Часы. Дигитальные")]
+    [System.ComponentModel.Category(strClockDigital)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ПолныйГрадиент
     {
@@ -427,7 +427,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Любое имя для данных часов (имя города - для часового пояса)")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     public string  АЧтоНаписать
     {
       get { return clockConfig.ClockName; }
@@ -435,7 +435,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показывать время и дату на основе заданных шаблонов")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ВСвоёмФормате
     {
@@ -444,7 +444,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Напоминалки для данных часов - с часовым сдвигом")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo Напоминалкам
     {
@@ -453,7 +453,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показывать: дата - время - день недели - заданное имя")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(WhatTheName), "Определённое")]
     public WhatTheName КакоеСодержание
     {
@@ -462,7 +462,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Где расположена надпись")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(Alignment), "Центр")]
     public Alignment КрайРасположения
     {
@@ -471,7 +471,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("H:mm <-> h:mm tt (H -> 1 - 24, h -> 1 - 12, tt - для am/pm)")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue("H:mm")]
     public string  ФорматВремени
     {
@@ -480,7 +480,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("dd.MM.yy (MMMM - месяц, yyyy - год)")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue("dd.MM.yyyy")]
     public string ШаблонДаты
     {
@@ -489,7 +489,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Показывать напоминалки для данных часов")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo Напоминалки
     {
@@ -498,7 +498,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Некоторый язык для надписи (день недели).\nИспользуйте 'Некоторый Язык' для выбора из списка.")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(System.Globalization.CultureInfo), "fr-FR")]
     public System.Globalization.CultureInfo НекоторыйЯзык
     {
@@ -507,7 +507,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Обший язык для надписей.\nИспользуйте 'Обший Язык' для выбора из списка.")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(System.Globalization.CultureInfo), "ru-RU")]
     public System.Globalization.CultureInfo ОбщийЯзыкЧасов
     {
@@ -516,7 +516,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Язык для месяцев и дней недели")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(Culture), "Общий")]
     public Culture ЯзыкНадписи
     {
@@ -525,7 +525,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Часы с надписью")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo НадписьНаЧасах
     {
@@ -534,7 +534,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Надпись с тенью")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo НадписьСТенью
     {
@@ -543,7 +543,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Надпись на стекле - поверх всего")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo НадписьНаСтекле
     {
@@ -552,7 +552,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Отступ и сдвиг от левого и правого края")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(0)]
     public int ОтступНадписиX
     {
@@ -561,7 +561,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Отступ и сдвиг от верхнего и нижнего края")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(-16)]
     public int ОтступНадписиY
     {
@@ -570,7 +570,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Сглаживать надпись")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo СгладитьКрая
     {
@@ -579,7 +579,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Добавить надпись (имя) в подсказку иконки")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo НадписьДляИконки
     {
@@ -588,7 +588,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Добавить надпись (имя) в подсказку часов")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Нет")]
     public YesNo ТакжеПодсказке
     {
@@ -597,7 +597,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Добавить надпись (имя) в заголовок сообщения")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(typeof(YesNo), "Да")]
     public YesNo ТакжеСообщению
     {
@@ -606,7 +606,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Сдвиг Тени по X (право-лево)")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(1)]
     public int СдвигТениX
     {
@@ -615,7 +615,7 @@ partial class ClockPreferences: Preferences
     }
 
     [System.ComponentModel.Description("Сдвиг Тени по Y (верх-низ)")]
-    [System.ComponentModel.Category("4c. Часы. Написать")]
+    [System.ComponentModel.Category(strClockNaming)]
     [System.ComponentModel.DefaultValue(1)]
     public int СдвигТениY
     {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
    /// </summary>
    partial class ClockPreferences:Preferences
    {
-      [Description("Расстояние для захвата (точек).\nИзначально: 32"), Category("6c. Общие. Прилипание"),
+      [Description("Расстояние для захвата (точек).\nИзначально: 32"), Category(strPlusCapture),
       DefaultValue(32)]
       public int ПромежутокЗахвата
       {
@@ -17,7 +17,7 @@ using System.Windows.Forms;
       }
 
       // Выравнивать формы по формам
-      [Category("6c. Общие. Прилипание"), Description("Выравнивать формы по формам"),
+      [Category(strPlusCapture), Description("Выравнивать формы по формам"),
       DefaultValue(YesNo.Да)]
       public YesNo ФормаЛипнетКФорме
       {
@@ -27,7 +27,7 @@ using System.Windows.Forms;
       // Выравнивать формы по часам
       [Description("Выравнивать формы по часам"), 
       DefaultValue(YesNo.Нет)]
-      [Category("6c. Общие. Прилипание")]
+      [Category(strPlusCapture)]
       public YesNo ФормаЛипнетКЧасам
       {
          get { return GetYesNo(clockConfig.AlignByClock); } set { SetYesNo(ref clockConfig.AlignByClock, value, ClockReason.AlignByClock); }
@@ -35,7 +35,7 @@ using System.Windows.Forms;
       /// <summary>
       /// Часы выравниваются по линиям
       /// </summary>
-      [Category("6c. Общие. Прилипание"), Description("Захват часов решёткой"),
+      [Category(strPlusCapture), Description("Захват часов решёткой"),
       DefaultValue(YesNo.Нет)]
       public YesNo ЧасыРешёткой
       {
@@ -45,7 +45,7 @@ using System.Windows.Forms;
       /// <summary>
       /// Часы выравниваются по границам экрана
       /// </summary>
-      [Category("6c. Общие. Прилипание"), Description("Захват часов краем экрана"),
+      [Category(strPlusCapture), Description("Захват часов краем экрана"),
       DefaultValue(YesNo.Да)]
       public YesNo ЧасыЭкраном
       {
@@ -56,7 +56,7 @@ using System.Windows.Forms;
       /// Шаг решётки с которым выравнивается положение часов
       /// </summary>
       [Description("Размер решётки выравнивания (точек).\nИзначально: 64"),
-      Category("6c. Общие. Прилипание"), DefaultValue(64)]
+      Category(strPlusCapture), DefaultValue(64)]
       public int ШагРешётки
       {
          get { return clockConfig.DeltaGrid; } set { SetInt32(ref clockConfig.DeltaGrid, value, 8,256, ClockReason.DeltaGrid); }

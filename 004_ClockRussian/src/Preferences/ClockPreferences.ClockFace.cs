@@ -15,7 +15,7 @@ internal partial class ClockPreferences: Preferences {
 	/// сдвиг часов для часового пояса
 	/// </summary>
 	[DefaultValue(0),
-	Category("4c. Часы. Написать"),
+	Category(strClockNaming),
 	Description("+-: для ассоциации часов с некоторым часовым поясом (городом)")]
 	public int СдвигЧасовой {
 		get { return clockConfig.ShiftHour; }
@@ -26,7 +26,7 @@ internal partial class ClockPreferences: Preferences {
 	/// цвет надписи
 	/// </summary>
 	[DefaultValue(typeof(Color), "Azure"),
-	Category("4c. Часы. Написать"),
+	Category(strClockNaming),
 	Description("Изначально: Azure")]
 	public Color ЦветНадписи {
 		get { return clockConfig.NameColorFore; }
@@ -37,7 +37,7 @@ internal partial class ClockPreferences: Preferences {
 	/// цвет тени надписи
 	/// </summary>
 	[DefaultValue(typeof(Color), "Black"),
-	Category("4c. Часы. Написать"),
+	Category(strClockNaming),
 	Description("Изначально: Black")]
 	public Color ЦветТени {
 		get { return clockConfig.NameColorBack; }
@@ -48,7 +48,7 @@ internal partial class ClockPreferences: Preferences {
 	/// шрифт надписи
 	/// </summary>
 	[DefaultValue(typeof(Font), "Arial, 10"),
-	Category("4c. Часы. Написать"),
+	Category(strClockNaming),
 	Description("Шрифт для надписи.\nИзначально: 'Arial; 10'")]
 	public Font ШрифтНадписи {
 		get { return clockConfig.NameFont; }
@@ -61,7 +61,7 @@ internal partial class ClockPreferences: Preferences {
 	/// изображение показывать
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Рисовать рисунок ?")]
 	public YesNo Изображение {
 		get { return GetYesNo(clockConfig.DrawImage); }
@@ -72,7 +72,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Менять изображение при изменении обоев
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Изменять рисунок согласно обоям " +
 		"(на старте программы или меняющиеся)")]
 	public YesNo ОбоиСтола {
@@ -84,7 +84,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Менять изображение при изменении обоев - когда Меняющиеся
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Изменять рисунок согласно обоям " +
 		"(если обои - меняющиеся)\nCtrl[-Shift]-W - установить на текущие обои")]
 	public YesNo Меняющиеся {
@@ -96,7 +96,7 @@ internal partial class ClockPreferences: Preferences {
 	/// картинку чередовать по дням недели
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Нет"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Свой рисунок на каждый день недели.\n" +
 		"Понедельник - Воскресенье -> Имя1 - Имя7.")]
 	public YesNo ЧередоватьРисунок {
@@ -108,7 +108,7 @@ internal partial class ClockPreferences: Preferences {
 	/// тип рисования картинки
 	/// </summary>
 	[DefaultValue( typeof(DrawType), "Stretched"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Как размещать рисунок внутри. " +
 		"Proportional - массштабировать, " +
 		"Tiled - черепицей, " +
@@ -121,7 +121,7 @@ internal partial class ClockPreferences: Preferences {
 
 	/// <summary>Clock Top</summary>
 	[DefaultValue( 0),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сдвиг края рисунка от края часов " +
 	"(может быть < 0)")]
 	public int Сверху {
@@ -131,7 +131,7 @@ internal partial class ClockPreferences: Preferences {
 
 	/// <summary>Clock Left</summary>
 	[DefaultValue(0),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сдвиг края рисунка от края часов " +
 	"(может быть < 0)")]
 	public int Слева {
@@ -141,7 +141,7 @@ internal partial class ClockPreferences: Preferences {
 
 	/// <summary>Clock Bottom</summary>
 	[DefaultValue(0),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сдвиг края рисунка от края часов " +
 	"(может быть < 0)")]
 	public int Снизу {
@@ -151,7 +151,7 @@ internal partial class ClockPreferences: Preferences {
 
 	/// <summary>Clock Right</summary>
 	[DefaultValue(0),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сдвиг края рисунка от края часов " +
 	"(может быть < 0)")]
 	public int Справа {
@@ -161,7 +161,7 @@ internal partial class ClockPreferences: Preferences {
 
 	/// <summary>Clock Sides</summary>
 	[DefaultValue( -10),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сдвиг края рисунка от края часов (может быть < 0, Изначально: -10)")]
 	public int ОтСторон {
 		get { return clockConfig.ClipSides; }
@@ -172,7 +172,7 @@ internal partial class ClockPreferences: Preferences {
 	/// файл со своим изображением
 	/// </summary>
 	[DefaultValue( "Clock"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Рисунок, .png - предпочтительный тип файла"),
 	Editor(typeof(OpenFileEditor), typeof(UITypeEditor))]
 	public string ФайлИзображения {
@@ -186,7 +186,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер: сторона часов
 	/// </summary>
 	[DefaultValue( typeof(Size), "124,106"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Общий размер часов в пикселях.\nИзначально: 124; 106")]
 	public Size Стороны {
 		get { return Program.MainForm.ClientSize; }
@@ -197,7 +197,7 @@ internal partial class ClockPreferences: Preferences {
 	/// ширина равна высоте, или независимы
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сохранять равными высоту и ширину")]
 	public YesNo ШиринаРавнаВысоте {
 		get { return GetYesNo(clockConfig.KeepSquare); }
@@ -208,7 +208,7 @@ internal partial class ClockPreferences: Preferences {
 	/// ширина и высота вместе, или независимы
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4d. Часы. Картинка"),
+	Category(strClockPicture),
 	Description("Сохранять высоту и ширину в постоянной пропорции")]
 	public YesNo ТажеФорма {
 		get { return GetYesNo(clockConfig.KeepRatio); }
@@ -221,7 +221,7 @@ internal partial class ClockPreferences: Preferences {
 	/// стартовать часы с Запуском
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Запускать часы при старте компьютера")]
 	public YesNo Автоматически {
 		get { return GetYesNo(clockConfig.OnStartUp); }
@@ -232,7 +232,7 @@ internal partial class ClockPreferences: Preferences {
 	/// проверка границ монитора при активации
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Проверять на выход за границы монитора - при активации")]
 	public YesNo ГраницыЧасовА {
 		get { return GetYesNo(clockConfig.TestBoundsOnActivated); }
@@ -243,7 +243,7 @@ internal partial class ClockPreferences: Preferences {
 	/// проверка границ монитора каждую минуту
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Нет"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Проверять на выход за границы монитора - каждую минуту")]
 	public YesNo ГраницыЧасовМ {
 		get { return GetYesNo(clockConfig.TestBoundsEveryMinute); }
@@ -254,7 +254,7 @@ internal partial class ClockPreferences: Preferences {
 	/// будилки будут появляться в этих часах
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Показывать напоминалки для данных часов")]
 	public YesNo Напоминалками {
 		get { return GetYesNo(clockConfig.ShowAlarms); }
@@ -265,7 +265,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показывать 'Да' и 'Нет' при измениниях
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Показывать 'Да' и 'Нет' при изменении через меню,…")]
 	public YesNo ДаНетЗначения {
 		get { return GetYesNo(clockConfig.ShowValues); }
@@ -276,7 +276,7 @@ internal partial class ClockPreferences: Preferences {
 	/// делать часы поверх окон при выводе на передний план
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Сделать часы 'поверх окон' при выводе их на передний план")]
 	public YesNo СтавитьНаверх {
 		get { return GetYesNo(clockConfig.TopOnActivate); }
@@ -287,7 +287,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Показывать :: Hide часы 
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Показывать часы на экране вообще")]
 	public YesNo ЧасыНаЭкране {
 		get { return GetYesNo(clockConfig.ShowClock); }
@@ -298,7 +298,7 @@ internal partial class ClockPreferences: Preferences {
 	/// шаг для перемещения и для размера часов свой
 	/// </summary>
 	[DefaultValue( 2),
-	Category("4e. Часы. Поведение"),
+	Category(strClockIsTo),
 	Description("Шаг перемещения и изменения размера часов. Alt, Shift: x 4. Изначально: 2")]
 	public int ШагИзменения {
 		get { return clockConfig.PlusStep; }
@@ -311,7 +311,7 @@ internal partial class ClockPreferences: Preferences {
 	/// видимость
 	/// </summary>
 	[DefaultValue(typeof(Double), "1"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Активные часы. 100% - не прозрачно. Изначально: 100%"),
 	TypeConverter(typeof(OpacityConverter))]
 	public Double ВидимостьАктив {
@@ -323,7 +323,7 @@ internal partial class ClockPreferences: Preferences {
 	/// видимость пассивной формы
 	/// </summary>
 	[DefaultValue( typeof(Double), "0.9"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Неактивные часы. 100% - не прозрачно. Изначально: 90%"),
 	TypeConverter(typeof(OpacityConverter))]
 	public Double ВидимостьПассив {
@@ -335,7 +335,7 @@ internal partial class ClockPreferences: Preferences {
 	/// сглаживание линий края
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Сглаживать линии края")]
 	public YesNo СглаживатьКрай {
 		get { return GetYesNo(clockConfig.SmoothEdge); }
@@ -346,7 +346,7 @@ internal partial class ClockPreferences: Preferences {
 	/// сглаживание точек минут и часов
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Нет"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Сглаживать точки минут и часов")]
 	public YesNo СглаживатьТочки {
 		get { return GetYesNo(clockConfig.SmoothDots); }
@@ -357,7 +357,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показать большие точки на кружочке
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Рисовать 15-ти минутные точки")]
 	public YesNo БольшиеТочки {
 		get { return GetYesNo(clockConfig.DrawBigs); }
@@ -368,7 +368,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показать Тонкие точки
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Рисовать 5-ти минутные точки")]
 	public YesNo МаленькиеТочки {
 		get { return GetYesNo(clockConfig.DrawSmalls); }
@@ -379,7 +379,7 @@ internal partial class ClockPreferences: Preferences {
 	/// формат даты
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Показывать дату в подсказке на языке пользователя (общем языке, или на английском)")]
 	public YesNo НаЯзыкеЮзера {
 		get { return GetYesNo(clockConfig.Localized); }
@@ -390,7 +390,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер: сторона часов
 	/// </summary>
 	[DefaultValue(typeof(Size), "124,106"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Общий размер часов в пикселях.\nИзначально: 124; 106")]
 	public Size РазмерЧасов {
 		get { return Program.MainForm.ClientSize; }
@@ -401,7 +401,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Ширина
 	/// </summary>
 	[DefaultValue(124),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Ширина часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 124")]
 	public int РазмерПоX {
 		get { return clockConfig.AnalogSizeX; }
@@ -412,7 +412,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Высота
 	/// </summary>
 	[DefaultValue(106),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Высота часов в пикселях по-умолчанию (Ctrl-H. Shift - Обратное). Изначально: 106")]
 	public int РазмерПоY {
 		get { return clockConfig.AnalogSizeY; }
@@ -423,7 +423,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показывать текущую дату в подсказке
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Показывать текущую дату в подсказке")]
 	public YesNo ТекущаяДата {
 		get { return GetYesNo(clockConfig.ShowDate); }
@@ -434,7 +434,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показывать текущее время в подсказке
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Показывать текущее время в подсказке")]
 	public YesNo ТекущееВремя {
 		get { return GetYesNo(clockConfig.ShowTime); }
@@ -445,7 +445,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показывать подсказки для щелчков мышью
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Нет"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Показывать подсказки для щелчков мыщью")]
 	public YesNo Подсказки {
 		get { return GetYesNo(clockConfig.ShowTips); }
@@ -456,7 +456,7 @@ internal partial class ClockPreferences: Preferences {
 	/// ширина равна высоте, или независимы
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Сохранять равными высоту и ширину")]
 	public YesNo ФормаКвадрата {
 		get { return GetYesNo(clockConfig.KeepSquare); }
@@ -467,7 +467,7 @@ internal partial class ClockPreferences: Preferences {
 	/// ширина и высота вместе, или независимы
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Сохранять высоту и ширину в постоянной пропорции")]
 	public YesNo ТажеПропорция {
 		get { return GetYesNo(clockConfig.KeepRatio); }
@@ -478,7 +478,7 @@ internal partial class ClockPreferences: Preferences {
 	/// сдвиг точек от краёв
 	/// </summary>
 	[DefaultValue(0),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Сдвиг точек от краёв")]
 	public int ТочкиОтКрая {
 		get { return clockConfig.ShiftDots; }
@@ -489,7 +489,7 @@ internal partial class ClockPreferences: Preferences {
 	/// тонкая рамка 
 	/// </summary>
 	[DefaultValue(typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Тонкая рамка для оформления")]
 	public YesNo ТонкаяРамка {
 		get { return GetYesNo(clockConfig.DrawBorder); }
@@ -500,7 +500,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Толщина границы часов
 	/// </summary>
 	[DefaultValue( 1),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Толщина тонкой рамки")]
 	public int ТолщинаРамки {
 		get { return clockConfig.BorderWidth; }
@@ -511,7 +511,7 @@ internal partial class ClockPreferences: Preferences {
 	/// прозрачность тонкой рамки
 	/// </summary>
 	[DefaultValue( 100),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Прозрачность тонкой рамки.\n255 - не прозрачно. 0 - прозрачно. Изначально: 100")]
 	public int Прозрачна {
 		get { return clockConfig.BorderAlpha; }
@@ -522,7 +522,7 @@ internal partial class ClockPreferences: Preferences {
 	/// прозрачность рамки в случае CapsLock
 	/// </summary>
 	[DefaultValue( 160),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Caps Lock. Прозрачность рамки. См: Цвета - CapsLock\n" +
 		"255 - не прозрачно. 0 - прозрачно. Изначально: 160")]
 	public int Прозрачно {
@@ -534,7 +534,7 @@ internal partial class ClockPreferences: Preferences {
 	/// точки на одинаковом расстоянии от центра
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Рисовать точки на одинаковом расстоянии от центра")]
 	public YesNo ТочкиПоКругу {
 		get { return GetYesNo(clockConfig.DotsOnRound); }
@@ -545,7 +545,7 @@ internal partial class ClockPreferences: Preferences {
 	/// округлённость или обрубленность
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Рисовать округлённые или обрубленные углы")]
 	public YesNo Округлённые {
 		get { return GetYesNo(clockConfig.RoundEdge); }
@@ -556,7 +556,7 @@ internal partial class ClockPreferences: Preferences {
 	/// radius of corners
 	/// </summary>
 	[DefaultValue( 2),
-	Category("4f.  Часы. Показывать"),
+	Category(strClockShow),
 	Description("Радиус округлённых углов. Менее 6 - часть целого.\n" +
 		"Отрицательный - обрубленность углов (в процентах)")]
 	public int Округлённость {
@@ -570,7 +570,7 @@ internal partial class ClockPreferences: Preferences {
 	/// сдвиг центра по Y
 	/// </summary>
 	[DefaultValue( 0),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Сдвиг центра по Y (верх-низ)")]
 	public int Вверх {
 		get { return clockConfig.ShiftByY; }
@@ -581,7 +581,7 @@ internal partial class ClockPreferences: Preferences {
 	/// сдвиг центра по X
 	/// </summary>
 	[DefaultValue( 0),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Сдвиг центра по X (право-лево)")]
 	public int Вправо {
 		get { return clockConfig.ShiftByX; }
@@ -593,7 +593,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер для всех стрелок
 	/// </summary>
 	[DefaultValue( 0),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Размер стрелок: -20 … +20")]
 	public int СтрелкиПлюс {
 		get { return clockConfig.DeltaHands; }
@@ -604,7 +604,7 @@ internal partial class ClockPreferences: Preferences {
 	/// рисовать секундную стрелку
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Рисовать секундную стрелку")]
 	public YesNo Секундная {
 		get { return GetYesNo(clockConfig.DrawSecHand); }
@@ -615,7 +615,7 @@ internal partial class ClockPreferences: Preferences {
 	/// рисовать стрелки
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Рисовать стрелки")]
 	public YesNo СтрелкиЧасов {
 		get { return GetYesNo(clockConfig.DrawHands); }
@@ -626,7 +626,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер хвостика всех стрелок
 	/// </summary>
 	[DefaultValue( 10),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 10")]
 	public int ЗадВсех {
 		get { return clockConfig.AllBack; }
@@ -637,7 +637,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер хвостика часовой стрелки
 	/// </summary>
 	[DefaultValue( 10),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 10")]
 	public int ЗадЧасовой {
 		get { return clockConfig.HourBack; }
@@ -648,7 +648,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер хвостика минутной стрелки
 	/// </summary>
 	[DefaultValue( 15),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 15")]
 	public int ЗадМинут {
 		get { return clockConfig.MinuteBack; }
@@ -659,7 +659,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Размер хвостика секундной стрелки
 	/// </summary>
 	[DefaultValue( 20),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Задняя часть стрелок (в процентах: -75 … +75). Изначально: 20")]
 	public int ЗадСекунд {
 		get { return clockConfig.SecondBack; }
@@ -670,7 +670,7 @@ internal partial class ClockPreferences: Preferences {
 	/// показывать внутренний кружочек
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Внутренний кружок - маленький")]
 	public YesNo МалыйКруг {
 		get { return GetYesNo(clockConfig.SmallCircle); }
@@ -681,7 +681,7 @@ internal partial class ClockPreferences: Preferences {
 	/// антиалиасинг стрелок часов
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Сглаживать линии стрелок")]
 	public YesNo Сглаживать {
 		get { return GetYesNo(clockConfig.SmoothHand); }
@@ -692,7 +692,7 @@ internal partial class ClockPreferences: Preferences {
 	/// одна часть или отдельные задние части стрелок
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Нет"),
-	Category("4b. Часы. Стрелки"),
+	Category(strClockHands),
 	Description("Задняя часть стрелок  - одна пропорция")]
 	public YesNo ОднаЧасть {
 		get { return GetYesNo(clockConfig.OneBack); }
@@ -705,7 +705,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Градиентная форма
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Градиентная форма")]
 	public YesNo Градиент {
 		get { return GetYesNo(clockConfig.InfoGradient); }
@@ -716,7 +716,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Общие цвета формы
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Форма использует общую раскраску")]
 	public YesNo ОбщиеЦвета {
 		get { return GetYesNo(clockConfig.CommonInfo); }
@@ -727,7 +727,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Системные цвета формы
 	/// </summary>
 	[DefaultValue( typeof(YesNo), "Да"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Форма использует общую системную раскраску")]
 	public YesNo ОдетаВСтиле {
 		get { return GetYesNo(clockConfig.SystemInfo); }
@@ -738,7 +738,7 @@ internal partial class ClockPreferences: Preferences {
 	/// Форма border
 	/// </summary>
 	[DefaultValue(typeof(FormBorder) , "Нет"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Тип границы окна")]
 	public FormBorder Обрамление {
 		get { return clockConfig.InfoBorder; }
@@ -749,7 +749,7 @@ internal partial class ClockPreferences: Preferences {
 	/// граница текста сообщения
 	/// </summary>
 	[DefaultValue( typeof(BorderType), "Простая"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Тип границы текста сообщения")]
 	public BorderType Граница {
 		get { return clockConfig.MessageEdge; }
@@ -760,7 +760,7 @@ internal partial class ClockPreferences: Preferences {
 	/// прозрачность сообщения
 	/// </summary>
 	[DefaultValue(typeof(Double), "1"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("100% - не прозрачно. Изначально: 100%"),
 	TypeConverter(typeof(OpacityConverter))]
 	public Double Проявленная {
@@ -772,7 +772,7 @@ internal partial class ClockPreferences: Preferences {
 	/// цвет текста в окошке
 	/// </summary>
 	[DefaultValue(typeof(Color), "Black"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Цвет сообщения. Изначально: Black")]
 	public Color ТекстИнфы {
 		get { return clockConfig.InfoMsgText; }
@@ -783,7 +783,7 @@ internal partial class ClockPreferences: Preferences {
 	/// цвет всего - времени, календаря
 	/// </summary>
 	[DefaultValue(typeof(Color), "Black"),
-	Category("6b. Общие. Сообщения"),
+	Category(strMessages),
 	Description("Цвет остального. Изначально: Black")]
 	public Color ТекстВсего {
 		get { return clockConfig.InfoDlgText; }

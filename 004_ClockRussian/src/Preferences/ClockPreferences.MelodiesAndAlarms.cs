@@ -7,7 +7,7 @@ using System.Drawing;
     {
         #region Представления
 
-        [Category("6c. Общие. Прилипание")]
+        [Category(strPlusCapture)]
         [Description("Выравнивать формы вообще")]
         [DefaultValue(YesNo.Да)]
         public YesNo ЗахватФорм
@@ -16,7 +16,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.CaptureForms, value, ClockReason.CaptureForms); }
         }
 
-        [Category("6c. Общие. Прилипание")]
+        [Category(strPlusCapture)]
         [Description("Вести формы независимо от состояния захвата")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ВестиВсеФормы
@@ -25,7 +25,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.LeadAllForms, value, ClockReason.LeadAllForms); }
         }
 
-        [Category("6c. Общие. Прилипание")]
+        [Category(strPlusCapture)]
         [Description("Захват часов вообще")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ЗахватЧасов
@@ -34,7 +34,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.CaptureClock, value, ClockReason.CaptureClock); }
         }
 
-        [Category("6c. Общие. Прилипание")]
+        [Category(strPlusCapture)]
         [Description("Вести захваченные формы")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ВестиФормы
@@ -44,7 +44,7 @@ using System.Drawing;
         }
 
 
-        [Category("6c. Общие. Прилипание")]
+        [Category(strPlusCapture)]
         [Description("Выравнивать формы по экрану")]
         [DefaultValue(YesNo.Да)]
         public YesNo ЗахватЭкраном
@@ -53,7 +53,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.AlignByScreen, value, ClockReason.AlignByScreen); }
         }
 
-        [Category("6c. Общие. Прилипание")]
+        [Category(strPlusCapture)]
         [Description("Выравнивать формы по внутренней решётке")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ПоЛиниямРешётки
@@ -68,7 +68,7 @@ using System.Drawing;
 
         #region Представления
 
-        [Category("5d. Напоминалки. Поведение")]
+        [Category(strAlarmsShow)]
         [Description("Сколько дней сохранять старые сообщения (7).\n" +
                      "Смотрите также: СтиратьСтарые")]
         [DefaultValue(7)]
@@ -78,7 +78,7 @@ using System.Drawing;
             get { return clockConfig.KeepAlarms; }
         }
 
-        [Category("5d. Напоминалки. Поведение")]
+        [Category(strAlarmsShow)]
         [Description("Когда стирать старые сообщения.\n" +
                     "Смотрите также: СохранятьСтарые")]
         [DefaultValue(ClearPast.ЧерезНесколькоДней)]
@@ -88,7 +88,7 @@ using System.Drawing;
             get { return clockConfig.ClearPast; }
         }
 
-        [Category("5d. Напоминалки. Поведение")]
+        [Category(strAlarmsShow)]
         [Description("Напоминалки для Alt + Клик\n" +
                     "Изначально: Сегодня")]
         [DefaultValue(AlarmDays.Сегодня)]
@@ -98,7 +98,7 @@ using System.Drawing;
             get { return clockConfig.AltAlarms; }
         }
 
-        [Category("5d. Напоминалки. Поведение")]
+        [Category(strAlarmsShow)]
         [Description("Напоминалки для Shift + Клик\n" +
                     "Изначально: НекоторыеДни")]
         [DefaultValue(AlarmDays.НекоторыеДни)]
@@ -108,7 +108,7 @@ using System.Drawing;
             get { return clockConfig.ShiftAlarms; }
         }
 
-        [Category("5d. Напоминалки. Поведение")]
+        [Category(strAlarmsShow)]
         [Description("Напоминалки для Ctrl-Alt + Клик\n" +
                     "Изначально: Завтра")]
         [DefaultValue(AlarmDays.Завтра)]
@@ -118,7 +118,7 @@ using System.Drawing;
             get { return clockConfig.CtrlAltAlarms; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Промежуток для предварительного сообщения (мин).\n" +
                      "Между 0 и 30. Изначально: 5")]
         [DefaultValue((byte)5)]
@@ -128,7 +128,7 @@ using System.Drawing;
             get { return clockConfig.PriorTime; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Сколько минут добавить к текущему времени для нового сообщения. " +
                      "Между 1 и 60. Изначально: 10")]
         [DefaultValue((byte)10)]
@@ -138,7 +138,7 @@ using System.Drawing;
             get { return clockConfig.TimePlusA; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Ctrl + Клик промежуток. " +
                      "Между 1 и 120. Изначально: 20")]
         [DefaultValue((byte)20)]
@@ -148,7 +148,7 @@ using System.Drawing;
             get { return clockConfig.TimePlusB; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Shift + Клик промежуток. " +
                      "Между 1 и 180. Изначально: 30")]
         [DefaultValue((byte)30)]
@@ -158,7 +158,7 @@ using System.Drawing;
             get { return clockConfig.TimePlusC; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Ctrl-Shift + Клик промежуток. " +
                      "Между 1 и 240.\nИзначально: 60")]
         [DefaultValue((byte)60)]
@@ -168,7 +168,7 @@ using System.Drawing;
             get { return clockConfig.TimePlusD; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Округлять минуты до… " +
                      "Между 5 и 30. Изначально: 5")]
         [DefaultValue((byte)5)]
@@ -178,7 +178,7 @@ using System.Drawing;
             get { return clockConfig.RoundTime; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Сколько секунд показывать сообщение. " +
                      "Изначально: 0")]
         [DefaultValue(0)]
@@ -188,7 +188,7 @@ using System.Drawing;
             get { return clockConfig.AlarmTimeOver; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Повторять мелодии сообщений вообще.")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ПовторМелодии
@@ -197,7 +197,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.ReplaySound, value); }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Сколько раз (+) повторять мелодию. " +
                      "'-1' - пока показано сообщение.")]
         [DefaultValue(5)]
@@ -207,7 +207,7 @@ using System.Drawing;
             get { return clockConfig.ReplayCount; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("На сколько секунд задержать повторение мелодии.")]
         [DefaultValue(5)]
         public int ПовторОжидает
@@ -216,7 +216,7 @@ using System.Drawing;
             get { return clockConfig.ReplayPause; }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Повторять мелодию также для предварительного сообщения.")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ПовторПервого
@@ -225,7 +225,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.ReplayPrior, value); }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Повторять мелодию если только показано сообщение.")]
         [DefaultValue(YesNo.Да)]
         public YesNo ПовторПоказан
@@ -234,7 +234,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.ReplayShown, value); }
         }
 
-        [Category("5e. Напоминалки. Промежутки")]
+        [Category(strAlarmsTimes)]
         [Description("Проигрывать мелодию также для предварительного сообщения.")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ПредПроигрывание
@@ -244,7 +244,7 @@ using System.Drawing;
         }
 
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Использовать свою расцветку фона (или предоставить системе)")]
         [DefaultValue(YesNo.Да)]
         public YesNo ЦветныеФормы
@@ -253,7 +253,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.DrawAlarms, value, ClockReason.AlarmColors); }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Использовать выбранный цвет для фона всех форм (если не общий)")]
         [DefaultValue(YesNo.Да)]
         public YesNo ФонОдин
@@ -262,7 +262,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.AlarmOneColor, value, ClockReason.AlarmOneColor); }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Использовать общий цвет для фона форм")]
         [DefaultValue(YesNo.Да)]
         public YesNo ФонОбщий
@@ -271,7 +271,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.CommonDays, value, ClockReason.CommonDays); }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Использовать общий системный цвет для фона форм")]
         [DefaultValue(YesNo.Да)]
         public YesNo ФонСистемы
@@ -280,7 +280,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.SystemDays, value, ClockReason.SystemDays); }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Градиентные напоминалки")]
         [DefaultValue(YesNo.Да)]
         public YesNo ФонГрадиентом
@@ -289,7 +289,7 @@ using System.Drawing;
             set { Preferences.SetYesNo(ref clockConfig.Gradiented, value, ClockReason.Gradiented); }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: Linen")]
         [DefaultValue(typeof(Color), "Linen")]
         public Color КаждыйДень
@@ -298,7 +298,7 @@ using System.Drawing;
             get { return clockConfig.EveryDayBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: Bisque")]
         [DefaultValue(typeof(Color), "Bisque")]
         public Color ПрошедшиеДни
@@ -307,7 +307,7 @@ using System.Drawing;
             get { return clockConfig.PastDaysBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: OldLace")]
         [DefaultValue(typeof(Color), "OldLace")]
         public Color НекоторыеДни
@@ -316,7 +316,7 @@ using System.Drawing;
             get { return clockConfig.SomeDaysBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: PapayaWhip")]
         [DefaultValue(typeof(Color), "PapayaWhip")]
         public Color Сегодня
@@ -325,7 +325,7 @@ using System.Drawing;
             get { return clockConfig.ThisDaysBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: NavajoWhite")]
         [DefaultValue(typeof(Color), "NavajoWhite")]
         public Color Завтра
@@ -334,7 +334,7 @@ using System.Drawing;
             get { return clockConfig.TomorrowBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: AntiqueWhite")]
         [DefaultValue(typeof(Color), "AntiqueWhite")]
         public Color ВыходныеДни
@@ -343,7 +343,7 @@ using System.Drawing;
             get { return clockConfig.HoliDaysBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: BlanchedAlmond")]
         [DefaultValue(typeof(Color), "BlanchedAlmond")]
         public Color РабочиеДни
@@ -352,7 +352,7 @@ using System.Drawing;
             get { return clockConfig.WorkDaysBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Цвет фона сообщения в поле ввода\n" +
                      "Изначально: White")]
         [DefaultValue(typeof(Color), "White")]
@@ -362,7 +362,7 @@ using System.Drawing;
             get { return clockConfig.MessagesBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Цвет текста сообщения в поле ввода\n" +
                      "Изначально: Black")]
         [DefaultValue(typeof(Color), "Black")]
@@ -372,7 +372,7 @@ using System.Drawing;
             get { return clockConfig.MessagesText; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Изначально: Black")]
         [DefaultValue(typeof(Color), "Black")]
         public Color ТекстаДляВсех
@@ -381,7 +381,7 @@ using System.Drawing;
             get { return clockConfig.AlarmAllText; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Цвет текста в поле ввода времени предварительного сообщения\n" +
                      "Изначально: Black")]
         [DefaultValue(typeof(Color), "Black")]
@@ -391,7 +391,7 @@ using System.Drawing;
             get { return clockConfig.PriorMinText; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Цвет для фона форм (если не общий). " +
                      "Изначально: Bisque")]
         [DefaultValue(typeof(Color), "Bisque")]
@@ -401,7 +401,7 @@ using System.Drawing;
             get { return clockConfig.AlarmAllBack; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Квадратик показа. Изначально: Aqua")]
         [DefaultValue(typeof(Color), "Aqua")]
         public Color ВЛюбомСлучае
@@ -410,7 +410,7 @@ using System.Drawing;
             get { return clockConfig.AnywaySign; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Квадратик мелодии. Изначально: Lime")]
         [DefaultValue(typeof(Color), "Lime")]
         public Color ВыборМелодия
@@ -419,7 +419,7 @@ using System.Drawing;
             get { return clockConfig.SoundSign; }
         }
 
-        [Category("5f.  Напоминалки. Цвета")]
+        [Category(strAlarmsColors)]
         [Description("Квадратик 'открыть'. Изначально: Gold")]
         [DefaultValue(typeof(Color), "Gold")]
         public Color ВыборОткрыть
@@ -429,7 +429,7 @@ using System.Drawing;
         }
 
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Cистемный звук для часа")]
         [DefaultValue("Chimes")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -439,7 +439,7 @@ using System.Drawing;
             get { return clockConfig.SysNewHour; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Мелодия для часа")]
         [DefaultValue("NewHour")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -449,7 +449,7 @@ using System.Drawing;
             get { return clockConfig.UsrNewHour; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Cистемный звук для получаса")]
         [DefaultValue("Recycle")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -459,7 +459,7 @@ using System.Drawing;
             get { return clockConfig.SysNewHalf; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Мелодия для получаса")]
         [DefaultValue("NewHalf")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -469,7 +469,7 @@ using System.Drawing;
             get { return clockConfig.UsrNewHalf; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Cистемный звук для сообщения")]
         [DefaultValue("Notify")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -479,7 +479,7 @@ using System.Drawing;
             get { return clockConfig.SysAlarm; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Мелодия для сообщения")]
         [DefaultValue("Alarm")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -489,7 +489,7 @@ using System.Drawing;
             get { return clockConfig.UsrAlarm; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Cистемный звук для четверти часа")]
         [DefaultValue("Start")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -499,7 +499,7 @@ using System.Drawing;
             get { return clockConfig.SysQuarter; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Мелодия для четверти часа")]
         [DefaultValue("Quarter")]
         [EditorAttribute(typeof(OpenFileEditor), typeof(UITypeEditor))]
@@ -509,7 +509,7 @@ using System.Drawing;
             get { return clockConfig.UsrQuarter; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Не проигрывать мелодии сообщений пока кто-то спит")]
         [DefaultValue(YesNo.Да)]
         public YesNo ВремяСообщений
@@ -518,7 +518,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.SleepAlarm); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Не проигрывать каждые … пока кто-то спит")]
         [DefaultValue(YesNo.Да)]
         public YesNo ВремяЗатишьяЧасов
@@ -527,7 +527,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.SleepClock); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Не проигрывать разные звуки с … (включительно)")]
         [DefaultValue(typeof(TimeSpan), "00:00")]
         public TimeSpan ВремяСпатьС
@@ -536,7 +536,7 @@ using System.Drawing;
             get { return clockConfig.SleepFrom; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Не проигрывать разные звуки до … (включительно)")]
         [DefaultValue(typeof(TimeSpan), "06:00")]
         public TimeSpan ВремяСпатьДо
@@ -545,7 +545,7 @@ using System.Drawing;
             get { return clockConfig.SleepWake; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Проигрывать ли вообще")]
         [DefaultValue(YesNo.Да)]
         public YesNo ИгратьВообще
@@ -554,7 +554,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.PlaySounds); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Смотреть ситемные мелодии вначале\nБудет играть другие если мелодии нет или пуста")]
         [DefaultValue(YesNo.Нет)]
         public YesNo ИгратьСистемные
@@ -563,7 +563,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.SystemSounds); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Каталог для пользовательских мелодий. " +
                      "Изначально: Sounds")]
         [DefaultValue("Sounds")]
@@ -574,7 +574,7 @@ using System.Drawing;
             get { return clockConfig.UsrSoundsDir; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Каталог для системных мелодий")]
         [DefaultValue(@"C:\Windows\Media")]
         [EditorAttribute(typeof(FolderPathEditor), typeof(UITypeEditor))]
@@ -584,7 +584,7 @@ using System.Drawing;
             get { return clockConfig.SysSoundsDir; }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Использовать для мелодий установленный каталог (или по-умолчанию 'Sounds')")]
         [DefaultValue(YesNo.Да)]
         public YesNo ПрименятьКаталог
@@ -593,7 +593,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.UseSoundsDir); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Проигрывать каждые полчаса")]
         [DefaultValue(YesNo.Да)]
         public YesNo ПробитьПолчаса
@@ -602,7 +602,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.PlayNewHalf); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Проигрывать каждый час")]
         [DefaultValue(YesNo.Да)]
         public YesNo ПробитьЧас
@@ -611,7 +611,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.PlayNewHour); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Проигрывать каждые 15 минут")]
         [DefaultValue(YesNo.Да)]
         public YesNo ПробитьЧетверть
@@ -620,7 +620,7 @@ using System.Drawing;
             get { return Preferences.GetYesNo(clockConfig.PlayQuarter); }
         }
 
-        [Category("2a. Мелодии")]
+        [Category(strPlusSound)]
         [Description("Озвучить показ сообщения")]
         [DefaultValue(YesNo.Да)]
         public YesNo ПроигратьСообщение
