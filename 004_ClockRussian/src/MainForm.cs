@@ -1084,7 +1084,7 @@ class MainForm : LeadingForm
             imageDrawer.SetImagePath(imageFile);
             if (save || !config.DesktopImage && imageFile != wallPath)
             {
-                preferences.SetClockImageFile(imageFile, 0);
+                preferences.SetClockImageFile(imageFile, ClockReason.Nothing);
                 ResetPreferences();
             }
             SetFitRectangle();
@@ -1103,7 +1103,7 @@ class MainForm : LeadingForm
             if (Common.IsEmpty(imageFile)) imageFile = not ? GetImageFile(cfg.ImageFile, cfg.ImageFolder, cfg.RotateImage) : GetImageFile(cfg.IconImage, cfg.IconFolder, cfg.IconRotateImage);
             if (!Common.IsEmpty(imageFile))
             {
-                preferences.SetIconImageFile(imageFile, 0);
+                preferences.SetIconImageFile(imageFile, ClockReason.Nothing);
                 notifyIcon.ImageDrawer.SetImagePath(imageFile);
                 notifyIcon.ResetGraphImage();
                 ResetPreferences();
