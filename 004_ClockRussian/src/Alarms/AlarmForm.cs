@@ -38,7 +38,7 @@ internal class AlarmForm : EscapeForm {
    alarm.Dock = DockStyle.Top;
    alarm.TabIndex = index;
    if (index > 0) {
-    Delimiter delimiter = new Delimiter(13, DockStyle.Top);
+    Delimiter delimiter = new Delimiter(AlarmControl.xGap, DockStyle.Top);
     delimiter.Parent = this;
    }
    SetInfo(infos, index);

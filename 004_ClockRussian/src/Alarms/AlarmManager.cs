@@ -165,7 +165,7 @@ static class AlarmManager
 					if(info.IsEveryDay) lists[(int)AlarmItem.Everyday].Add(info);
 					else if(info.IsWorkDays) lists[(int)AlarmItem.WorkDays].Add(info);
 					else if(info.IsHoliDays) lists[(int)AlarmItem.Weekends].Add(info);
-					else if(info.IsDayOfWeek) lists[7+info.DayOfWeek].Add(info);
+					else if(info.IsDayOfWeek) lists[(int)AlarmItem.Sunday+info.DayOfWeek].Add(info);
 					else if(info.IsThisDays) {if(IsToSetAlarm(info)) lists[(int)AlarmItem.Today].Add(info);}
 					else if(info.IsPastDays) {if(IsToSetAlarm(info)) lists[(int)AlarmItem.Past].Add(info);}
 					else if(info.IsTomorrow) lists[(int)AlarmItem.Tomorrow].Add(info);
@@ -463,7 +463,7 @@ static class AlarmManager
 		set
 		{
 			SetFormBack((int)AlarmItem.WorkDays,value);
-			for(int i=1; i<=5; i++) SetFormBack(7+i, value);
+			for(int i=1; i<=5; i++) SetFormBack((int)AlarmItem.Sunday+i, value);
 		}
 	}
 
@@ -473,7 +473,7 @@ static class AlarmManager
 		{
 			SetFormBack((int)AlarmItem.Weekends,value);
 			SetFormBack((int)AlarmItem.Sunday,value);
-			SetFormBack(7+6,value);
+			SetFormBack((int)AlarmItem.Saturday,value);
 		}
 	}
 

@@ -185,13 +185,13 @@ class AlarmMessageForm : AnimatedForm
 			{
 				string day = null;
 				if( alarm.IsEveryDay )
-					day = Local.strDays[0];
+					day = Local.strDays[(int)AlarmItem.Everyday];
 				else if( alarm.IsWorkDays )
-					day = Local.strDays[3];
+					day = Local.strDays[(int)AlarmItem.WorkDays];
 				else if( alarm.IsHoliDays )
-					day = Local.strDays[4];
+					day = Local.strDays[(int)AlarmItem.Weekends];
 				else if( alarm.IsDayOfWeek )
-					day = Local.strDays[7 + alarm.DayOfWeek];
+					day = Local.strDays[(int)AlarmItem.Sunday + alarm.DayOfWeek];
 				else
 					day = dtAlrm.ToShortDateString();
 					
