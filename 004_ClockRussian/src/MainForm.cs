@@ -3899,9 +3899,9 @@ class MainForm : LeadingForm
         if (msg.Msg == WM_HOTKEY)
         {
             int wp = msg.WParam.ToInt32();
-            if (wp == 0) doSomeWork = new ThreadStart(ActivateWatch);
+            if (wp == HOTKEY_WATCH) doSomeWork = new ThreadStart(ActivateWatch);
             else
-                if (wp == 1) doSomeWork = new ThreadStart(CDRomPlayer.TurnDoors);
+                if (wp == HOTKEY_CDROM) doSomeWork = new ThreadStart(CDRomPlayer.TurnDoors);
                 else
                     if (PlayingMedia) if (Console.CapsLock) StopPlaying(false, true); else PauseResume();
                     else doSomeWork = new ThreadStart(LoadPlayList);
