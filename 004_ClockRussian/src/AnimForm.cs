@@ -21,8 +21,8 @@ internal class AnimForm : CapturedForm {
     public bool ShowSlide;
     public bool FromSide;
     public int AnimationTime = 250;
-    public Alignment ShowFrom = (Alignment)Enum.ToObject(typeof(Alignment), (byte)0);
-    public Alignment Animation = (Alignment)Enum.ToObject(typeof(Alignment), (byte)0);
+    public Alignment ShowFrom = Alignment.Центр;
+    public Alignment Animation = Alignment.Центр;
 
     [DllImport("User32.dll", EntryPoint = "AnimateWindow")]
     public static extern void AnimateWindow(IntPtr handle, int animationTime, AnimOptions options);

@@ -13,8 +13,8 @@ class AnimatedForm : CapturedForm
 		Centered    = true;
 	public int AnimationTime = 250;
 	public Alignment
-		ShowFrom    = (Alignment)Enum.ToObject(typeof(Alignment), (byte)0),
-		Animation   = (Alignment)Enum.ToObject(typeof(Alignment), (byte)0);
+		ShowFrom    = Alignment.Центр,
+		Animation   = Alignment.Центр;
 
 	public AnimatedForm()
 	{

@@ -854,7 +854,7 @@ using System.Runtime.CompilerServices;
     public void NextMode() {
       int
         value = (int)showMode+1,
-        count = 6
+        count = (int)ShowMode.PositionLength
       ;
       if (value > count) {
         value = 0;
