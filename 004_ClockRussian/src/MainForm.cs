@@ -293,7 +293,7 @@ class MainForm : LeadingForm
         }
         if (keyCode == Keys.OemQuestion)
         {
-            SetClockToolTip(has && control ? (shift ? (current.Volume / 10).ToString() : current.PlayedTitle) : shift ? (object)string.Format("{0} x {1}", Width, Height) : Common.GetDateTime(true, true, true, true));
+            SetClockToolTip(has && control ? (shift ? (current.Volume / 10).ToString() : current.PlayedTitle) : shift ? string.Format("{0} x {1}", Width, Height) : Common.GetDateTime(true, true, true, true));
         }
         int inCase;
         if (hasToPlay && !inSound)
@@ -734,7 +734,7 @@ class MainForm : LeadingForm
             string name = "Clock Russian" + ' ';
             if (Common.IsEmpty(cfg.ClockName))
             {
-                name += cfg.ShiftHour > 0 ? (string)"+ " : (string)"- ";
+                name += cfg.ShiftHour > 0 ? "+ " : "- ";
                 name += hour.ToString() + " hour";
                 if (hour > 1) name += 's';
             }
@@ -1802,7 +1802,7 @@ class MainForm : LeadingForm
         bool alt = Common.IsAlt;
         bool shift = Common.IsShift;
         bool ctrl = Common.IsControl;
-        bool isIcon = sender == (object)notifyIcon.NotifyIcon;
+        bool isIcon = sender == notifyIcon.NotifyIcon;
         Clock clock = MainForm.clock;
         if (clock.FullScreen) { CloseFullScreen(); return; }
         ClockConfig cfg = config;
@@ -1828,7 +1828,7 @@ class MainForm : LeadingForm
         if (!Common.IsModifiers)
             if (clock.FullScreen) CloseFullScreen();
             else
-                if (sender == (object)clock) ShowPreferences(true);
+                if (sender == clock) ShowPreferences(true);
     }
 
     void Clock_PlayItemSelected(Forms.MenuItem menuItem)
@@ -2300,7 +2300,7 @@ class MainForm : LeadingForm
     }
     void ShowAlarmForm(AlarmDays alarm)
     {
-        ShowAlarmForm((int)(byte)alarm, true);
+        ShowAlarmForm((int)alarm, true);
     }
     void ShowAlarmForm(string name)
     {
@@ -2545,7 +2545,7 @@ class MainForm : LeadingForm
             if (!form.Visible) form.Location = config.InfoLocation;
         }
         else config.InfoLocation = form.Location;
-        if (show) TestForPreferencesBounds((Form)form);
+        if (show) TestForPreferencesBounds(form);
         form.Visible = show;
     }
 
@@ -2621,7 +2621,7 @@ class MainForm : LeadingForm
             if (!form.Visible || animate) SetAlarmLocation(form);
         }
         else GetAlarmLocation(form);
-        if (show) TestForPreferencesBounds((Form)form);
+        if (show) TestForPreferencesBounds(form);
         form.Visible = show;
     }
 
