@@ -12,8 +12,7 @@ namespace Watch {
     //ダイアログボックスで値を選択
     public override object EditValue(ITypeDescriptorContext context,IServiceProvider provider,object data) {
       String path = (String)data;
-      DialogResult ord = folderBrowser.ShowDialog();
-      if (ord == DialogResult.OK) {
+      if (folderBrowser.ShowDialog() == DialogResult.OK) {
         path = folderBrowser.SelectedPath;
       }
       return path;  //選択したフォルダ名を返す

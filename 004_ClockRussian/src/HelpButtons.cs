@@ -16,8 +16,7 @@ class HelpButtons : ScrollableControl
         this.Height = btnExit.Height + 12;
         int width, height;
 
-        Size size = this.ClientSize;
-        width = size.Width;
+        width = this.ClientSize.Width;
         height = this.ClientSize.Height;
 
         btnExit.Parent = this;

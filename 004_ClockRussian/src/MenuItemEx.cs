@@ -120,8 +120,7 @@ internal class MenuItemEx : MenuItem
 			return null;
 		}
 
-		string fullText = text;
-		string[] parts = fullText.Split('\t');
+		string[] parts = text.Split('\t');
 		bool shortcut = (parts.Length > 1);
 		Shortcut item = Shortcut;
 		string othText = shortcut

@@ -260,10 +260,7 @@ using System.Runtime.CompilerServices;
         W,
         H
       ;
-      Size
-        s = control.ClientSize
-      ;
-      W = s.Width; H = control.ClientSize.Height;
+      W = control.ClientSize.Width; H = control.ClientSize.Height;
       switch (horz) {
         case StringAlignment.Near: {
           x = 0;
