@@ -2991,7 +2991,6 @@ class MainForm : LeadingForm
     }
     static void EveryQuarter(object sender, EventArgs ea)
     {
-        ClockConfig cfg = config;
         PlaySoundPart(SoundPart.Quarter);
     }
     static void PlaySoundPart(SoundPart part)
@@ -3215,7 +3214,7 @@ class MainForm : LeadingForm
     }
     void SaveLoadProperties(bool load, bool showMenu)
     {
-        SchemesConfig schCfg = schemes; ;
+        SchemesConfig schCfg = schemes;
         if (!load && !ListHasProperties) { InfoForm.Show("Нет данных для сохранения"); return; }
         if (showMenu && schCfg.SecondMenu && this.Visible) { scheme = false; this.load = load; menuSchemes.Show(this, new Point(0, this.Height)); return; }
         string initDir = schCfg.PropersFolder;
