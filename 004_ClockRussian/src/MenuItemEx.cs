@@ -195,11 +195,9 @@ internal class MenuItemEx : MenuItem
 			Color back = Colors.GetRelColor(menuBackColor, dark ? MenuBlack : MenuLight);
             int siln = grayo ? 55 : (selec ? 99 : 97);
 			Color text_color = Colors.GetRelColor(back, dark ? siln : -siln);
-            int gradLight = BlackGrad;
-            int gradBlack = LightGrad;
-            Color hscolor = Colors.GetRelColor(back, dark ? gradLight * 4 / 8 : gradBlack * 4 / 8);
-			Color side_color = Colors.GetRelColor(back, dark ? gradLight * 3 / 8 : gradBlack * 3 / 8);
-			Color sele_color = Colors.GetRelColor(back, dark ? -gradLight / 8 : -gradBlack / 8);
+            Color hscolor = Colors.GetRelColor(back, dark ? BlackGrad * 4 / 8 : LightGrad * 4 / 8);
+			Color side_color = Colors.GetRelColor(back, dark ? BlackGrad * 3 / 8 : LightGrad * 3 / 8);
+			Color sele_color = Colors.GetRelColor(back, dark ? -BlackGrad / 8 : -LightGrad / 8);
 
 			if (grayo)
 			{
@@ -211,7 +209,7 @@ internal class MenuItemEx : MenuItem
 			Brush bkBrush = null;
 
 			Color cleft = back;
-			Color cripg = Colors.GetRelColor(back, dark ? gradLight : gradBlack);
+			Color cripg = Colors.GetRelColor(back, dark ? BlackGrad : LightGrad);
 
 			if (selec && !grayo)
 			{
