@@ -21,8 +21,7 @@ internal abstract class ConfigBase
 
 		// list types
 		do { typeTree.Add(type);
-			Type btypeObject = type.BaseType;
-			type = btypeObject;
+			type = type.BaseType;
 			}
 		while (type != typeof(object));
 
