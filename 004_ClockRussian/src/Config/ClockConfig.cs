@@ -9,7 +9,7 @@ using System.Windows.Forms;
 internal class ClockConfig : Config
 {
 	public static ClockConfig Current;
-	private static FolderBrowserDialog foders;
+	private static FolderBrowserDialog folderDialog;
 
 	public void SetClientSize(Size size)
 	{
@@ -514,15 +514,15 @@ internal class ClockConfig : Config
 
 	public string GetPlayingFolder()
 	{
-		if (foders == null)
+		if (folderDialog == null)
 		{
-			foders = new FolderBrowserDialog();
-			foders.ShowNewFolderButton = false;
+			folderDialog = new FolderBrowserDialog();
+			folderDialog.ShowNewFolderButton = false;
 		}
-		foders.Description = string.Format("Текущий каталог: {0}", foders.SelectedPath = PlayingFolder);
-		if (foders.ShowDialog() != DialogResult.OK)
+		folderDialog.Description = string.Format("Текущий каталог: {0}", folderDialog.SelectedPath = PlayingFolder);
+		if (folderDialog.ShowDialog() != DialogResult.OK)
 			return null;
-		return PlayingFolder = foders.SelectedPath;
+		return PlayingFolder = folderDialog.SelectedPath;
 	}
 
 	public string ImagesFolder
