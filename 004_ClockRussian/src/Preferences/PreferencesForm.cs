@@ -28,7 +28,7 @@ internal class PreferencesForm : EscapeForm
 		// причины 1-9 - вид самого окна предпочтений
 		PreferencesBase.AcceptChanges += accept = delegate(byte reason)
 		{
-			if (reason > 0 && reason < 10) SetGridPreferences();
+			if (reason > Reason.Nothing && reason <= Reason.LastReason) SetGridPreferences();
 		};
 		SetGridPreferences();
 		if (config.closedGroups) grid.CollapseAllGridItems();
