@@ -819,22 +819,22 @@ class MainForm : LeadingForm
         if (cr > 100) cr = 100;
         int lx = r.Width * cr / 100;
         int ly = r.Height * cr / 100;
-        int t = r.Top;
-        int l = r.Left;
-        int b = r.Right;
-        int w = r.Bottom;
-        int lt = l + lx;
-        int rt = b - lx;
-        int tt = t + ly;
-        int bt = w - ly;
-        Point[] pounts = {
-         new Point(lt, t), new Point(rt, t),
-         new Point(b, tt), new Point(b, bt),
-         new Point(rt, w), new Point(lt, w),
-         new Point(l, bt), new Point(l, tt)
+        int top = r.Top;
+        int left = r.Left;
+        int right = r.Right;
+        int bottom = r.Bottom;
+        int lt = left + lx;
+        int rt = right - lx;
+        int tt = top + ly;
+        int bt = bottom - ly;
+        Point[] points = {
+         new Point(lt, top), new Point(rt, top),
+         new Point(right, tt), new Point(right, bt),
+         new Point(rt, bottom), new Point(lt, bottom),
+         new Point(left, bt), new Point(left, tt)
          };
         path.Reset();
-        path.AddPolygon(pounts);
+        path.AddPolygon(points);
     }
 
     void SetRoundPath()
@@ -851,25 +851,25 @@ class MainForm : LeadingForm
             return;
         }
         if (ws < 6) ws = Math.Max(W, H) / ws;
-        int t = r.Top;
-        int l = r.Left;
-        int b = r.Right;
-        int w = r.Bottom;
-        int lt = l + ws - 2;
-        int rt = b - ws + 2;
-        int tt = t + ws - 2;
-        int bt = w - ws + 2;
+        int top = r.Top;
+        int left = r.Left;
+        int right = r.Right;
+        int bottom = r.Bottom;
+        int lt = left + ws - 2;
+        int rt = right - ws + 2;
+        int tt = top + ws - 2;
+        int bt = bottom - ws + 2;
         int ad = ws * 2;
-        int ad1 = b - ad;
-        int ad2 = w - ad;
-        path.AddLine(lt, t, rt, t);
-        path.AddArc(ad1, t - 1, ad, ad, 270, 90);
-        path.AddLine(b, tt, b, bt);
+        int ad1 = right - ad;
+        int ad2 = bottom - ad;
+        path.AddLine(lt, top, rt, top);
+        path.AddArc(ad1, top - 1, ad, ad, 270, 90);
+        path.AddLine(right, tt, right, bt);
         path.AddArc(ad1, ad2, ad, ad, 0, 90);
-        path.AddLine(rt, w, lt, w);
-        path.AddArc(l - 1, ad2, ad, ad, 90, 90);
-        path.AddLine(l, bt, l, tt);
-        path.AddArc(l - 1, t - 1, ad, ad, 180, 90);
+        path.AddLine(rt, bottom, lt, bottom);
+        path.AddArc(left - 1, ad2, ad, ad, 90, 90);
+        path.AddLine(left, bt, left, tt);
+        path.AddArc(left - 1, top - 1, ad, ad, 180, 90);
         path.CloseFigure();
     }
 
