@@ -53,13 +53,13 @@ internal class CalendarForm : EscapeForm {
     public void AdjustSize() {
         bool save = this.CaptureIt;
         this.CaptureIt = false;
-        bool bFullFrame = this.FormBorderStyle == FormBorderStyle.None;
+        bool noBorder = this.FormBorderStyle == FormBorderStyle.None;
         this.MaximumSize = this.MinimumSize = Size.Empty;
         Size frmSize = this.monthCalendar.Size;
-        if (bFullFrame)
+        if (noBorder)
             frmSize += new Size(2, 2);
         this.ClientSize = frmSize;
-        this.monthCalendar.Location = !bFullFrame? Point.Empty : new Point(1, 1);
+        this.monthCalendar.Location = !noBorder? Point.Empty : new Point(1, 1);
         this.MaximumSize = this.MinimumSize = this.Size;
         this.CaptureIt = save;
         this.OnMove(null);

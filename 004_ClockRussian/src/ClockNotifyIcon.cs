@@ -538,7 +538,7 @@ internal class ClockNotifyIcon
 
 			const int
 						size = 16,
-			dcSize = 8, dmSize = 7, dhSize = 6;
+			dsSize = 8, dmSize = 7, dhSize = 6;
 
 			if( resetGraphImage )
 			{
@@ -680,7 +680,7 @@ internal class ClockNotifyIcon
 						float
 						radSec = ( 90 - ( 6 * newSecond ) ) / 180f * (float)Math.PI;
 
-						DrawHand( grfx, radSec, penSecond, dcSize );
+						DrawHand( grfx, radSec, penSecond, dsSize );
 
 						if( drawCentre )
 						{

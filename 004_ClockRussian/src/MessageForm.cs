@@ -90,12 +90,12 @@ internal class MessageForm : AnimForm
 
         gr = this.CreateGraphics();
         SizeF size = gr.MeasureString(lbl.Text = alarm.Descr, lbl.Font);
-        int w2 = (int)Math.Ceiling((double)size.Height) + ff;
+        int labelHeight = (int)Math.Ceiling((double)size.Height) + ff;
         int minW = (int)Math.Ceiling((double)size.Width) + ff;
         lbl.Top = lblNow.Bottom + f2;
         lbl.Left = fh;
         lbl.Width = fd;
-        lbl.Height = w2;
+        lbl.Height = labelHeight;
         lbl.Anchor = SWF.AnchorStyles.Left | SWF.AnchorStyles.Top | SWF.AnchorStyles.Right;
 
         bool isBefore = design || alarm.IsBefore;
@@ -133,31 +133,31 @@ internal class MessageForm : AnimForm
             string strAbout = dtAlarm.ToShortTimeString();
             if (alarm.HasIsUsed && dtAlarm.TimeOfDay.TotalSeconds < 30 || dtNow.Date > dtAlarm.Date)
             {
-                string strs = null;
+                string day = null;
                 if (alarm.IsEveryDay)
                 {
-                    strs = Local.strDays[2];
+                    day = Local.strDays[2];
                 }
                 else if (alarm.IsWorkDays)
                 {
-                    strs = Local.strDays[3];
+                    day = Local.strDays[3];
                 }
                 else if (alarm.IsHoliDays)
                 {
-                    strs = Local.strDays[4];
+                    day = Local.strDays[4];
                 }
                 else if (alarm.IsDayOfWeek)
                 {
-                    strs = Local.strDays[7 + alarm.DayOfWeek];
+                    day = Local.strDays[7 + alarm.DayOfWeek];
                 }
                 else
                 {
-                    strs = dtAlarm.ToShortDateString();
+                    day = dtAlarm.ToShortDateString();
                 }
 
-                if (strs != null)
+                if (day != null)
                 {
-                    strAbout += " (" + strs + ')';
+                    strAbout += " (" + day + ')';
                 }
             }
 
@@ -168,29 +168,29 @@ internal class MessageForm : AnimForm
             minW = Math.Max(minW, lv.Right - fh);
         }
 
-        int minB1 = Common.GetLegendWidth(strShow, gr, fontNorm) + fh;
-        int minB2 = Common.GetLegendWidth(strExit, gr, fontNorm) + fh;
+        int showWidth = Common.GetLegendWidth(strShow, gr, fontNorm) + fh;
+        int exitWidth = Common.GetLegendWidth(strExit, gr, fontNorm) + fh;
         gr.Dispose();
-        SWF.Button button1, button2;
-        buttonExit = button1 = new SWF.Button();
-        buttonShow = button2 = new SWF.Button();
-        button2.Width = Math.Max(button2.Width, minB1);
-        button1.Width = Math.Max(button1.Width, minB2);
-        button1.Parent = this;
-        button2.Parent = this;
-        button2.Text = strShow;
-        button1.Text = strExit;
-        button2.Top = button1.Top = lbl.Bottom + fh;
-        button2.DialogResult = SWF.DialogResult.OK;
-        button1.DialogResult = SWF.DialogResult.Cancel;
-        button2.FlatStyle = button1.FlatStyle = buttonStyle;
-        this.AcceptButton = button2;
-        this.CancelButton = button1;
+        SWF.Button exitButton, showButton;
+        buttonExit = exitButton = new SWF.Button();
+        buttonShow = showButton = new SWF.Button();
+        showButton.Width = Math.Max(showButton.Width, showWidth);
+        exitButton.Width = Math.Max(exitButton.Width, exitWidth);
+        exitButton.Parent = this;
+        showButton.Parent = this;
+        showButton.Text = strShow;
+        exitButton.Text = strExit;
+        showButton.Top = exitButton.Top = lbl.Bottom + fh;
+        showButton.DialogResult = SWF.DialogResult.OK;
+        exitButton.DialogResult = SWF.DialogResult.Cancel;
+        showButton.FlatStyle = exitButton.FlatStyle = buttonStyle;
+        this.AcceptButton = showButton;
+        this.CancelButton = exitButton;
 
-        minW = Math.Max(minW, button2.Width + button1.Width + fh);
+        minW = Math.Max(minW, showButton.Width + exitButton.Width + fh);
         wholeWidth = minW;
         PlaceButtons(InAlarms.SwapButtons);
-        ClientSize = new Size(wholeWidth + ff, button1.Bottom + fh);
+        ClientSize = new Size(wholeWidth + ff, exitButton.Bottom + fh);
 
         this.StartPosition = SWF.FormStartPosition.Manual;
         if (topMost)
@@ -268,10 +268,10 @@ internal class MessageForm : AnimForm
         int fh = FontHeight;
         SWF.Button firstButton = swapThem ? buttonShow : buttonExit;
         SWF.Button secondButton = swapThem ? buttonExit : buttonShow;
-        bool shortMess = secondButton.Width + firstButton.Width + fh * 4 >= wholeWidth;
+        bool vertical = secondButton.Width + firstButton.Width + fh * 4 >= wholeWidth;
         firstButton.Left = ClientSize.Width - firstButton.Width - fh;
-        secondButton.Left = shortMess ? fh : firstButton.Left - secondButton.Width - fh;
-        secondButton.Anchor = shortMess ? SWF.AnchorStyles.Left | SWF.AnchorStyles.Top : SWF.AnchorStyles.Right | SWF.AnchorStyles.Top;
+        secondButton.Left = vertical ? fh : firstButton.Left - secondButton.Width - fh;
+        secondButton.Anchor = vertical ? SWF.AnchorStyles.Left | SWF.AnchorStyles.Top : SWF.AnchorStyles.Right | SWF.AnchorStyles.Top;
         firstButton.Anchor = SWF.AnchorStyles.Right | SWF.AnchorStyles.Top;
     }
 
@@ -733,8 +733,8 @@ internal class MoveControlService
         SWF.Control control = (SWF.Control)sender;
         if (moveControl && SWF.Control.MouseButtons == SWF.MouseButtons.Left)
         {
-            Point pointAbout = SWF.Control.MousePosition;
-            int xpos = pointAbout.X - pointMouse.X, ypos = pointAbout.Y - pointMouse.Y;
+            Point pointNow = SWF.Control.MousePosition;
+            int xpos = pointNow.X - pointMouse.X, ypos = pointNow.Y - pointMouse.Y;
             if (isMoving || Math.Abs(xpos) >= 4 || Math.Abs(ypos) >= 4)
             {
                 if (!Common.IsModifiers)

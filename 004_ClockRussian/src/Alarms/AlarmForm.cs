@@ -93,9 +93,9 @@ internal class AlarmForm : EscapeForm {
  private void SetAlarmsSize(bool byLastAlarm) {
   Control.ControlCollection controls = Controls;
   bool sizeSet = false;
-  int i = lastIndex;
+  int lastBefore = lastIndex;
   int max = controls.Count - 1;
-  bool checkFocused = CheckFocused(i);
+  bool checkFocused = CheckFocused(lastBefore);
   for (int index = 0, count = alarms.Length; index <= max; ++index) {
    Control control = controls[index];
    AlarmControl alarm = control as AlarmControl;
@@ -115,7 +115,7 @@ internal class AlarmForm : EscapeForm {
   }
   if (!sizeSet) SetAlarmsSize(controls[max]);
   //Focus------
-  if (i > lastIndex) {
+  if (lastBefore > lastIndex) {
    int index = GetFocusedAlarm();
    if (index < 0 || index > lastIndex) SetFocusedAlarm(lastIndex, checkFocused);
   }
@@ -247,12 +247,12 @@ internal class AlarmForm : EscapeForm {
   if (dn) ButtonPlus_Click(null, null);
   else ButtonMinus_Click(null, null);
  }
- private int SetFocusedAlarm(bool dn, bool serFocus) {
+ private int SetFocusedAlarm(bool dn, bool setFocus) {
   int index = GetFocusedAlarm();
   int next = dn ? index + 1 : index - 1;
   if (next < 0) next = lastIndex;
   if (next > lastIndex) next = 0;
-  if (serFocus) SetFocusedAlarm(next, CheckFocused(index));
+  if (setFocus) SetFocusedAlarm(next, CheckFocused(index));
   return next;
  }
  private void SetFocusedAlarm(int index, bool inCheck) {

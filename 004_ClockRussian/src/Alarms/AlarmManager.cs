@@ -108,9 +108,9 @@ static class AlarmManager
 	public static void ClearAlarms()
 	{
 		CloseAlarms();
-		foreach(ArrayList alarms in lists)
+		foreach(ArrayList list in lists)
 		{
-			alarms.Clear();
+			list.Clear();
 		}
 		lock(alarms)
 		{
@@ -122,10 +122,10 @@ static class AlarmManager
 	public static void ClearAlarms(int index)
 	{
 		CloseAlarms();
-		ArrayList alarms = lists[index];
+		ArrayList dayAlarms = lists[index];
 		lock(AlarmManager.alarms)
 		{
-			foreach(AlarmInfo info in alarms)
+			foreach(AlarmInfo info in dayAlarms)
 			{
 				AlarmManager.alarms.Remove(info);
 			}
@@ -144,9 +144,9 @@ static class AlarmManager
 		{
 			CloseAlarms();
 			if(save) SaveAlarms();
-			foreach(ArrayList alarms in lists)
+			foreach(ArrayList list in lists)
 			{
-				alarms.Clear();
+				list.Clear();
 			}
 		}
 	}
@@ -280,12 +280,12 @@ static class AlarmManager
 		try
 		{
 			reader = new FileReader(dataPath);
-			byte infoTest = reader.ReadByte();
+			byte version = reader.ReadByte();
 			clearDate = new DateTime(reader.ReadInt64());
 			alarms.Clear();
 			while(true)
 			{
-				alarms.Add(new AlarmInfo(reader, infoTest));
+				alarms.Add(new AlarmInfo(reader, version));
 			}
 		}
 		catch {}

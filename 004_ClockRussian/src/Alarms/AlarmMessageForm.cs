@@ -110,12 +110,12 @@ class AlarmMessageForm : AnimatedForm
 			this.Font = baseFont;
 
 		Font FontStd = this.Font;
-		int FormHeight = this.FontHeight;
-		int FontHalf   = FormHeight / 2;
-		int FormX2     = FormHeight * 2;
-		int LabelY     = FormX2;
+		int LineHeight = this.FontHeight;
+		int FontHalf   = LineHeight / 2;
+		int LineX2     = LineHeight * 2;
+		int LabelY     = LineX2;
 		int FormWdth   = this.ClientSize.Width;
-		int RtglWidth  = FormWdth - FormX2;
+		int RtglWidth  = FormWdth - LineX2;
 
 		DateTime dtCrnt = AlarmInfo.Now;
 		DateTime dtAlrm = alarm.DTime;
@@ -123,7 +123,7 @@ class AlarmMessageForm : AnimatedForm
 		lblNow = new ValueLabel( strNow, dtCrnt.ToShortTimeString(), null, FontStd );
 		Control c = lblNow;
 		c.Parent   = this;
-		c.Top      = c.Left = FormHeight;
+		c.Top      = c.Left = LineHeight;
 	
 		Label lbl = new Label();
 		lblText  = lbl;
@@ -134,11 +134,11 @@ class AlarmMessageForm : AnimatedForm
 			lbl.Font = textFont;
 		Graphics g = CreateGraphics();
 		SizeF sz = g.MeasureString( alarm.Descr, lbl.Font );
-		int LabelW = (int)Math.Ceiling( sz.Width ) + FormX2;
+		int LabelW = (int)Math.Ceiling( sz.Width ) + LineX2;
 		
-		lbl.Height = (int)Math.Ceiling( sz.Height ) + FormX2;
+		lbl.Height = (int)Math.Ceiling( sz.Height ) + LineX2;
 		lbl.Top    = c.Bottom + FontHalf;
-		lbl.Left   = FormHeight;
+		lbl.Left   = LineHeight;
 		lbl.Width  = RtglWidth;
 		lbl.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
@@ -150,8 +150,8 @@ class AlarmMessageForm : AnimatedForm
 			cb.Parent    = this;
 			cb.Text      = strCheck;
 			cb.FlatStyle = checkStyle;
-			cb.Top       = FormHeight;
-			cb.Left      = FormHeight;
+			cb.Top       = LineHeight;
+			cb.Left      = LineHeight;
 			cb.Width     = RtglWidth + FontHalf;
 			cb.Height    = LabelY;
 			cb.Anchor    = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -171,7 +171,7 @@ class AlarmMessageForm : AnimatedForm
 			c = vl;
 			c.Parent   = this;
 			c.Top      = lblNow.Bottom;
-			c.Left     = FormHeight;
+			c.Left     = LineHeight;
 			lbl.Top    = c.Bottom + FontHalf;
 
 			wholeWidth = Math.Max( wholeWidth, vl.Width);
@@ -204,12 +204,12 @@ class AlarmMessageForm : AnimatedForm
 			c.Parent   = this;
 			c.Top      = lblNow.Top;
 			c.Left     = lblNow.Right + FontHalf;
-			wholeWidth = Math.Max( wholeWidth, c.Right - FormHeight );
+			wholeWidth = Math.Max( wholeWidth, c.Right - LineHeight );
 		}
 		
 		// OK & Cancel buttons
-		int WdthShow = Common.GetLegendWidth( strShow, g, FontStd ) + FormHeight;
-		int WdthExit = Common.GetLegendWidth( strExit, g, FontStd ) + FormHeight;
+		int WdthShow = Common.GetLegendWidth( strShow, g, FontStd ) + LineHeight;
+		int WdthExit = Common.GetLegendWidth( strExit, g, FontStd ) + LineHeight;
 		g.Dispose();
 
 		Button	btnExit = buttonExit = new Button();
@@ -223,7 +223,7 @@ class AlarmMessageForm : AnimatedForm
 		btnShow.Text       = strShow;
 		btnExit.Text       = strExit;
 		
-		btnShow.Top        = btnExit.Top = lbl.Bottom + FormHeight;
+		btnShow.Top        = btnExit.Top = lbl.Bottom + LineHeight;
 
 		btnShow.DialogResult = DialogResult.OK;
 		btnExit.DialogResult = DialogResult.Cancel;
@@ -233,14 +233,14 @@ class AlarmMessageForm : AnimatedForm
 		this.AcceptButton  = btnShow;
 		this.CancelButton  = btnExit;
 
-		wholeWidth = Math.Max( wholeWidth, btnShow.Width + btnExit.Width + FormHeight );
+		wholeWidth = Math.Max( wholeWidth, btnShow.Width + btnExit.Width + LineHeight );
 
 		// move buttons to right corner
 		PlaceButtons( AlarmManager.SwapButtons );
 		lbl.Click  += new EventHandler( Label_Click );
 
 		// resizing and positioning
-		this.ClientSize   = new Size( wholeWidth + FormX2, btnExit.Bottom + FormHeight );
+		this.ClientSize   = new Size( wholeWidth + LineX2, btnExit.Bottom + LineHeight );
 		this.StartPosition = FormStartPosition.Manual;
 		if( topMost )
 			this.TopMost = true;
@@ -283,13 +283,13 @@ class AlarmMessageForm : AnimatedForm
 	
 	public void PlaceButtons( bool swapThem )
 	{
-		int FormHeight   = this.FontHeight;
+		int LineHeight   = this.FontHeight;
 		Button btnRight = swapThem ? buttonShow : buttonExit;	
 		Button btnLeft  = swapThem ? buttonExit : buttonShow;
-		bool Vertical = btnLeft.Width + btnRight.Width + FormHeight * 4 >= wholeWidth;
+		bool Vertical = btnLeft.Width + btnRight.Width + LineHeight * 4 >= wholeWidth;
 
-		btnRight.Left    = this.ClientSize.Width - btnRight.Width - FormHeight;
-		btnLeft.Left     = Vertical ? FormHeight : btnRight.Left - btnLeft.Width - FormHeight;
+		btnRight.Left    = this.ClientSize.Width - btnRight.Width - LineHeight;
+		btnLeft.Left     = Vertical ? LineHeight : btnRight.Left - btnLeft.Width - LineHeight;
 		btnRight.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 		btnLeft.Anchor  = Vertical ? AnchorStyles.Top | AnchorStyles.Left
 		                           : AnchorStyles.Top | AnchorStyles.Right;
@@ -430,8 +430,8 @@ class ValueLabel : Panel
 		bool HasSuffix = ! Common.IsEmpty( suffix );
 
 		Graphics g  = CreateGraphics();
-		int FormHeight   = font.Height;
-		int FontQuarter  = FormHeight / 4;
+		int LineHeight   = font.Height;
+		int FontQuarter  = LineHeight / 4;
 		int PanelWidth;
 		
 		Label lbl2  = new Label();
@@ -472,7 +472,7 @@ class ValueLabel : Panel
 		g.Dispose();
 	
 		this.Width  = PanelWidth;
-		this.Height = FormHeight * 2;
+		this.Height = LineHeight * 2;
 	}
 
 	public Color TextColor { set { this.Controls[0].ForeColor = value; } }

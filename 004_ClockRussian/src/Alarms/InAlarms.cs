@@ -77,9 +77,9 @@ internal static class InAlarms {
     public static void ClearShownAlarms() {
         DateTime toDay = AlarmInfo.Today;
         if (toDay > clearDate) {
-            IEnumerator alarms = InAlarms.Alarms.GetEnumerator();
-            while (alarms.MoveNext())
-                ClearShownAlarm((AlarmInfo)alarms.Current);
+            IEnumerator e = InAlarms.Alarms.GetEnumerator();
+            while (e.MoveNext())
+                ClearShownAlarm((AlarmInfo)e.Current);
 
             foreach (ArrayList list in lists)
                 for (int k = 0; k < list.Count; k++)
@@ -264,12 +264,12 @@ internal static class InAlarms {
 
     private static void LoadAlarms() {
         ArrayList list = alarms;
-        string folder = Config.AlarmInfosPath;
-        if (!File.Exists(folder)) return;
+        string path = Config.AlarmInfosPath;
+        if (!File.Exists(path)) return;
         FileReader reader = null;
         Monitor.Enter(list);
         try {
-            reader = new FileReader(folder);
+            reader = new FileReader(path);
             byte version = reader.ReadByte();
             clearDate = new DateTime(reader.ReadInt64());
             list.Clear();
@@ -410,9 +410,9 @@ internal static class InAlarms {
                     }
                 }
                 if (!alarmSet && alarm.Prior != 0 && !alarm.HasInTime && !alarm.HasBefore) {
-                    DateTime otherDate = date - new TimeSpan(0, alarm.Prior, 0);
-                    double totalSeconds = (otherDate - now).TotalSeconds;
-                    if (totalSeconds > -20 && (totalSeconds < 40 || alarm.Anyway && now > otherDate && now < date)) {
+                    DateTime priorDate = date - new TimeSpan(0, alarm.Prior, 0);
+                    double totalSeconds = (priorDate - now).TotalSeconds;
+                    if (totalSeconds > -20 && (totalSeconds < 40 || alarm.Anyway && now > priorDate && now < date)) {
                         alarm.SetBefore();
                         ShowAlarm(alarm, true);
                         alarmSet = true;
