@@ -262,7 +262,7 @@ class MainForm : LeadingForm
         bool shift = (keyData & Keys.Shift) != 0;
         bool control = (keyData & Keys.Control) != 0;
         bool noModif = (keyData & Keys.Modifiers) == 0;
-        bool alCtrl = shift && control;
+        bool shiftControl = shift && control;
         bool isY = keyCode == Keys.Y || keyCode == Keys.F12;
         if (!isY && clock.FullScreen)
         {
@@ -314,7 +314,7 @@ class MainForm : LeadingForm
                     if (noModif) PauseResume();
                     else StopPlaying(false);
                 }
-                else if (alCtrl) PlayInPause(0);
+                else if (shiftControl) PlayInPause(0);
                 else if (shift) PlayInPause(1);
                 else if (control) PlayInPause(2);
                 else StopPlaying(false);
@@ -523,7 +523,7 @@ class MainForm : LeadingForm
             }
         }
         else
-            if (alCtrl)
+            if (shiftControl)
             {
                 if (isY)
                 {
@@ -1098,9 +1098,9 @@ class MainForm : LeadingForm
         string prevDir = Directory.GetCurrentDirectory();
         try
         {
-            bool not = !cfg.IconSameImage;
-            string imageFile = !not ? GetImageFile(cfg.ImageFile, cfg.ImageFolder, cfg.RotateImage) : GetImageFile(cfg.IconImage, cfg.IconFolder, cfg.IconRotateImage);
-            if (Common.IsEmpty(imageFile)) imageFile = not ? GetImageFile(cfg.ImageFile, cfg.ImageFolder, cfg.RotateImage) : GetImageFile(cfg.IconImage, cfg.IconFolder, cfg.IconRotateImage);
+            bool ownImage = !cfg.IconSameImage;
+            string imageFile = !ownImage ? GetImageFile(cfg.ImageFile, cfg.ImageFolder, cfg.RotateImage) : GetImageFile(cfg.IconImage, cfg.IconFolder, cfg.IconRotateImage);
+            if (Common.IsEmpty(imageFile)) imageFile = ownImage ? GetImageFile(cfg.ImageFile, cfg.ImageFolder, cfg.RotateImage) : GetImageFile(cfg.IconImage, cfg.IconFolder, cfg.IconRotateImage);
             if (!Common.IsEmpty(imageFile))
             {
                 preferences.SetIconImageFile(imageFile, ClockReason.Nothing);
@@ -2971,8 +2971,8 @@ class MainForm : LeadingForm
         TimeSpan now = Common.Now.TimeOfDay;
         TimeSpan from = cfg.SleepFrom;
         TimeSpan wake = cfg.SleepWake;
-        bool day = from < wake, ltf = now >= from, ltw = now <= wake;
-        return day ? ltf && ltw : ltf || ltw;
+        bool day = from < wake, afterFrom = now >= from, beforeWake = now <= wake;
+        return day ? afterFrom && beforeWake : afterFrom || beforeWake;
     }
 
     static void EveryHour(object sender, EventArgs ea)
@@ -3842,13 +3842,13 @@ class MainForm : LeadingForm
     static void SetCalendarDays(ArrayList alarms)
     {
         IEnumerator enumerator = alarms.GetEnumerator();
-        ArrayList temp = new ArrayList();
+        ArrayList dates = new ArrayList();
         while (enumerator.MoveNext())
         {
             AlarmInfo alarm = (AlarmInfo)enumerator.Current;
-            if (!alarm.IsEmpty && alarm.IsInFuture && alarm.UseIt) temp.Add(alarm.DTime);
+            if (!alarm.IsEmpty && alarm.IsInFuture && alarm.UseIt) dates.Add(alarm.DTime);
         }
-        monthCalendar.CalendarDays = temp;
+        monthCalendar.CalendarDays = dates;
     }
     void ShowCalendar(bool show) { ShowCalendar(show, false); }
     void ShowCalendar(bool show, bool activate)
@@ -3942,14 +3942,14 @@ class MainForm : LeadingForm
     {
         RegisterHotKey(HOTKEY_PAUSE, ref config.PauseHotKey, ref config.PauseUseKey, ref PauseHotKey, ref PauseUseKey);
     }
-    void RegisterHotKey(int keyID, ref Keys hotKey, ref bool useKey, ref Keys HotKey, ref bool UseKey)
+    void RegisterHotKey(int keyID, ref Keys hotKey, ref bool useKey, ref Keys registeredKey, ref bool registered)
     {
-        bool sameKey = hotKey == HotKey, sameUse = useKey == UseKey;
+        bool sameKey = hotKey == registeredKey, sameUse = useKey == registered;
         if (!sameKey || !sameUse)
         {
-            if (UseKey) if (UnregisterHotKey(this.Handle, keyID)) { UseKey = false; HotKey = Keys.None; }
-            if (useKey) if (hotKey != 0) if (RegisterHotKey(keyID, hotKey)) { UseKey = true; HotKey = hotKey; }
-            useKey = UseKey;
+            if (registered) if (UnregisterHotKey(this.Handle, keyID)) { registered = false; registeredKey = Keys.None; }
+            if (useKey) if (hotKey != 0) if (RegisterHotKey(keyID, hotKey)) { registered = true; registeredKey = hotKey; }
+            useKey = registered;
             ResetPreferences();
         }
     }
