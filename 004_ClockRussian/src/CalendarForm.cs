@@ -75,7 +75,7 @@ internal class CalendarForm : EscapeForm {
             MonthCalendar calendar = this.monthCalendar;
             calendar.RemoveAllBoldedDates();
             IEnumerator e = value.GetEnumerator(); 
-            while (e.MoveNext() == true) {
+            while (e.MoveNext()) {
                 calendar.AddBoldedDate((DateTime)e.Current);
             }
             calendar.UpdateBoldedDates();

@@ -362,10 +362,9 @@ internal class InfoForm : CapturedForm
 		int margins = this.FontHeight;
 		int spaceOut = margins * 2;
 
-		Label l = label;
-		l.Size = Size.Add( Common.GetSize( l, l.Text ), new Size( spaceOut, spaceOut ) );
+		label.Size = Size.Add( Common.GetSize( label, label.Text ), new Size( spaceOut, spaceOut ) );
 
-		this.ClientSize = new Size( Math.Max( l.Width + spaceOut, ButtonService.TotalWidth + image.Width + spaceOut ), l.Height + ( margins * 5 ) );
-		l.Width = ClientSize.Width - spaceOut;
+		this.ClientSize = new Size( Math.Max( label.Width + spaceOut, ButtonService.TotalWidth + image.Width + spaceOut ), label.Height + ( margins * 5 ) );
+		label.Width = ClientSize.Width - spaceOut;
 	}
 }

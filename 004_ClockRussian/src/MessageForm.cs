@@ -90,8 +90,8 @@ internal class MessageForm : AnimForm
 
         gr = this.CreateGraphics();
         SizeF size = gr.MeasureString(lbl.Text = alarm.Descr, lbl.Font);
-        int labelHeight = (int)Math.Ceiling((double)size.Height) + ff;
-        int minW = (int)Math.Ceiling((double)size.Width) + ff;
+        int labelHeight = (int)Math.Ceiling(size.Height) + ff;
+        int minW = (int)Math.Ceiling(size.Width) + ff;
         lbl.Top = lblNow.Bottom + f2;
         lbl.Left = fh;
         lbl.Width = fd;
@@ -99,7 +99,6 @@ internal class MessageForm : AnimForm
         lbl.Anchor = SWF.AnchorStyles.Left | SWF.AnchorStyles.Top | SWF.AnchorStyles.Right;
 
         bool isBefore = design || alarm.IsBefore;
-        bool isFor = isBefore ? true : false;
         if (isBefore)
         {
             // Create Don't show in time checkbox
@@ -126,7 +125,7 @@ internal class MessageForm : AnimForm
             minW = Math.Max(minW, lv.Width);
         }
 
-        if (isFor || alarm.HasIsUsed)
+        if (isBefore || alarm.HasIsUsed)
         {
             // Create For info label
             ValueLabel lv;
@@ -241,25 +240,23 @@ internal class MessageForm : AnimForm
 
     public override void ResetColors()
     {
-        SWF.Label label = lblText;
-        ValueLabel lv1 = lblFor, lv2 = lblNow, lvh = lblMin;
         BackColor = GetBackColor(dlgBack);
         ForeColor = GetTextColor(dlgFore);
-        label.ForeColor = GetBlackColor(txtFore);
-        label.BackColor = GetLightColor(txtBack);
-        if (lv1 != null)
+        lblText.ForeColor = GetBlackColor(txtFore);
+        lblText.BackColor = GetLightColor(txtBack);
+        if (lblFor != null)
         {
-            lv1.TextColor = GetTextColor(txtFor);
+            lblFor.TextColor = GetTextColor(txtFor);
         }
 
-        if (lv2 != null)
+        if (lblNow != null)
         {
-            lv2.TextColor = GetTextColor(txtNow);
+            lblNow.TextColor = GetTextColor(txtNow);
         }
 
-        if (lvh != null)
+        if (lblMin != null)
         {
-            lvh.TextColor = GetTextColor(txtMin);
+            lblMin.TextColor = GetTextColor(txtMin);
         }
     }
 
@@ -712,7 +709,6 @@ internal class MoveControlService
     private void OnMouseDown(Object sender, SWF.MouseEventArgs ea)
     {
         ResetData();
-        SWF.Control control = (SWF.Control)sender;
         leftButton = ea.Button == SWF.MouseButtons.Left;
         if (leftButton && parentForm.WindowState == SWF.FormWindowState.Normal)
         {
@@ -730,7 +726,6 @@ internal class MoveControlService
 
     private void OnMouseMove(Object sender, SWF.MouseEventArgs ea)
     {
-        SWF.Control control = (SWF.Control)sender;
         if (moveControl && SWF.Control.MouseButtons == SWF.MouseButtons.Left)
         {
             Point pointNow = SWF.Control.MousePosition;

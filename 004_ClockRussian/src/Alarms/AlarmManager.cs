@@ -643,8 +643,7 @@ static class AlarmManager
 
 	private static void SetCalendarColors(int index, MonthCalendar calendar)
 	{
-		AlarmForm form = GetForm(index);
-		form.SetCalendarColors(calendar);
+		GetForm(index).SetCalendarColors(calendar);
 	}
 
 	public static void LookForAlarm()
@@ -668,8 +667,7 @@ static class AlarmManager
 				bool showed = false;
 				if(!info.HasInTime)
 				{
-					TimeSpan ts = dateTime-nowDT;
-					double totalSeconds = ts.TotalSeconds;
+					double totalSeconds = (dateTime-nowDT).TotalSeconds;
 					if(totalSeconds > -20d &&
 						totalSeconds < 40d)
 					{

@@ -113,9 +113,7 @@ class AlarmMessageForm : AnimatedForm
 		int LineHeight = this.FontHeight;
 		int FontHalf   = LineHeight / 2;
 		int LineX2     = LineHeight * 2;
-		int LabelY     = LineX2;
-		int FormWdth   = this.ClientSize.Width;
-		int RtglWidth  = FormWdth - LineX2;
+		int RtglWidth  = this.ClientSize.Width - LineX2;
 
 		DateTime dtCrnt = AlarmInfo.Now;
 		DateTime dtAlrm = alarm.DTime;
@@ -153,7 +151,7 @@ class AlarmMessageForm : AnimatedForm
 			cb.Top       = LineHeight;
 			cb.Left      = LineHeight;
 			cb.Width     = RtglWidth + FontHalf;
-			cb.Height    = LabelY;
+			cb.Height    = LineX2;
 			cb.Anchor    = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			
 			wholeWidth = Math.Max( wholeWidth, Common.GetLegendWidth( strCheck, g, FontStd ) + 10 );

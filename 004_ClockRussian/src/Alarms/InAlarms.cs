@@ -108,8 +108,7 @@ internal static class InAlarms {
 
     public static void ClearAlarms(int index) {
         CloseAlarms();
-        ArrayList list1 = lists[index];
-        IEnumerator e = list1.GetEnumerator();
+        IEnumerator e = lists[index].GetEnumerator();
         ArrayList list2 = alarms;
         Monitor.Enter(list2);
         while (e.MoveNext()) {
@@ -134,7 +133,6 @@ internal static class InAlarms {
     }
 
     public static void SetAlarms(bool load) {
-        ArrayList[] lsts = lists;
         AlarmInfo alarm;
         int i;
         DateTime date;
@@ -149,23 +147,23 @@ internal static class InAlarms {
             alarm = (AlarmInfo)e.Current;
             if (alarm.KeepInfo)
                 if (alarm.IsEveryDay)
-                    lsts[2].Add(alarm);
+                    lists[2].Add(alarm);
                 else if (alarm.IsWorkDays)
-                    lsts[3].Add(alarm);
+                    lists[3].Add(alarm);
                 else if (alarm.IsHoliDays)
-                    lsts[4].Add(alarm);
+                    lists[4].Add(alarm);
                 else if (alarm.IsDayOfWeek)
-                    lsts[7 + alarm.DayOfWeek].Add(alarm);
+                    lists[7 + alarm.DayOfWeek].Add(alarm);
                 else if (alarm.IsThisDays) {
                     if (IsToSetAlarm(alarm))
-                        lsts[0].Add(alarm);
+                        lists[0].Add(alarm);
                 } else if (alarm.IsPastDays) {
                     if (IsToSetAlarm(alarm))
-                        lsts[6].Add(alarm);
+                        lists[6].Add(alarm);
                 } else if (alarm.IsTomorrow)
-                    lsts[1].Add(alarm);
+                    lists[1].Add(alarm);
                 else
-                    lsts[5].Add(alarm);
+                    lists[5].Add(alarm);
         }
 
         DateTime now = AlarmInfo.Now;
@@ -174,7 +172,7 @@ internal static class InAlarms {
         TimeSpan aDay = new TimeSpan(1, 0, 0, 0);
         TimeSpan twoDays = new TimeSpan(2, 0, 0, 0);
         for (i = 0; i < MaxTypes; i++) {
-            int count = lsts[i].Count;
+            int count = lists[i].Count;
             if (count > 12)
                 count = 12;
             else {
@@ -206,15 +204,15 @@ internal static class InAlarms {
 
                 for (int j = 0; j < missing; j++) {
                     alarm = new AlarmInfo(date);
-                    lsts[i].Add(alarm);
+                    lists[i].Add(alarm);
                     list.Add(alarm);
                 }
                 count += missing;
             }
             if (forms[i] == null)
-                forms[i] = new AlarmForm("Clock.NET - Alarms. " + Local.strDays[i], Local.strChecks, Array.ConvertAll(Local.strChecks, check => i == 6 || i == 5), lsts[i], count);
+                forms[i] = new AlarmForm("Clock.NET - Alarms. " + Local.strDays[i], Local.strChecks, Array.ConvertAll(Local.strChecks, check => i == 6 || i == 5), lists[i], count);
             else
-                forms[i].UpdateAlarms(lsts[i]);
+                forms[i].UpdateAlarms(lists[i]);
         }
         Monitor.Exit(list);
     }
