@@ -71,28 +71,28 @@ class MainForm : LeadingForm
     {
         if (!File.Exists(usedPath))
         {
-            StringBuilder wallPath = new StringBuilder(260);
+            StringBuilder deskWallpaper = new StringBuilder(260);
             const uint SPI_GETDESKWALLPAPER = 115;
             const uint MAX_PATH = 260;
-            if (SystemParametersInfo(SPI_GETDESKWALLPAPER, MAX_PATH, wallPath, 0)) usedPath = wallPath.ToString();
+            if (SystemParametersInfo(SPI_GETDESKWALLPAPER, MAX_PATH, deskWallpaper, 0)) usedPath = deskWallpaper.ToString();
             if (!File.Exists(usedPath)) return false;
         }
         try
         {
             bool exists = File.Exists(wallPath);
             long lengthUse = new FileInfo(usedPath).Length;
-            long lengthWay = exists ? new FileInfo(wallPath).Length : 0;
-            if (lengthWay != lengthUse)
+            long lengthWall = exists ? new FileInfo(wallPath).Length : 0;
+            if (lengthWall != lengthUse)
             {
                 string fileName = exists ? Path.GetFileNameWithoutExtension(wallPath) : "_2";
                 string wallName = "Desktop" + (fileName.EndsWith("_2") ? "_1" : "_2");
-                string wallWay = Config.InUserAppData(wallName + Path.GetExtension(usedPath));
-                File.Copy(usedPath, wallWay, true);
+                string copyPath = Config.InUserAppData(wallName + Path.GetExtension(usedPath));
+                File.Copy(usedPath, copyPath, true);
                 int i = 10;
-                while (!File.Exists(wallWay) && --i > 0) Thread.Sleep(90);
-                if (!File.Exists(wallWay)) return false;
+                while (!File.Exists(copyPath) && --i > 0) Thread.Sleep(90);
+                if (!File.Exists(copyPath)) return false;
                 prevPath = wallPath;
-                wallPath = wallWay;
+                wallPath = copyPath;
                 return true;
             }
         }
@@ -1077,9 +1077,9 @@ class MainForm : LeadingForm
         {
             if (save)
             {
-                string way = Path.Combine(Config.UserSchemesPath, "SavedImage" + Path.GetExtension(imageFile));
-                File.Copy(imageFile, way, true);
-                imageFile = way;
+                string savedPath = Path.Combine(Config.UserSchemesPath, "SavedImage" + Path.GetExtension(imageFile));
+                File.Copy(imageFile, savedPath, true);
+                imageFile = savedPath;
             }
             imageDrawer.SetImagePath(imageFile);
             if (save || !config.DesktopImage && imageFile != wallPath)
