@@ -99,25 +99,25 @@ internal static class InAlarms {
         CloseAlarms();
         foreach (ArrayList list in lists)
             list.Clear();
-        ArrayList list2 = alarms;
-        Monitor.Enter(list2);
+        ArrayList all = alarms;
+        Monitor.Enter(all);
             alarms.Clear();
             SetAlarms(false);
-        Monitor.Exit(list2);
+        Monitor.Exit(all);
     }
 
     public static void ClearAlarms(int index) {
         CloseAlarms();
         IEnumerator e = lists[index].GetEnumerator();
-        ArrayList list2 = alarms;
-        Monitor.Enter(list2);
+        ArrayList all = alarms;
+        Monitor.Enter(all);
         while (e.MoveNext()) {
-            list2.Remove((AlarmInfo)e.Current);
+            all.Remove((AlarmInfo)e.Current);
         }
         foreach (ArrayList list in lists)
             list.Clear();
         SetAlarms(false);
-        Monitor.Exit(list2);
+        Monitor.Exit(all);
     }
 
     public static void ClearAlarms(bool save) {
