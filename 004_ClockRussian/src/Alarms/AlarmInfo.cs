@@ -17,7 +17,7 @@ class AlarmInfo
 
     public byte State;       // Implementation state
 
-    public byte Prior;       // Priority index to warn
+    public byte Prior;       // Minutes to warn before
     public bool UseIt;       // Warn by play sound
     public bool Anyway;      // Do Anyway
     public bool Replay;
@@ -31,10 +31,10 @@ class AlarmInfo
 
     public static byte PriorTime  = 5; // Minutes to warn before
     public static byte RoundTime  = 5;
-    public static byte TimePlusA  = 10; // Seconds
-    public static byte TimePlusB  = 20; // Seconds
-    public static byte TimePlusC  = 30; // Seconds
-    public static byte TimePlusD  = 60; // Seconds
+    public static byte TimePlusA  = 10; // Minutes
+    public static byte TimePlusB  = 20; // Minutes
+    public static byte TimePlusC  = 30; // Minutes
+    public static byte TimePlusD  = 60; // Minutes
 
     public static bool ShiftedAlarms = false;
 
