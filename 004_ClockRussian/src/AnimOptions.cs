@@ -2,7 +2,6 @@ namespace DeskScape;
 
 using System;
 using System.Windows.Forms;
-using DS = System.Drawing.Drawing2D;
 
 [Flags]
 internal enum AnimOptions
