@@ -124,9 +124,9 @@ internal class LocalLink : LinkLabel {
     protected override void OnLinkClicked(LinkLabelLinkClickedEventArgs ea) {
         base.OnLinkClicked(ea);
         if (this.Name == "HelpSite")
-            Program.ForInSite(0);
+            Program.OpenAddress(0);
         else {
-            string str = Program.GetItem(1) + "?subject=Clock";
+            string str = Program.GetAddress(1) + "?subject=Clock";
             if (!str.StartsWith("mailto:"))
                 str = "mailto:" + str;
             Program.StartProcess(str);

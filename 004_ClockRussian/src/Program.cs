@@ -92,13 +92,13 @@ internal static class Program
         {
         }
     }
-    public static string GetItem(int index)
+    public static string GetAddress(int index)
     {
         return index == 0 ? "http://www.clocksite.example/" : "info@clocksite.example";
     }
-    public static void ForInSite(int index)
+    public static void OpenAddress(int index)
     {
-        StartProcess(GetItem(index));
+        StartProcess(GetAddress(index));
     }
     static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs ea)
     {
