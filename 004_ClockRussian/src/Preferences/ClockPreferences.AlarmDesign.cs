@@ -12,7 +12,6 @@ partial class ClockPreferences : Preferences
 {
   #region Общие настройки
 
-// 6b.
   [ Category(strMessages),
     DefaultValue( typeof( Color ), "Linen" ),
     Description(
@@ -80,7 +79,6 @@ partial class ClockPreferences : Preferences
 
 #region Напоминалки. Дизайн
 
-// 40. Bord X
   [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description( "Позиция кнопки [ Выйти ]" ) ]
@@ -92,7 +90,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.SwapButtons ); }
   }
 
-// 70 SystemColors
   [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
@@ -106,7 +103,6 @@ partial class ClockPreferences : Preferences
         value, ClockReason.CommonAlarm ); }
   }
 
-// 80. <-> 70.
   [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
@@ -119,7 +115,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.SystemAlarm ); }
   }
 
-// 90 Gradient ...
   [ Category(strAlarmDesign),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description( "Градиентная форма" ) ]
@@ -134,7 +129,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-  // 100 Border ...
   [ Category(strAlarmDesign),
     DefaultValue( typeof( FormBorder), "Нет" ),
     Description( "Тип границы окна" ) ]
@@ -148,7 +142,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 110 BoxType ...
   [ Category(strAlarmDesign),
     DefaultValue( typeof( BorderType),
       "Простая" ),
@@ -164,7 +157,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 380. Alpha
   [ Category(strAlarmDesign),
     DefaultValue( 200 ),
     Description( "Прозрачность тонкой рамки часов.\n"
@@ -178,7 +170,6 @@ partial class ClockPreferences : Preferences
       value, 0, 255, ClockReason.BorderAlarm ); }
   }
 
-// 300. Opacity
   [ Category(strAlarmDesign),
     DefaultValue( 1.0 ),
     Description( "Проявленность формы. 100% - не прозрачно.\n"
@@ -195,7 +186,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 120 Message Text
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description( "Изначально: Black" ) ]
@@ -209,7 +199,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 130 Message Background
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "SeaShell" ),
     Description(
@@ -225,7 +214,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 140 Clock Background
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "LightGray" ),
     Description(
@@ -241,7 +229,6 @@ partial class ClockPreferences : Preferences
       value, true, ClockReason.BackAlarm ); }
   }
 
-// 140 Clock Border
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Orange" ),
     Description(
@@ -257,7 +244,6 @@ partial class ClockPreferences : Preferences
       value, true, ClockReason.BorderAlarm ); }
   }
 
-// 150 Text Color
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description( "Изначально: Black" ) ]
@@ -270,7 +256,6 @@ partial class ClockPreferences : Preferences
   }
   }
 
-// 160 Border Color
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Chocolate" ),
     Description(
@@ -287,7 +272,6 @@ partial class ClockPreferences : Preferences
   }
   }
 
-// 170 Back Color
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Bisque" ),
     Description(
@@ -301,7 +285,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.AlarmBack ); }
   }
 
-// 180 Button Style
   [ Category(strAlarmDesign),
     DefaultValue( typeof( ButtonStyle ),
       "Подъёмная" ),
@@ -318,7 +301,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 190 Check Style
   [ Category(strAlarmDesign),
     DefaultValue( typeof( ButtonStyle ),
       "Плоская" ),
@@ -334,7 +316,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 200 Постоянный текст ...
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color), "Black" ),
     Description(
@@ -350,7 +331,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 210 For Title Color
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description("Цвет для назначенного времени.\n"
@@ -364,7 +344,6 @@ partial class ClockPreferences : Preferences
          ( ref clockConfig.AlarmForText, value, ClockReason.AlarmForText ); }
   }
 
-// 220 Now title Color
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Color ), "Black" ),
     Description(
@@ -378,7 +357,6 @@ partial class ClockPreferences : Preferences
         value, ClockReason.AlarmNowText ); }
   }
 
-// 230 Base Font  + 300
   [ Category(strAlarmDesign),
     DefaultValue( typeof( Font ), "Arial, 9" ),
     Description(
@@ -393,7 +371,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.AlarmBaseFont );
   } }
 
-// 240 Info Font
   [ Category (strAlarmDesign),
     DefaultValue( typeof( Font ), "Courier New, 9" ),
     Description(
@@ -436,7 +413,6 @@ partial class ClockPreferences : Preferences
         ref clockConfig.AlarmHide, value ); }
   }
 
-// 260.  Show +
   [ Category (strAlarmAnimate),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description( "Эффект зависит от типа анимации" ) ]
@@ -449,7 +425,6 @@ partial class ClockPreferences : Preferences
       ref clockConfig.AlarmSlide, value ); }
   }
 
-//270 Кр. Начала
   [ Category (strAlarmAnimate),
     DefaultValue(typeof (Alignment), "Центр"),
     Description(
@@ -463,7 +438,6 @@ partial class ClockPreferences : Preferences
     { clockConfig.AlarmAnimation = value; }
   }
 
-// 280 Animation Time + ..
   [ Category (strAlarmAnimate),
     DefaultValue( 250 ),
     Description(
@@ -479,7 +453,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 330 Not Appear Togo ...
   [ Category (strAlarmAnimate),
     DefaultValue( typeof (YesNo), "Да" ),
     Description(
@@ -495,7 +468,6 @@ partial class ClockPreferences : Preferences
         ( ref clockConfig.AlarmHideBack, value ); }
       }
 
-// 560 Centred + ...
   [ Category (strAlarmAnimate),
     DefaultValue( typeof (YesNo), "Да" ),
     Description(
@@ -512,7 +484,6 @@ partial class ClockPreferences : Preferences
         ( ref clockConfig.AlarmCentered, value ); }
   }
 
-// 350 FromSide
   [ Category (strAlarmAnimate),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -529,7 +500,6 @@ partial class ClockPreferences : Preferences
         ( ref clockConfig.AlarmFromSide, value ); }
   }
 
-// 360 Direction +
   [ Category (strAlarmAnimate),
     DefaultValue( typeof (Alignment), "Центр" ),
     Description(
@@ -547,7 +517,6 @@ partial class ClockPreferences : Preferences
   #endregion Анимация
 
 #region Напоминалка. Надписи
-    // 430
     [ Category (strAlarmLegend),
     DefaultValue ("Для:"),
     Description(
@@ -567,7 +536,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 430
   [ Category (strAlarmLegend),
     DefaultValue ("Сообщение"),
     Description(
@@ -586,7 +554,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 440
   [ Category (strAlarmLegend),
     DefaultValue ("&Сообщения"),
     Description(
@@ -604,7 +571,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 450
   [ Category (strAlarmLegend),
     DefaultValue ("&Закрыть"),
     Description(
@@ -622,7 +588,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 460
   [ Category (strAlarmLegend),
     DefaultValue ("Сейчас:"),
     Description(
@@ -641,7 +606,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 780
   [ Category (strAlarmLegend),
     DefaultValue ("Не показывать вовремя"),
     Description(
@@ -660,7 +624,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 480
   [ Category (strAlarmLegend),
     DefaultValue ("Предварительное за"),
     Description(
@@ -678,7 +641,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 490
   [ Category (strAlarmLegend),
     DefaultValue ("минут"),
     Description( "Изначально: минут" ) ]
@@ -714,7 +676,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 500
   [ Category(strAlarmsShow),
     DefaultValue( typeof( Font ), "Tahoma, 9" ),
     Description( "Изначально: 'Tahoma; 9'" ) ]
@@ -729,7 +690,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 510
   [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -745,7 +705,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 520
   [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -758,7 +717,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.SameTextFont ); }
   }
 
-// 530
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -771,7 +729,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.ThickBorder ); }
   }
 
-// 540
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -787,7 +744,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 550
   [ Category (strAlarmsShow),
     DefaultValue( (byte) 9 ),
     Description(
@@ -804,7 +760,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 560; 5000
   [ Category (strAlarmsShow),
     DefaultValue ("_"),
     Description(
@@ -835,7 +790,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 560
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description( "Градиентные напоминалки" ) ]
@@ -850,7 +804,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 570
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -866,7 +819,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 580
   [ Category(strAlarmsShow),
       DefaultValue( typeof( YesNo), "Да" ),
     Description(
@@ -882,7 +834,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 590
   [ Category (strAlarmsShow),
     DefaultValue( "!" ),
     Description(
@@ -901,7 +852,6 @@ partial class ClockPreferences : Preferences
   } }
 
 
-// 600
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Нет" ),
     Description(
@@ -916,7 +866,6 @@ partial class ClockPreferences : Preferences
       value, ClockReason.BeginInText ); }
   }
 
-// 610
   [ Category (strAlarmsShow),
     DefaultValue( typeof (ButtonStyle),
       "Стандартная" ),
@@ -935,7 +884,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 630
   [ Category(strAlarmsShow),
     DefaultValue( typeof( BorderType),
       "Утопленная" ),
@@ -952,7 +900,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 665
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
@@ -968,7 +915,6 @@ partial class ClockPreferences : Preferences
           value, ClockReason.AlarmOneBounds ); }
   }
 
-// 667
   [ Category(strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
@@ -984,7 +930,6 @@ partial class ClockPreferences : Preferences
         value, ClockReason.AlarmOneColor ); }
   }
 
-// 670
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
@@ -999,7 +944,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 670
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
@@ -1017,7 +961,6 @@ partial class ClockPreferences : Preferences
 
 
 
-// 640. From ...
   [ Category( strAlarmsShow),
     DefaultValue( (byte) 7 ),
     Description(
@@ -1034,7 +977,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 650. To ...
   [ Category (strAlarmsShow),
     DefaultValue( (byte) 2 ),
     Description(
@@ -1051,7 +993,6 @@ partial class ClockPreferences : Preferences
     }
   }
 
-// 780
   [ Category (strAlarmsShow),
     DefaultValue( typeof( YesNo ), "Да" ),
     Description(
